@@ -1,0 +1,82 @@
+using UnityEngine;
+
+public class CannonSkillInfo : MonoBehaviour {
+	public UILabel levelLabel;
+	public UISlider value1Slider;
+	public UISlider value2Slider;
+	public UISlider value3Slider;
+	public UILabel value1;
+	public UILabel value2;
+	public UILabel value3;
+	public UILabel nextValue1;
+	public UILabel nextValue2;
+	public UILabel nextValue3;
+	
+	private Cannon cannon;
+	private PlayerCannon playerCannon;
+	// Use this for initialization
+	void Start () {
+		Refresh ();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	public void Refresh()
+	{
+		Refresh (cannon, playerCannon);
+	}
+	
+	public void Refresh(Cannon cannon, PlayerCannon playerCannon)
+	{
+		if (cannon == null) return;
+		
+		this.cannon = cannon;
+		this.playerCannon = playerCannon;
+		
+		int maxLevel = cannon.MaxLevel;
+		int currentLevel = playerCannon == null ? 1 : playerCannon.Level;
+		
+		CannonLevel maxCannonLevel = cannon.GetCannonLevels()[maxLevel];	
+		CannonLevel currentCannonLevel = cannon.GetCannonLevels()[currentLevel];
+		
+		value1Slider.value = currentCannonLevel.GetSkillValueDic()[16] / maxCannonLevel.GetSkillValueDic()[16];
+		value2Slider.value = currentCannonLevel.GetSkillValueDic()[13] / maxCannonLevel.GetSkillValueDic()[13];
+		value3Slider.value = currentCannonLevel.GetSkillValueDic()[11] / maxCannonLevel.GetSkillValueDic()[11];
+		
+		value1.text = currentCannonLevel.GetSkillValueDic()[16] * 100f + "%";
+		value2.text = currentCannonLevel.GetSkillValueDic()[13] * 100f + "%";
+		value3.text = currentCannonLevel.GetSkillValueDic()[11] * 100f + "%";
+		
+		
+		CannonLevel nearCannonLevel = currentLevel + 1 <= maxLevel ? cannon.GetCannonLevels()[(currentLevel + 1)] : maxCannonLevel;
+		
+		nextValue1.text = nearCannonLevel.GetSkillValueDic()[16] * 100f + "%";
+		nextValue2.text = nearCannonLevel.GetSkillValueDic()[13] * 100f + "%";
+		nextValue3.text = nearCannonLevel.GetSkillValueDic()[11] * 100f + "%";
+		
+		string _currentLevel = currentLevel < maxLevel ? currentLevel + "" : "MAX"; 
+		
+		levelLabel.text = "LV." + _currentLevel;
+	}
+
+	public Cannon Cannon {
+		get {
+			return cannon;
+		}
+		set {
+			cannon = value;
+		}
+	}
+
+	public PlayerCannon PlayerCannon {
+		get {
+			return playerCannon;
+		}
+		set {
+			playerCannon = value;
+		}
+	}
+}

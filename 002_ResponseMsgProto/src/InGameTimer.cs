@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class InGameTimer : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

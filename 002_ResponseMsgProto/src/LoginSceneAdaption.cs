@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class LoginSceneAdaption : MonoBehaviour {
+
+	public UISprite background;
+	public new Camera camera;
+
+	// Use this for initialization
+	void Start () {
+		Debug.Log("LoginSceneAdaption start");
+		float bl = (float)Screen.height/960f;
+		if(bl > 1.0f){
+			background.height = (int)(background.height*bl);
+			background.width = (int)(background.width*bl);
+			camera.orthographicSize = Screen.height/2;
+		}
+		Debug.Log("LoginSceneAdaption end");
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

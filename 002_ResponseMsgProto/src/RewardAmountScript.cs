@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class RewardAmountScript : MonoBehaviour {
+	public UILabel label;
+	public UISprite background;
+	private bool isInited = false;
+
+	void Update () {
+		if (!isInited || Player.Instance.updateTaskCount) {
+			Refresh ();
+			if (Player.Instance.taskCount == 0) {
+					Close ();
+			} else {
+					Open ();
+			}
+			isInited = true;
+			Player.Instance.updateTaskCount = false;
+		}
+	}
+
+	public void Refresh() {
+		int count = 0;
+		int sum = 0;
+		int count_2 = 0;
+		foreach (int taskId in Player.Instance.playerTaskDict.Keys) {
+			PlayerTask t = Player.Instance.playerTaskDict [taskId];
+			Task task = ResourcesMgr.Instance.GetTask (t.TaskId);
+			if (task != null && !t.IsComplete && t.Progress >= task.Completion && task.Type != 1) {
+				count++;
+			}
+			if (task != null && task.Type == 1 && !t.IsComplete && t.Progress >= task.Completion) {
+				sum += task.Activeness;
+			}
+		}
+		foreach (int taskId in Player.Instance.playerTaskDict.Keys) {
+			PlayerTask t = Player.Instance.playerTaskDict [taskId];
+			Task task = ResourcesMgr.Instance.GetTask (t.TaskId);
+			if (task != null && sum >= task.Completion && task.Activeness==0 && task.Type==1 && !t.IsComplete) {
+				count_2++;
+			}
+		}
+		Player.Instance.taskCount = count + count_2;
+		if (count + count_2 == 0) {
+			Close();
+			return;
+		}
+		Debug.Log ("" + count + "  " + count_2);
+		label.text = "" + (count + count_2) + "";
+	}
+
+	public void Open() {
+		background.gameObject.SetActive (true);
+		label.gameObject.SetActive (true);
+	}
+
+	public void Close() {
+		background.gameObject.SetActive (false);
+		label.gameObject.SetActive (false);
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class UISelfAdaption : MonoBehaviour {
+	public GameObject cameraObject;
+	public GameObject scaleObject;
+	public UIPanel panel;
+	public int height;
+	public int width;
+	private float screenRatio = (float)Screen.height / (float)Screen.width;
+
+	// Use this for initialization
+	void Awake () {
+		Camera cameraObj = cameraObject.GetComponent<Camera>();  
+		cameraObj.orthographicSize = Screen.height/2f;
+		float ibl = (float)height/(float)width;
+		float scale = 1f;
+		if(screenRatio > 1.5f){
+			scale = (float)Screen.width/(float)width;
+		}else{
+			scale = (float)Screen.height/(float)height;
+		}
+		scaleObject.transform.localScale = new Vector3(scale,scale,scale);
+	}
+	
+	void Start () {
+	 
+	}
+
+	void Update () {
+
+	}
+
+}
