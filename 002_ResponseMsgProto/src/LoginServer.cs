@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using UnityEngine;
+using Vallatix.Definition;
 
 
 public class LoginServer : MonoBehaviour {

@@ -10,6 +10,11 @@ using System.Security.Cryptography;
 using System.Collections.Generic;
 
 public interface PlayerDAO {
+	// States of a daily activeness chest, as EverydayTask counts them and BonusMgr shows them.
+	const int TaskUncompleted = 0;
+	const int TaskCompletedButNotReceived = 1;
+	const int TaskCompletedAndReceived = 2;
+
 	void LoadData(Player player);
 	void SaveData(Player player);
 	

@@ -1,6 +1,6 @@
 /// <summary>
-/// Skill kinds are numbered from 1, running from FROZEN to REPLACEBALL as 20. EndGame in PlayerDAO
-/// keys its per-skill counts by these values.
+/// Skill kinds are numbered from 1, running from FROZEN to CANCONTINUECLEAR as 22. EndGame in
+/// PlayerDAO keys its per-skill counts by these values.
 /// </summary>
 public enum Skill {
 	
@@ -23,5 +23,7 @@ public enum Skill {
 	REBORN,			//重生
 	BLESS,			//祝福
 	BOMBSCOP,		//炸弹范围减小
-	REPLACEBALL		//替换金刚石
+	REPLACEBALL,	//替换金刚石
+	AUTOPATH,
+	CANCONTINUECLEAR
 }

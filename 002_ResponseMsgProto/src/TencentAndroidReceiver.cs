@@ -52,7 +52,7 @@ public class TencentAndroidReceiver : MonoBehaviour {
         }
         catch (Exception)
         {
-            dialog.Open("QQ 拉取信息失败，请重试");
+            dialog.Open("QQ 拉取信息失败，请重试", null);
 
         }
         

@@ -1,0 +1,7 @@
+/// <summary>
+/// Effect animations of a ball; Monster plays the clip named after the value.
+/// </summary>
+public enum EffectState
+{
+	NULL
+}

@@ -1,0 +1,5 @@
+public enum FightMode
+{
+	SOLO,
+	PK
+}

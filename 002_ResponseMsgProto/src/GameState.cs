@@ -1,0 +1,9 @@
+public enum GameState
+{
+	START,
+	TALK,
+	RUN,
+	RINGRUN,
+	PAUSE,
+	END
+}

@@ -1,0 +1,12 @@
+public enum Module
+{
+	MainModule,
+	BuyModule,
+	CannonModule,
+	PreparedModule,
+	RoleModule,
+	MailModule,
+	RewardModule,
+	DailyRewardModule,
+	LevelChooseModule
+}

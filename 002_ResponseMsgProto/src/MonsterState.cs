@@ -1,0 +1,9 @@
+public enum MonsterState
+{
+	IDLE,
+	MOVING,
+	FLYING,
+	PUSHING,
+	BACKING,
+	RUNNING
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// MainSceneScript keeps a private field of this type and never uses it.
+/// </summary>
+public class Protocol
+{
+}

@@ -1,0 +1,129 @@
+// The typed commands: a finger on the screen (click, call, tap, down, up, drag, type, key) and a
+// look at it (screen).
+using System;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Commands
+	{
+		public static void Run(string[] w, string line)
+		{
+			try
+			{
+				switch (w[0])
+				{
+					case "click": Engine.Send(Need(Rest(line, 1)), "OnClick"); break;
+					case "call": Call(w); break;
+					case "tap": Broadcast("OnTap", new TapGesture { Selection = Need(Rest(line, 1)) }); break;
+					case "down": Broadcast("OnFingerDown", Finger(w, line)); break;
+					case "up": Broadcast("OnFingerUp", Finger(w, line)); break;
+					case "drag": Drag(float.Parse(w[1]), float.Parse(w[2])); break;
+					case "type": Need(w[1]).GetComponent<UIInput>().label.text = Rest(line, 2); break;
+					case "key": Engine.keysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
+					case "screen": Console.Write(Screen()); break;
+					default: Console.WriteLine("unknown command " + w[0]); break;
+				}
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("command failed: " + (e is TargetInvocationException ? e.InnerException : e).Message);
+			}
+		}
+
+		static string Rest(string line, int words)
+		{
+			string[] parts = line.Trim().Split((char[])null, words + 1, StringSplitOptions.RemoveEmptyEntries);
+			return parts.Length > words ? parts[words] : string.Empty;
+		}
+
+		// An active object by name or by path (the end of its path is enough).
+		public static GameObject Find(string name)
+		{
+			GameObject go = GameObject.Find(name);
+			if (go != null) return go;
+			foreach (GameObject o in Engine.Live())
+				if (o.activeInHierarchy && !o.inactiveAsset && ("/" + o.transform.Path).EndsWith("/" + name)) return o;
+			return null;
+		}
+
+		static GameObject Need(string name)
+		{
+			GameObject go = Find(name);
+			if (go == null) throw new ArgumentException("no active object " + name);
+			return go;
+		}
+
+		public static Component Script(string typeName)
+		{
+			foreach (GameObject go in Engine.Live())
+				if (go.activeInHierarchy && !go.inactiveAsset)
+					foreach (Component c in go.components)
+						if (c.GetType().Name == typeName) return c;
+			throw new ArgumentException("no active " + typeName);
+		}
+
+		static void Call(string[] w)
+		{
+			Component target = Script(w[1]);
+			foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+			{
+				ParameterInfo[] ps = m.GetParameters();
+				if (m.Name != w[2] || ps.Length != w.Length - 3) continue;
+				object[] args = new object[ps.Length];
+				for (int i = 0; i < ps.Length; i++)
+				{
+					Type t = ps[i].ParameterType;
+					args[i] = t.IsEnum ? Enum.Parse(t, w[3 + i]) : Convert.ChangeType(w[3 + i], t, CultureInfo.InvariantCulture);
+				}
+				m.Invoke(target, args);
+				return;
+			}
+			throw new ArgumentException("no method " + w[1] + "." + w[2] + " with " + (w.Length - 3) + " arguments");
+		}
+
+		static void Broadcast(string message, object arg)
+		{
+			foreach (GameObject go in Engine.Live())
+				if (go.activeInHierarchy && !go.inactiveAsset)
+					foreach (Component c in go.components.ToArray())
+						if (c is MonoBehaviour && Engine.Method(c.GetType(), message) != null && go.activeInHierarchy) Engine.Send(c, message, arg);
+		}
+
+		static FingerEvent Finger(string[] w, string line)
+		{
+			float x, y;
+			if (w.Length == 3 && float.TryParse(w[1], out x) && float.TryParse(w[2], out y))
+				return new FingerEvent { Position = new Vector2(x, y) };
+			GameObject go = Need(Rest(line, 1));
+			return new FingerEvent { Selection = go, Position = go.transform.position };
+		}
+
+		static Vector2 lastDrag;
+
+		static void Drag(float x, float y)
+		{
+			Vector2 to = new Vector2(x, y);
+			Broadcast("OnDrag", new DragGesture { Phase = ContinuousGesturePhase.Updated, Position = to, DeltaMove = to - lastDrag, TotalMove = to - lastDrag });
+			lastDrag = to;
+		}
+
+		// The scene's name and every active label, by path.
+		public static string Screen()
+		{
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+			sb.AppendLine("scene " + Application.loadedLevelName);
+			foreach (GameObject go in Engine.Live())
+				if (go.activeInHierarchy && !go.inactiveAsset)
+				{
+					UILabel label = go.GetComponent<UILabel>();
+					if (label != null && !string.IsNullOrEmpty(label.text)) sb.AppendLine("  " + go.transform.Path + ": " + label.text);
+					else if (go.GetComponent<UIButton>() != null || Array.Exists(go.components.ToArray(), c => Engine.Method(c.GetType(), "OnClick") != null))
+						sb.AppendLine("  " + go.transform.Path + " [button]");
+				}
+			return sb.ToString();
+		}
+	}
+}

@@ -1,0 +1,21 @@
+// Stands in for the game's servers: runs them on their own, on the ports of settings.xml, so
+// that several game hosts can share one server.
+using System;
+using System.Threading;
+using System.Xml;
+
+namespace GameServer
+{
+	public static class Program
+	{
+		public static void Main(string[] args)
+		{
+			XmlElement settings = XmlUtil.LoadXmlFile("settings").DocumentElement;
+			Server server = Server.Start(int.Parse(settings.GetAttribute("login-port")), int.Parse(settings.GetAttribute("game-port")),
+				int.Parse(settings.GetAttribute("img-port")), int.Parse(settings.GetAttribute("pay-port")));
+			Console.WriteLine("game server stand-in on " + Server.Ip + ": login " + server.LoginPort + ", game " + server.GamePort
+				+ ", img " + server.ImgPort + ", pay " + server.PayPort);
+			Thread.Sleep(Timeout.Infinite);
+		}
+	}
+}
