@@ -18,10 +18,12 @@ namespace Host
 
 		public static void Frame() { Engine.Step(); }
 
-		// Runs frames until the condition holds or the game-time limit passes; true when it held.
+		// Runs frames, as fast as the machine goes, until the condition holds or the game-time limit
+		// passes (a limit kept in real time as well, for what the network does); true when it held.
 		public static bool RunUntil(Func<bool> condition, float seconds)
 		{
-			for (int i = 0; i < seconds / FrameTime; i++)
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0; i < seconds / FrameTime || clock.Elapsed.TotalSeconds < seconds; i++)
 			{
 				if (condition()) return true;
 				Engine.Step();

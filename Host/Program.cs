@@ -16,6 +16,13 @@ namespace Host
 		{
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 			Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+			GameServer.Server server = null;
+			if (Array.IndexOf(args, "--server-running") < 0)
+			{
+				System.Xml.XmlElement settings = XmlUtil.LoadXmlFile("settings").DocumentElement;
+				server = GameServer.Server.Start(int.Parse(settings.GetAttribute("login-port")), int.Parse(settings.GetAttribute("game-port")),
+					int.Parse(settings.GetAttribute("img-port")), int.Parse(settings.GetAttribute("pay-port")));
+			}
 			Game.Boot();
 
 			BlockingCollection<string> lines = new BlockingCollection<string>();
@@ -49,6 +56,7 @@ namespace Host
 				if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
 			}
 			Game.Quit();
+			if (server != null) server.Stop();
 			return 0;
 		}
 	}

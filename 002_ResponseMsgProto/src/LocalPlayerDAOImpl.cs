@@ -41,7 +41,7 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 	}
 
 	public void SaveData(Player player) {
-		if (player.AccessToken != null) {
+		if (!player.useDevice && player.AccessToken != null) {
 			PlayerPrefs.SetString("openid", player.PlatformId ?? string.Empty);
 			PlayerPrefs.SetString("access_token", player.AccessToken);
 			PlayerPrefs.SetString("pay_token", player.PayToken ?? string.Empty);

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A wave of a stage. Each Get... draws at random from the lists the stage file gave, an entry
-/// being as likely as its weight (AppearProb, or Prob for buffs); a draw from an empty list gives 0.
-/// The same-colour choice is drawn once and kept until Clear, so one wave's balls share it.
+/// being as likely as its weight (AppearProb, or Prob for buffs); a draw from an empty list gives 0
+/// (GetSameProb: null). The same-colour choice is drawn once and kept until Clear, so the balls
+/// generated for the wave share it.
 /// </summary>
 public class Wave
 {

@@ -17,8 +17,8 @@ namespace GameServer
 		public const int MaxChapterId = 1;
 		public const int MaxStageId = 0;
 		public const bool OpenLiveSend = true;
-		/// <summary>item id, amount (items.xml items of type 4)</summary>
-		public static readonly int[,] Items = { { 9, 1 } };
+		/// <summary>item id, amount: 3 frozen, 3 bombs, 3 re-colours, 1 revive potion</summary>
+		public static readonly int[,] Items = { { 4, 3 }, { 5, 3 }, { 6, 3 }, { 9, 1 } };
 	}
 
 	public class Mail

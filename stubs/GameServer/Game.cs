@@ -26,6 +26,7 @@ namespace GameServer
 	public class Game
 	{
 		public const int LoginAgain = 1006;
+		public const int ServerError = 3000;
 		public const int NotEnoughGold = 3001;
 		public const int NotEnoughDiamond = 3002;
 		public const int Unpaid = 3003;
@@ -41,14 +42,17 @@ namespace GameServer
 		private const long LiveMillis = 20 * 60 * 1000L;
 		private const int MaxMails = 50;
 		private const int FriendMailType = 2;
+		/// <summary>gold for places 1.. of last week's ranking and of yesterday's (the reward screens' figures)</summary>
 		private static readonly int[] WeekRankGold = { 20000, 15000, 10000, 8000, 5000 };
-		private static readonly int[] DailyRankGold = { 8888, 5888, 2888 };
+		private static readonly int[] DailyRankGold = { 8888, 5888, 2888, 988, 988, 988, 988, 988, 988, 988,
+			588, 588, 588, 588, 588, 588, 588, 588, 588, 588 };
 
 		private readonly Server server;
 		private readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
 		private readonly Dictionary<string, Account> byPlatform = new Dictionary<string, Account>();
 		private readonly Dictionary<string, Account> tokens = new Dictionary<string, Account>();
 		private readonly Dictionary<string, Connection> sessions = new Dictionary<string, Connection>();
+		private readonly Random random = new Random();
 		private int nextId = 10001;
 		private int nextMailId = 1;
 
@@ -57,41 +61,16 @@ namespace GameServer
 			this.server = server;
 		}
 
-		private static ResourcesMgr Res
-		{
-			get { return ResourcesMgr.Instance; }
-		}
-
-		private static long Now()
-		{
-			return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-		}
-
-		private static DateTime Day(long time)
-		{
-			return DateTimeOffset.FromUnixTimeMilliseconds(time).LocalDateTime.Date;
-		}
-
-		private static DateTime WeekStart(DateTime day)
-		{
-			return day.AddDays(-(((int)day.DayOfWeek + 6) % 7));
-		}
-
-		private static T Parse<T>(RequestMsg request)
-		{
-			return ProtobufUtility.DeserializeProtobuf<T>(request.msg);
-		}
-
-		private static byte[] Bytes<T>(T msg)
-		{
-			return ProtobufUtility.SerializeProtobuf(msg);
-		}
+		private static ResourcesMgr Res { get { return ResourcesMgr.Instance; } }
+		private static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
+		private static DateTime Day(long time) { return DateTimeOffset.FromUnixTimeMilliseconds(time).LocalDateTime.Date; }
+		private static DateTime WeekStart(DateTime day) { return day.AddDays(-(((int)day.DayOfWeek + 6) % 7)); }
+		private static T Parse<T>(RequestMsg request) { return ProtobufUtility.DeserializeProtobuf<T>(request.msg); }
+		private static byte[] Bytes<T>(T msg) { return ProtobufUtility.SerializeProtobuf(msg); }
 
 		private static ResponseMsg Answer(RequestMsg request, Func<byte[]> command)
 		{
-			ResponseMsg response = new ResponseMsg();
-			response.cmd = request.cmd;
-			response.seq = request.seq;
+			ResponseMsg response = new ResponseMsg { cmd = request.cmd, seq = request.seq };
 			try
 			{
 				response.msg = command();
@@ -100,6 +79,12 @@ namespace GameServer
 			{
 				response.ret = e.Ret;
 			}
+			catch (Exception e)
+			{
+				Console.Error.WriteLine("game server stand-in, " + request.cmd + ": " + e);
+				response.ret = ServerError;
+				response.ret_msg = e.Message;
+			}
 			return response;
 		}
 
@@ -107,7 +92,7 @@ namespace GameServer
 		{
 			lock (this)
 			{
-				return Answer(request, delegate() { return Auth(Parse<RequestAuthCmd>(request)); });
+				return Answer(request, () => Auth(Parse<RequestAuthCmd>(request)));
 			}
 		}
 
@@ -118,10 +103,7 @@ namespace GameServer
 				return Answer(request, delegate()
 				{
 					Account a;
-					if (!tokens.TryGetValue(request.auth ?? string.Empty, out a))
-					{
-						throw new CommandError(LoginAgain);
-					}
+					if (!tokens.TryGetValue(request.auth ?? string.Empty, out a)) throw new CommandError(LoginAgain);
 					Roll(a);
 					switch (request.cmd)
 					{
@@ -136,7 +118,10 @@ namespace GameServer
 						case "ENDGAME": return EndGame(a, Parse<RequestEndGameCmd>(request));
 						case "SENDLIVE": return SendLive(a, Parse<RequestSendLiveCmd>(request));
 						case "SENDADDFRIEND": return SendAddFriend(a, Parse<RequestSendAddFriendCmd>(request));
-						case "QUERYMAIL": return QueryMail(a);
+						case "QUERYMAIL":
+							ResponseQueryMailCmd mails = new ResponseQueryMailCmd();
+							mails.playerMailMsgs.AddRange(MailMsgs(a));
+							return Bytes(mails);
 						case "RECEIVEMAIL":
 							RequestReceiveMailCmd receive = Parse<RequestReceiveMailCmd>(request);
 							return ReceiveMail(a, ChosenMails(a, receive.type, receive.id, receive.all));
@@ -158,19 +143,16 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>
+		/// A push (seq 0) to the account's game-server connection, when it has one.
+		/// </summary>
 		private void Push(Account to, string cmd, byte[] msg)
 		{
 			Connection connection;
-			if (!sessions.TryGetValue(to.Id, out connection))
-			{
-				return;
-			}
-			ResponseMsg push = new ResponseMsg();
-			push.cmd = cmd;
-			push.msg = msg;
+			if (!sessions.TryGetValue(to.Id, out connection)) return;
 			try
 			{
-				connection.Send(push);
+				connection.Send(new ResponseMsg { cmd = cmd, msg = msg });
 			}
 			catch (Exception)
 			{
@@ -183,15 +165,9 @@ namespace GameServer
 		private Account Create(string platformId, bool isDevice)
 		{
 			long now = Now();
-			Account a = new Account();
-			a.Id = (nextId++).ToString();
-			a.PlatformId = platformId;
-			a.IsDevice = isDevice;
+			Account a = new Account { Id = (nextId++).ToString(), PlatformId = platformId, IsDevice = isDevice };
 			a.Name = "玩家" + a.Id;
-			a.RegisterTime = now;
-			a.LiveTime = now;
-			a.ScoreTime = now;
-			a.DailyScoreTime = now;
+			a.RegisterTime = a.LiveTime = a.ScoreTime = a.DailyScoreTime = now;
 			a.Cannons[NewAccount.CannonId] = NewAccount.CannonLevel;
 			for (int i = 0; i < NewAccount.Items.GetLength(0); i++)
 			{
@@ -205,10 +181,7 @@ namespace GameServer
 		private Account Find(string playerId)
 		{
 			Account a;
-			if (playerId == null || !accounts.TryGetValue(playerId, out a))
-			{
-				throw new CommandError(UnknownPlayer);
-			}
+			if (playerId == null || !accounts.TryGetValue(playerId, out a)) throw new CommandError(UnknownPlayer);
 			return a;
 		}
 
@@ -219,18 +192,15 @@ namespace GameServer
 		private void Roll(Account a)
 		{
 			long now = Now();
+			long lives = (now - a.LiveTime) / LiveMillis;
 			if (a.Live >= NewAccount.MaxLives)
 			{
 				a.LiveTime = now;
 			}
-			else
+			else if (lives > 0)
 			{
-				long n = (now - a.LiveTime) / LiveMillis;
-				if (n > 0)
-				{
-					a.Live = (int)Math.Min(NewAccount.MaxLives, a.Live + n);
-					a.LiveTime = a.Live >= NewAccount.MaxLives ? now : a.LiveTime + n * LiveMillis;
-				}
+				a.Live = (int)Math.Min(NewAccount.MaxLives, a.Live + lives);
+				a.LiveTime = a.Live >= NewAccount.MaxLives ? now : a.LiveTime + lives * LiveMillis;
 			}
 			DateTime today = Day(now);
 			if (Day(a.ScoreTime) < WeekStart(today))
@@ -262,8 +232,7 @@ namespace GameServer
 			TaskState state;
 			if (!a.Tasks.TryGetValue(taskId, out state))
 			{
-				state = new TaskState();
-				state.Time = Now();
+				state = new TaskState { Time = Now() };
 				a.Tasks[taskId] = state;
 			}
 			return state;
@@ -278,35 +247,22 @@ namespace GameServer
 			Item item = Res.GetItem(itemId);
 			switch (item.ItemType)
 			{
-				case 1:
-					a.Gold += amount;
-					break;
-				case 2:
-					a.Diamond += amount;
-					break;
-				case 3:
-					a.Live += amount;
-					break;
+				case 1: a.Gold += amount; break;
+				case 2: a.Diamond += amount; break;
+				case 3: a.Live += amount; break;
 				case 4:
 					int have;
 					a.Items.TryGetValue(itemId, out have);
 					a.Items[itemId] = have + amount;
 					break;
 				case 5:
-					ItemGift gift = Res.GetItemGiftByItemId(itemId);
 					for (int i = 0; i < amount; i++)
 					{
-						foreach (KeyValuePair<int, int> kv in gift.ItemIdDic)
-						{
-							Grant(a, kv.Key, kv.Value);
-						}
+						foreach (KeyValuePair<int, int> kv in Res.GetItemGiftByItemId(itemId).ItemIdDic) Grant(a, kv.Key, kv.Value);
 					}
 					break;
 				case 6:
-					if (!a.Cannons.ContainsKey(item.CannonId))
-					{
-						a.Cannons[item.CannonId] = 1;
-					}
+					if (!a.Cannons.ContainsKey(item.CannonId)) a.Cannons[item.CannonId] = 1;
 					break;
 			}
 		}
@@ -317,24 +273,19 @@ namespace GameServer
 		private void Pay(Account a, Goods goods)
 		{
 			int price = (int)goods.Price;
-			switch (goods.PaymentType)
+			if (goods.PaymentType == PaymentType.Gold)
 			{
-				case PaymentType.Gold:
-					if (a.Gold < price)
-					{
-						throw new CommandError(NotEnoughGold);
-					}
-					a.Gold -= price;
-					break;
-				case PaymentType.Diamond:
-					if (a.Diamond < price)
-					{
-						throw new CommandError(NotEnoughDiamond);
-					}
-					a.Diamond -= price;
-					break;
-				default:
-					throw new CommandError(Unpaid);
+				if (a.Gold < price) throw new CommandError(NotEnoughGold);
+				a.Gold -= price;
+			}
+			else if (goods.PaymentType == PaymentType.Diamond)
+			{
+				if (a.Diamond < price) throw new CommandError(NotEnoughDiamond);
+				a.Diamond -= price;
+			}
+			else
+			{
+				throw new CommandError(Unpaid);
 			}
 		}
 
@@ -344,8 +295,7 @@ namespace GameServer
 		/// </summary>
 		private List<Account> Ranking(Account a, Func<Account, int> score, bool onlyScored)
 		{
-			List<Account> list = new List<Account>();
-			list.Add(a);
+			List<Account> list = new List<Account> { a };
 			foreach (string id in a.Friends)
 			{
 				Roll(accounts[id]);
@@ -356,14 +306,7 @@ namespace GameServer
 
 		private void SendMail(Account to, int itemId, int amount, Account from)
 		{
-			Mail mail = new Mail();
-			mail.Id = nextMailId++;
-			mail.Type = FriendMailType;
-			mail.ItemId = itemId;
-			mail.Amount = amount;
-			mail.Time = Now();
-			mail.From = from.Id;
-			mail.Title = from.Name;
+			Mail mail = new Mail { Id = nextMailId++, Type = FriendMailType, ItemId = itemId, Amount = amount, Time = Now(), From = from.Id, Title = from.Name };
 			to.Mails.Add(mail);
 			Push(to, "NEWMAIL", Bytes(MailMsg(mail)));
 		}
@@ -375,25 +318,14 @@ namespace GameServer
 
 		// ---- messages ----
 
+		/// <summary>
+		/// The whole profile for LOGIN; the public part (whole false) for QUERYPLAYER.
+		/// </summary>
 		private PlayerMsg ProfileMsg(Account a, bool whole)
 		{
-			PlayerMsg msg = new PlayerMsg();
-			msg.player_id = a.Id;
-			msg.name = a.Name;
-			msg.level = a.Level;
-			msg.max_score = a.MaxScore;
-			msg.cur_cannonId = a.CurCannonId;
-			foreach (KeyValuePair<int, int> kv in a.Cannons)
-			{
-				PlayerCannonMsg cannon = new PlayerCannonMsg();
-				cannon.cannon_id = kv.Key;
-				cannon.level = kv.Value;
-				msg.playerCannonMsgs.Add(cannon);
-			}
-			if (!whole)
-			{
-				return msg;
-			}
+			PlayerMsg msg = new PlayerMsg { player_id = a.Id, name = a.Name, level = a.Level, max_score = a.MaxScore, cur_cannonId = a.CurCannonId };
+			msg.playerCannonMsgs.AddRange(a.Cannons.Select(kv => new PlayerCannonMsg { cannon_id = kv.Key, level = kv.Value }));
+			if (!whole) return msg;
 			msg.exp = a.Exp;
 			msg.live = a.Live;
 			msg.live_time = a.LiveTime;
@@ -414,57 +346,31 @@ namespace GameServer
 			msg.platform_id = a.PlatformId;
 			msg.max_chapter_id = a.MaxChapterId;
 			msg.max_stage_id = a.MaxStageId;
-			foreach (KeyValuePair<int, int> kv in a.Items)
-			{
-				msg.playerItemMsgs.Add(ItemMsg(kv.Key, kv.Value));
-			}
-			foreach (KeyValuePair<int, TaskState> kv in a.Tasks)
-			{
-				msg.playerTaskMsgs.Add(TaskMsg(kv.Key, kv.Value));
-			}
-			foreach (KeyValuePair<int, int[]> kv in a.Stages)
-			{
-				PlayerStageMsg stage = new PlayerStageMsg();
-				stage.stage_id = kv.Key;
-				stage.chapter_id = kv.Value[0];
-				stage.star = kv.Value[1];
-				msg.playerStageMsgs.Add(stage);
-			}
+			msg.playerItemMsgs.AddRange(a.Items.Select(kv => ItemMsg(kv.Key, kv.Value)));
+			msg.playerTaskMsgs.AddRange(a.Tasks.Select(kv => TaskMsg(kv.Key, kv.Value)));
+			msg.playerStageMsgs.AddRange(a.Stages.Select(kv => new PlayerStageMsg { stage_id = kv.Key, chapter_id = kv.Value[0], star = kv.Value[1] }));
 			msg.playerMailMsgs.AddRange(MailMsgs(a));
 			return msg;
 		}
 
 		private static PlayerItemMsg ItemMsg(int itemId, int amount)
 		{
-			PlayerItemMsg msg = new PlayerItemMsg();
-			msg.item_id = itemId;
-			msg.amount = amount;
-			return msg;
+			return new PlayerItemMsg { item_id = itemId, amount = amount };
 		}
 
 		private static PlayerTaskMsg TaskMsg(int taskId, TaskState state)
 		{
-			PlayerTaskMsg msg = new PlayerTaskMsg();
-			msg.task_id = taskId;
-			msg.progress = state.Progress;
-			msg.is_complete = state.Complete;
-			msg.time = state.Time;
-			return msg;
+			return new PlayerTaskMsg { task_id = taskId, progress = state.Progress, is_complete = state.Complete, time = state.Time };
 		}
 
-		private static PlayerMailMsg MailMsg(Mail mail)
+		private static PlayerMailMsg MailMsg(Mail m)
 		{
-			PlayerMailMsg msg = new PlayerMailMsg();
-			msg.id = mail.Id;
-			msg.item_id = mail.ItemId;
-			msg.amount = mail.Amount;
-			msg.time = mail.Time;
-			msg.type = mail.Type;
-			msg.from_player_id = mail.From;
-			msg.title = mail.Title;
-			return msg;
+			return new PlayerMailMsg { id = m.Id, item_id = m.ItemId, amount = m.Amount, time = m.Time, type = m.Type, from_player_id = m.From, title = m.Title };
 		}
 
+		/// <summary>
+		/// At most 50, newest first.
+		/// </summary>
 		private static List<PlayerMailMsg> MailMsgs(Account a)
 		{
 			return a.Mails.OrderByDescending(m => m.Time).ThenByDescending(m => m.Id).Take(MaxMails).Select(MailMsg).ToList();
@@ -476,18 +382,12 @@ namespace GameServer
 		/// </summary>
 		private PlayerFriendMsg FriendMsg(Account a, Account f)
 		{
-			PlayerFriendMsg msg = new PlayerFriendMsg();
-			msg.player_id = f.Id;
-			msg.name = f.Name;
-			msg.level = f.Level;
-			msg.score = f.Score;
-			msg.score_time = f.ScoreTime;
-			msg.last_week_score = f.LastWeekScore;
-			msg.daily_score = f.DailyScore;
-			msg.daily_score_time = f.DailyScoreTime;
-			msg.last_daily_score = f.LastDailyScore;
-			msg.cannon_id = f.CurCannonId;
-			msg.cannon_level = f.Cannons[f.CurCannonId];
+			PlayerFriendMsg msg = new PlayerFriendMsg
+			{
+				player_id = f.Id, name = f.Name, level = f.Level, score = f.Score, score_time = f.ScoreTime, last_week_score = f.LastWeekScore,
+				daily_score = f.DailyScore, daily_score_time = f.DailyScoreTime, last_daily_score = f.LastDailyScore,
+				cannon_id = f.CurCannonId, cannon_level = f.Cannons[f.CurCannonId], livesend_status = 1
+			};
 			long sent;
 			if (!f.OpenLiveSend)
 			{
@@ -498,11 +398,12 @@ namespace GameServer
 				msg.livesend_status = 2;
 				msg.livesend_time = sent;
 			}
-			else
-			{
-				msg.livesend_status = 1;
-			}
 			return msg;
+		}
+
+		private static PlayerFriendScoreMsg ScoreMsg(Account f, List<Account> ranking)
+		{
+			return new PlayerFriendScoreMsg { player_id = f.Id, name = f.Name, score = f.Score, rank = ranking.IndexOf(f) + 1 };
 		}
 
 		// ---- commands ----
@@ -513,24 +414,17 @@ namespace GameServer
 		/// </summary>
 		private byte[] Auth(RequestAuthCmd cmd)
 		{
-			Account a;
-			if (!byPlatform.TryGetValue(cmd.platform_id, out a))
+			Account a, guest;
+			if (!byPlatform.TryGetValue(cmd.platform_id, out a)) a = Create(cmd.platform_id, cmd.is_device);
+			ResponseAuthCmd res = new ResponseAuthCmd
 			{
-				a = Create(cmd.platform_id, cmd.is_device);
-			}
-			string token = Guid.NewGuid().ToString("N");
-			tokens[token] = a;
-			Account guest;
-			ResponseAuthCmd res = new ResponseAuthCmd();
-			res.auth = token;
-			res.auth_succ = true;
-			res.gameserver_ip = Server.Ip;
-			res.gameserver_port = server.GamePort;
-			res.imgserver_ip = Server.Ip;
-			res.imgserver_port = server.ImgPort;
-			res.payserver_ip = Server.Ip;
-			res.payserver_port = server.PayPort;
-			res.need_sync = !cmd.is_device && !a.LoggedIn && byPlatform.TryGetValue(cmd.device_id, out guest) && guest.IsDevice;
+				auth = Guid.NewGuid().ToString("N"), auth_succ = true,
+				gameserver_ip = Server.Ip, gameserver_port = server.GamePort,
+				imgserver_ip = Server.Ip, imgserver_port = server.ImgPort,
+				payserver_ip = Server.Ip, payserver_port = server.PayPort,
+				need_sync = !cmd.is_device && !a.LoggedIn && byPlatform.TryGetValue(cmd.device_id, out guest) && guest.IsDevice
+			};
+			tokens[res.auth] = a;
 			return Bytes(res);
 		}
 
@@ -548,13 +442,7 @@ namespace GameServer
 				guest.PlatformId = a.PlatformId;
 				guest.IsDevice = false;
 				byPlatform[a.PlatformId] = guest;
-				foreach (string token in tokens.Keys.ToList())
-				{
-					if (tokens[token] == a)
-					{
-						tokens[token] = guest;
-					}
-				}
+				foreach (string token in tokens.Keys.Where(t => tokens[t] == a).ToList()) tokens[token] = guest;
 				a = guest;
 			}
 			a.LoggedIn = true;
@@ -578,17 +466,11 @@ namespace GameServer
 			ResponseQueryRankCmd res = new ResponseQueryRankCmd();
 			if (a.LastWeekScore > 0 && Day(a.WeekRankRewardTime) < WeekStart(today))
 			{
-				foreach (Account f in Ranking(a, x => x.LastWeekScore, true))
-				{
-					res.week_rank_msgs.Add(FriendMsg(a, f));
-				}
+				res.week_rank_msgs.AddRange(Ranking(a, x => x.LastWeekScore, true).Select(f => FriendMsg(a, f)));
 			}
 			if (a.LastDailyScore > 0 && Day(a.DailyRankRewardTime) < today)
 			{
-				foreach (Account f in Ranking(a, x => x.LastDailyScore, true))
-				{
-					res.daily_rank_msgs.Add(FriendMsg(a, f));
-				}
+				res.daily_rank_msgs.AddRange(Ranking(a, x => x.LastDailyScore, true).Select(f => FriendMsg(a, f)));
 			}
 			return Bytes(res);
 		}
@@ -599,43 +481,40 @@ namespace GameServer
 		/// </summary>
 		private byte[] QueryFriends(Account a, RequestQueryFriendsCmd cmd)
 		{
-			List<Account> list = Ranking(a, cmd.type == 1 ? (Func<Account, int>)(x => x.Score) : (x => x.DailyScore), false);
+			List<Account> list = cmd.type == 1 ? Ranking(a, x => x.Score, false) : Ranking(a, x => x.DailyScore, false);
 			int size = cmd.page_size > 0 ? cmd.page_size : 20;
 			ResponseQueryPlayerFriendsCmd res = new ResponseQueryPlayerFriendsCmd();
 			res.total_page = (list.Count + size - 1) / size;
 			res.page_num = cmd.need_my_position ? list.IndexOf(a) / size + 1 : Math.Max(1, Math.Min(cmd.page_num, res.total_page));
-			foreach (Account f in list.Skip((res.page_num - 1) * size).Take(size))
-			{
-				res.player_friend_msgs.Add(FriendMsg(a, f));
-			}
+			res.player_friend_msgs.AddRange(list.Skip((res.page_num - 1) * size).Take(size).Select(f => FriendMsg(a, f)));
 			return Bytes(res);
 		}
 
 		private byte[] QueryPlayer(Account a, RequestQueryPlayerCmd cmd)
 		{
 			Account f = Find(cmd.player_id);
-			ResponseQueryPlayerCmd res = new ResponseQueryPlayerCmd();
-			res.player_msg = ProfileMsg(f, false);
-			res.is_friend = a.Friends.Contains(f.Id);
-			return Bytes(res);
+			return Bytes(new ResponseQueryPlayerCmd { player_msg = ProfileMsg(f, false), is_friend = a.Friends.Contains(f.Id) });
 		}
 
+		/// <summary>
+		/// Goods with item 0 (the random blessing) grant one of the items sold by those goods.
+		/// </summary>
 		private byte[] BuyGoods(Account a, RequestBuyGoodsCmd cmd)
 		{
 			Goods goods = Res.GetGoods(cmd.goods_id);
-			Pay(a, goods);
-			Grant(a, goods.ItemId, goods.Amount);
-			ResponseBuyGoodsCmd res = new ResponseBuyGoodsCmd();
-			res.item_id = goods.ItemId;
-			res.amount = goods.Amount;
-			res.gold = a.Gold;
-			res.diamond = a.Diamond;
-			res.live = a.Live;
-			res.live_time = a.LiveTime;
-			if (a.Items.ContainsKey(goods.ItemId))
+			int itemId = goods.ItemId;
+			if (itemId == 0)
 			{
-				res.playerItem_msg = ItemMsg(goods.ItemId, a.Items[goods.ItemId]);
+				List<Item> choices = Res.ItemList.Where(i => i.GoodsId == goods.Id).ToList();
+				itemId = choices[random.Next(choices.Count)].Id;
 			}
+			Pay(a, goods);
+			Grant(a, itemId, goods.Amount);
+			ResponseBuyGoodsCmd res = new ResponseBuyGoodsCmd
+			{
+				item_id = itemId, amount = goods.Amount, gold = a.Gold, diamond = a.Diamond, live = a.Live, live_time = a.LiveTime
+			};
+			if (a.Items.ContainsKey(itemId)) res.playerItem_msg = ItemMsg(itemId, a.Items[itemId]);
 			return Bytes(res);
 		}
 
@@ -647,13 +526,8 @@ namespace GameServer
 			Goods goods = Res.GoodsList.First(g => g.ItemType == ItemType.Cannon && Res.GetItem(g.ItemId).CannonId == cmd.cannon_id);
 			Pay(a, goods);
 			Grant(a, goods.ItemId, goods.Amount);
-			ResponseBuyCannonCmd res = new ResponseBuyCannonCmd();
-			res.gold = a.Gold;
-			res.diamond = a.Diamond;
-			res.player_cannon_msg = new PlayerCannonMsg();
-			res.player_cannon_msg.cannon_id = cmd.cannon_id;
-			res.player_cannon_msg.level = a.Cannons[cmd.cannon_id];
-			return Bytes(res);
+			PlayerCannonMsg cannon = new PlayerCannonMsg { cannon_id = cmd.cannon_id, level = a.Cannons[cmd.cannon_id] };
+			return Bytes(new ResponseBuyCannonCmd { gold = a.Gold, diamond = a.Diamond, player_cannon_msg = cannon });
 		}
 
 		/// <summary>
@@ -662,75 +536,45 @@ namespace GameServer
 		private byte[] UpgradeCannon(Account a, RequestUpgradeCannonCmd cmd)
 		{
 			int level;
-			if (!a.Cannons.TryGetValue(cmd.cannon_id, out level))
-			{
-				throw new CommandError(NotOwned);
-			}
+			if (!a.Cannons.TryGetValue(cmd.cannon_id, out level)) throw new CommandError(NotOwned);
 			Cannon cannon = Res.GetCannon(cmd.cannon_id);
-			if (level >= cannon.MaxLevel)
-			{
-				throw new CommandError(MaxLevel);
-			}
+			if (level >= cannon.MaxLevel) throw new CommandError(MaxLevel);
 			int price = cannon.GetCannonLevels()[level + 1].Gold;
-			if (a.Gold < price)
-			{
-				throw new CommandError(NotEnoughGold);
-			}
+			if (a.Gold < price) throw new CommandError(NotEnoughGold);
 			a.Gold -= price;
 			a.Cannons[cmd.cannon_id] = level + 1;
-			ResponseUpgradeCannonCmd res = new ResponseUpgradeCannonCmd();
-			res.gold = a.Gold;
-			res.diamond = a.Diamond;
-			res.player_cannon_msg = new PlayerCannonMsg();
-			res.player_cannon_msg.cannon_id = cmd.cannon_id;
-			res.player_cannon_msg.level = level + 1;
-			return Bytes(res);
+			PlayerCannonMsg upgraded = new PlayerCannonMsg { cannon_id = cmd.cannon_id, level = level + 1 };
+			return Bytes(new ResponseUpgradeCannonCmd { gold = a.Gold, diamond = a.Diamond, player_cannon_msg = upgraded });
 		}
 
 		private byte[] StartGame(Account a)
 		{
-			if (a.Live < 1)
-			{
-				throw new CommandError(NoLives);
-			}
+			if (a.Live < 1) throw new CommandError(NoLives);
 			a.Live--;
 			a.GameId = Guid.NewGuid().ToString("N");
-			ResponseStartGameCmd res = new ResponseStartGameCmd();
-			res.game_id = a.GameId;
-			res.live = a.Live;
-			res.live_time = a.LiveTime;
-			return Bytes(res);
+			return Bytes(new ResponseStartGameCmd { game_id = a.GameId, live = a.Live, live_time = a.LiveTime });
 		}
 
 		/// <summary>
 		/// Checks the game id, then records stars and the furthest stage (the next chapter opens
-		/// once its last stage is passed with chapter.xml's stars), the scores, the gold, exp and
-		/// levels (level.xml; each level passed grants its reward, pushed as ADDITEM) and the
-		/// task progress (each changed task pushed as NEWTASK).
+		/// once its last stage is passed and the stars reach chapter.xml's figure), the scores
+		/// (with the friends overtaken this week), the gold, exp (a hundredth of the score) and
+		/// levels (level.xml; each level passed grants its reward, pushed as ADDITEM) and the task
+		/// progress (each changed task pushed as NEWTASK).
 		/// </summary>
 		private byte[] EndGame(Account a, RequestEndGameCmd cmd)
 		{
-			if (a.GameId == null || cmd.verify_str != a.GameId)
-			{
-				throw new CommandError(BadGameId);
-			}
+			if (a.GameId == null || cmd.verify_str != a.GameId) throw new CommandError(BadGameId);
 			a.GameId = null;
 			long now = Now();
 			ResponseEndGameCmd res = new ResponseEndGameCmd();
 			if (cmd.chapter_id > 0 && cmd.star > 0)
 			{
 				int[] stage;
-				if (!a.Stages.TryGetValue(cmd.stage_id, out stage))
-				{
-					stage = new int[] { cmd.chapter_id, 0 };
-					a.Stages[cmd.stage_id] = stage;
-				}
+				if (!a.Stages.TryGetValue(cmd.stage_id, out stage)) a.Stages[cmd.stage_id] = stage = new int[] { cmd.chapter_id, 0 };
 				stage[1] = Math.Max(stage[1], cmd.star);
 				a.MaxStageId = Math.Max(a.MaxStageId, cmd.stage_id);
-				if (a.MaxStageId == a.MaxChapterId * 8 && a.Stages.Values.Sum(s => s[1]) >= Res.GetChapter(a.MaxChapterId).Star)
-				{
-					a.MaxChapterId++;
-				}
+				if (a.MaxStageId == a.MaxChapterId * 8 && a.Stages.Values.Sum(s => s[1]) >= Res.GetChapter(a.MaxChapterId).Star) a.MaxChapterId++;
 				res.stage_id = cmd.stage_id;
 				res.star = stage[1];
 			}
@@ -739,25 +583,14 @@ namespace GameServer
 			res.is_historymaxscore = cmd.score > a.MaxScore;
 			res.is_weekmaxscore = cmd.score > a.Score;
 			res.is_dailymaxscore = cmd.score > a.DailyScore;
-			if (res.is_historymaxscore)
-			{
-				a.MaxScore = cmd.score;
-			}
+			if (res.is_historymaxscore) a.MaxScore = cmd.score;
 			if (res.is_weekmaxscore)
 			{
 				int oldScore = a.Score;
 				a.Score = cmd.score;
 				a.ScoreTime = now;
 				List<Account> ranking = Ranking(a, x => x.Score, false);
-				foreach (Account f in ranking.Where(f => f.Score > oldScore && f.Score < cmd.score))
-				{
-					PlayerFriendScoreMsg over = new PlayerFriendScoreMsg();
-					over.player_id = f.Id;
-					over.name = f.Name;
-					over.score = f.Score;
-					over.rank = ranking.IndexOf(f) + 1;
-					res.player_friend_score_msgs.Add(over);
-				}
+				res.player_friend_score_msgs.AddRange(ranking.Where(f => f.Score > oldScore && f.Score < cmd.score).Select(f => ScoreMsg(f, ranking)));
 			}
 			if (res.is_dailymaxscore)
 			{
@@ -785,28 +618,20 @@ namespace GameServer
 			}
 			res.level = a.Level;
 			res.exp = a.Exp;
-			if (rewards.item_ids.Count > 0)
-			{
-				Push(a, "ADDITEM", Bytes(rewards));
-			}
+			if (rewards.item_ids.Count > 0) Push(a, "ADDITEM", Bytes(rewards));
 
 			for (int i = 0; i < cmd.task_names.Count; i++)
 			{
 				TaskEnum key;
-				if (!Enum.TryParse(cmd.task_names[i], out key))
-				{
-					continue;
-				}
+				if (!Enum.TryParse(cmd.task_names[i], out key)) continue;
 				foreach (Task task in Res.TaskList.Where(t => t.DetailType == (int)key))
 				{
 					TaskState state = State(a, task.Id);
 					int old = state.Progress;
 					state.Progress = task.IsAdd ? old + cmd.task_progresses[i] : Math.Max(old, cmd.task_progresses[i]);
-					if (!state.Complete && state.Progress != old)
-					{
-						state.Time = now;
-						Push(a, "NEWTASK", Bytes(TaskMsg(task.Id, state)));
-					}
+					if (state.Complete || state.Progress == old) continue;
+					state.Time = now;
+					Push(a, "NEWTASK", Bytes(TaskMsg(task.Id, state)));
 				}
 			}
 			return Bytes(res);
@@ -834,19 +659,9 @@ namespace GameServer
 		private byte[] SendAddFriend(Account a, RequestSendAddFriendCmd cmd)
 		{
 			Account f = Find(cmd.to_player_id);
-			if (f == a || a.Friends.Contains(f.Id))
-			{
-				throw new CommandError(AlreadyFriends);
-			}
+			if (f == a || a.Friends.Contains(f.Id)) throw new CommandError(AlreadyFriends);
 			SendMail(f, -1, 1, a);
 			return null;
-		}
-
-		private byte[] QueryMail(Account a)
-		{
-			ResponseQueryMailCmd res = new ResponseQueryMailCmd();
-			res.playerMailMsgs.AddRange(MailMsgs(a));
-			return Bytes(res);
 		}
 
 		private byte[] ReceiveMail(Account a, List<Mail> mails)
@@ -854,23 +669,17 @@ namespace GameServer
 			ResponseReceiveMailCmd res = new ResponseReceiveMailCmd();
 			foreach (Mail mail in mails)
 			{
-				if (mail.ItemId == -1)
-				{
-					Account f;
-					if (accounts.TryGetValue(mail.From, out f))
-					{
-						a.Friends.Add(f.Id);
-						f.Friends.Add(a.Id);
-					}
-				}
-				else
+				Account f;
+				if (mail.ItemId != -1)
 				{
 					Grant(a, mail.ItemId, mail.Amount);
 				}
-				ReceiveMailItem item = new ReceiveMailItem();
-				item.item_id = mail.ItemId;
-				item.amount = mail.Amount;
-				res.receiveMailItems.Add(item);
+				else if (accounts.TryGetValue(mail.From, out f))
+				{
+					a.Friends.Add(f.Id);
+					f.Friends.Add(a.Id);
+				}
+				res.receiveMailItems.Add(new ReceiveMailItem { item_id = mail.ItemId, amount = mail.Amount });
 				a.Mails.Remove(mail);
 			}
 			return Bytes(res);
@@ -889,21 +698,16 @@ namespace GameServer
 			{
 				progress = Res.TaskList.Where(t => t.Type == 1 && t.Activeness > 0 && State(a, t.Id).Progress >= t.Completion).Sum(t => t.Activeness);
 			}
-			if (state.Complete || progress < task.Completion)
-			{
-				throw new CommandError(NotReceivable);
-			}
+			if (state.Complete || progress < task.Completion) throw new CommandError(NotReceivable);
 			state.Complete = true;
 			state.Time = Now();
 			ResponseAddItemCmd res = new ResponseAddItemCmd();
 			foreach (string part in task.Reward.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				string[] pair = part.Split('_');
-				int itemId = int.Parse(pair[0]);
-				int amount = int.Parse(pair[1]);
-				Grant(a, itemId, amount);
-				res.item_ids.Add(itemId);
-				res.amounts.Add(amount);
+				Grant(a, int.Parse(pair[0]), int.Parse(pair[1]));
+				res.item_ids.Add(int.Parse(pair[0]));
+				res.amounts.Add(int.Parse(pair[1]));
 			}
 			return Bytes(res);
 		}
@@ -916,31 +720,18 @@ namespace GameServer
 		{
 			DateTime today = Day(Now());
 			DateTime last = Day(a.DailyRewardTime);
-			if (last == today)
-			{
-				throw new CommandError(NotReceivable);
-			}
-			int day = a.DailyRewardId;
-			if (day == 7 || (today - last).TotalDays > 1)
-			{
-				day = 0;
-			}
+			if (last == today) throw new CommandError(NotReceivable);
+			int day = a.DailyRewardId == 7 || (today - last).TotalDays > 1 ? 0 : a.DailyRewardId;
 			DailyReward reward = Res.DailyRewardList[day];
 			a.DailyRewardId = day + 1;
 			a.DailyRewardTime = Now();
-			ResponseReceiveDailyRewardCmd res = new ResponseReceiveDailyRewardCmd();
 			if (reward.CannonId > 0 && !a.Cannons.ContainsKey(reward.CannonId))
 			{
 				a.Cannons[reward.CannonId] = 1;
-				res.cannon_id = reward.CannonId;
+				return Bytes(new ResponseReceiveDailyRewardCmd { cannon_id = reward.CannonId });
 			}
-			else
-			{
-				Grant(a, reward.ItemId, reward.Amount);
-				res.item_id = reward.ItemId;
-				res.amount = reward.Amount;
-			}
-			return Bytes(res);
+			Grant(a, reward.ItemId, reward.Amount);
+			return Bytes(new ResponseReceiveDailyRewardCmd { item_id = reward.ItemId, amount = reward.Amount });
 		}
 
 		/// <summary>
@@ -950,20 +741,10 @@ namespace GameServer
 		{
 			DateTime today = Day(Now());
 			bool week = type == 1;
-			if (week ? Day(a.WeekRankRewardTime) >= WeekStart(today) : Day(a.DailyRankRewardTime) >= today)
-			{
-				throw new CommandError(NotReceivable);
-			}
-			int rank = Ranking(a, week ? (Func<Account, int>)(x => x.LastWeekScore) : (x => x.LastDailyScore), true).IndexOf(a) + 1;
-			int gold = 0;
-			if (week && rank >= 1 && rank <= WeekRankGold.Length)
-			{
-				gold = WeekRankGold[rank - 1];
-			}
-			else if (!week && rank >= 1)
-			{
-				gold = rank <= DailyRankGold.Length ? DailyRankGold[rank - 1] : rank <= 10 ? 988 : rank <= 20 ? 588 : 0;
-			}
+			if (week ? Day(a.WeekRankRewardTime) >= WeekStart(today) : Day(a.DailyRankRewardTime) >= today) throw new CommandError(NotReceivable);
+			int place = (week ? Ranking(a, x => x.LastWeekScore, true) : Ranking(a, x => x.LastDailyScore, true)).IndexOf(a);
+			int[] table = week ? WeekRankGold : DailyRankGold;
+			int gold = place >= 0 && place < table.Length ? table[place] : 0;
 			a.Gold += gold;
 			if (week)
 			{
@@ -973,9 +754,7 @@ namespace GameServer
 			{
 				a.DailyRankRewardTime = Now();
 			}
-			ResponseReceiveRankRewardCmd res = new ResponseReceiveRankRewardCmd();
-			res.gold = gold;
-			return Bytes(res);
+			return Bytes(new ResponseReceiveRankRewardCmd { gold = gold });
 		}
 
 		private byte[] UseItem(Account a, RequestUseItemCmd cmd)
@@ -983,18 +762,12 @@ namespace GameServer
 			for (int i = 0; i < cmd.item_ids.Count; i++)
 			{
 				int have;
-				if (!a.Items.TryGetValue(cmd.item_ids[i], out have) || have < cmd.amounts[i])
-				{
-					throw new CommandError(NotOwned);
-				}
+				if (!a.Items.TryGetValue(cmd.item_ids[i], out have) || have < cmd.amounts[i]) throw new CommandError(NotOwned);
 			}
 			for (int i = 0; i < cmd.item_ids.Count; i++)
 			{
 				a.Items[cmd.item_ids[i]] -= cmd.amounts[i];
-				if (a.Items[cmd.item_ids[i]] == 0)
-				{
-					a.Items.Remove(cmd.item_ids[i]);
-				}
+				if (a.Items[cmd.item_ids[i]] == 0) a.Items.Remove(cmd.item_ids[i]);
 			}
 			return null;
 		}
@@ -1009,15 +782,7 @@ namespace GameServer
 			int size = cmd.page_size > 0 ? cmd.page_size : 20;
 			ResponseQueryOverScoreCmd res = new ResponseQueryOverScoreCmd();
 			res.total_page = (friends.Count + size - 1) / size;
-			foreach (Account f in friends.Skip((Math.Max(1, cmd.page_num) - 1) * size).Take(size))
-			{
-				PlayerFriendScoreMsg msg = new PlayerFriendScoreMsg();
-				msg.player_id = f.Id;
-				msg.name = f.Name;
-				msg.score = f.Score;
-				msg.rank = ranking.IndexOf(f) + 1;
-				res.over_scores.Add(msg);
-			}
+			res.over_scores.AddRange(friends.Skip((Math.Max(1, cmd.page_num) - 1) * size).Take(size).Select(f => ScoreMsg(f, ranking)));
 			return Bytes(res);
 		}
 	}

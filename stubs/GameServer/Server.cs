@@ -19,6 +19,11 @@ namespace GameServer
 	{
 		public const string Ip = "127.0.0.1";
 
+		/// <summary>
+		/// The versions the server publishes, "program|resource", which CompareVersion checks.
+		/// </summary>
+		public const string Version = "1.0.0|1.0.0";
+
 		public int LoginPort { get; private set; }
 		public int GamePort { get; private set; }
 		public int ImgPort { get; private set; }
@@ -138,6 +143,7 @@ namespace GameServer
 
 		/// <summary>
 		/// GET /project-imgserver/img?ids=... gives {} (no picture: the default head is shown);
+		/// GET /project-imgserver/version gives the published versions;
 		/// GET /project-queryserver/query?... gives {"url_params":"..."}.
 		/// </summary>
 		private void ServeHttp(TcpClient client)
@@ -164,6 +170,10 @@ namespace GameServer
 			if (path == "/project-imgserver/img")
 			{
 				body = "{}";
+			}
+			else if (path == "/project-imgserver/version")
+			{
+				body = Version;
 			}
 			else if (path == "/project-queryserver/query")
 			{

@@ -20,6 +20,10 @@ namespace Game.Tests
 			string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
 			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "test-device");
+			GameServer.Server server = GameServer.Server.Start(0, 0, 0, 0);
+			// The game reads a settings file in its storage before the shipped one.
+			File.WriteAllText(Path.Combine(Application.persistentDataPath, "settings.xml"), "<settings server-ip=\"127.0.0.1\" login-port=\""
+				+ server.LoginPort + "\" game-port=\"" + server.GamePort + "\" img-port=\"" + server.ImgPort + "\" pay-port=\"" + server.PayPort + "\"/>");
 		}
 
 		public static void Boot()
@@ -30,12 +34,22 @@ namespace Game.Tests
 
 		public static string Scene { get { return Application.loadedLevelName; } }
 
-		public static void Run(float seconds) { Host.Game.RunUntil(() => false, seconds); }
+		// Exactly this much game time.
+		public static void Run(float seconds)
+		{
+			for (int i = 0; i < seconds / Host.Game.FrameTime; i++)
+			{
+				Host.Game.Frame();
+				System.Threading.Thread.Sleep(1);
+			}
+		}
 
 		public static void Until(Func<bool> condition, float seconds, string what)
 		{
 			Assert.True(Host.Game.RunUntil(condition, seconds), "timed out waiting for " + what);
 		}
+
+		public static T Script<T>() where T : Component { return (T)Host.Commands.Script(typeof(T).Name); }
 
 		public static void Do(string line)
 		{
