@@ -8,7 +8,9 @@ namespace Host
 {
 	public static class Scenes
 	{
-		// A row is "path: Script Script"; a leading '-' saves the object inactive, as a scene file can.
+		// A row is "path: Script Script"; a leading '-' saves the object inactive, as a scene file can;
+		// "path.field = a, b{1..3}" fills an array field with the objects at those paths; "path.field =
+		// value" sets a field or property (an object by path, an enum name, a number, "x y z").
 		static readonly Dictionary<string, string[]> table = new Dictionary<string, string[]>
 		{
 			{ "LogoScene", new[] {
@@ -24,25 +26,156 @@ namespace Host
 				"UIRoot/Camera/Panel/DeviceButton: DeviceLoginButton",
 				"UIRoot/Camera/Panel/enterButton: EnterButton",
 				"TencentAndroidReceiver: TencentAndroidReceiver" } },
+			{ "loading", new[] { "UIRoot/Camera/Panel: Loading" } },
+			{ "MainScene", new[] {
+				"UIRoot/Camera/Panel: MainSceneScript",
+				// stage map, prepare panel, lives, endless, shop, cannons, role
+				"UIRoot/Camera/Panel/preparedModuleScript/liveInfos/liveMgr/live{1..5}: UISprite",
+				// friends, profiles, mail, rewards, notices, tutorial, settings, share
+				} },
+			{ "level", new[] {
+				"Level/GameStateController: GameStateController",
+				"Level/BossMgr: BossMgr",
+				"UIRoot/Camera/InGameUI: InGameUI",
+				"UIRoot/Camera/InGameUI.missionShowers = UIRoot/Camera/InGameUI/mission{1..3}",
+				"UIRoot/Camera/InGameUI/skillShower: SkillShower",
+				"UIRoot/Camera/InGameUI/skillShower.stars = UIRoot/Camera/InGameUI/skillShower/star{1..3}",
+				"UIRoot/Camera/InGameUI/ballShower: BallShower",
+				"UIRoot/Camera/InGameUI/ballShower.balls = UIRoot/Camera/InGameUI/ballShower/ball{1..5}",
+				"UIRoot/Camera/InGameUI/lostPanel/starUI: StarShower",
+				"UIRoot/Camera/InGameUI/lostPanel/starUI.stars = UIRoot/Camera/InGameUI/lostPanel/starUI/star{1..3}",
+				"UIRoot/Camera/ProgStarShower: ProgStarShower",
+				"UIRoot/Camera/ProgStarShower.stars = UIRoot/Camera/ProgStarShower/star{1..3}",
+				"UIRoot/Camera/SpecialReminder: SpecialReminder",
+				"UIRoot/Camera/GameOverReminder: GameOverReminder",
+				"UIRoot/Camera/BossReminder: BossReminder",
+				"LevelConfig: LevelConfig",
+				"Level/MonsterCreator: MonsterCreator",
+				"Level/MonsterListMgr: MonsterListMgr",
+				"Level/ShootPoint: ShootPoint",
+				"Level/ScoreMgr: ScoreMgr",
+				"Level/ScoreMgr.scorePrefab = Prefabs/ScoreShower",
+				"Level/VictoryController: VictoryController",
+				"Level/TowerMgr: TowerMgr",
+				"Level/WallMgr: WallMgr",
+				"Level/ExplosionMgr: ExplosionMgr",
+				"Level/ExplosionMgr.timeAddPar = Prefabs/TimeAddBonus",
+				"Level/ExplosionMgr.comboPar = Level/ExplosionMgr/combo{1..6}",
+				"Level/ExplosionMgr.pingJiaPar = Level/ExplosionMgr/pingJia{1..5}",
+				"Level/SkillBonusMgr: SkillBonusMgr",
+				"Level/TalkingController: TalkingController",
+				"path1: iTweenPath",
+				"path1.pathName = path1",
+				"path1.nodes = 500 0 0, 267.1 303.1 0, -123.1 328.8 0, -381.1 52.8 0, -156.4 -240.3 0, 212.8 -156.1 0",
+				// Prefabs the level's fields and Resources.Load("Prefabs/...") name, kept as inactive templates.
+				"Prefabs/Monster: Monster",
+				"Prefabs/Monster/colorBall: ColorChangeBall",
+				"Prefabs/Monster/colorBall.pars = Prefabs/Monster/colorBall/par{1..6}",
+				"Prefabs/ScoreShower: ScoreShower",
+				"Prefabs/TimeAddBonus: TimeAddBonus",
+				"Prefabs/FireBullet: FireBullet",
+				"Prefabs/SkillBonus: SkillBonus",
+				"Prefabs/FlyMonster: FlyMonster",
+				"Prefabs/CounterMissile: CounterMissile",
+				"Prefabs/ChangeBullet: ChangeBullet",
+				"Prefabs/BullBullet: BullBullet",
+				"Prefabs/InGameBoss: NormalBoss",
+				"Prefabs/BullBoss: BullBoss",
+				"Prefabs/TweenBoss: TweenBoss",
+				"Prefabs/InGameBoss.healthSprs = Prefabs/InGameBoss/health{1..5}",
+				"Prefabs/BullBoss.healthSprs = Prefabs/BullBoss/health{1..5}",
+				"Prefabs/TweenBoss.healthSprs = Prefabs/TweenBoss/health{1..5}",
+				"-Prefabs: " } },
 		};
 
 		public static void Build(string name)
 		{
 			string[] rows;
-			if (!table.TryGetValue(name, out rows))
+			int level;
+			bool isLevel = int.TryParse(name, out level);
+			if (!table.TryGetValue(name, out rows) && !isLevel)
 			{
 				Debug.Log("[host] no scene " + name);
 				return;
 			}
+			// Every level scene ("1".."56", "-1" endless, "-2" tutorial) is the "level" entry plus its own rows.
+			if (isLevel) Rows(table["level"]);
+			if (rows != null) Rows(rows);
+		}
+
+		static void Rows(string[] rows)
+		{
 			foreach (string row in rows)
 			{
+				if (row.Contains("=")) { Fill(row); continue; }
 				string[] parts = row.Split(':');
-				string path = parts[0].Trim();
-				GameObject go = Path(path.TrimStart('-'));
-				foreach (string typeName in parts[1].Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
-					go.AddComponent(Type(typeName));
-				if (path.StartsWith("-")) go.SetActive(false);
+				foreach (string path in Expand(parts[0].Trim()))
+				{
+					GameObject go = Path(path.TrimStart('-'));
+					foreach (string typeName in parts[1].Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+						go.AddComponent(Type(typeName));
+					if (path.StartsWith("-")) go.SetActive(false);
+				}
 			}
+		}
+
+		// "path.field = a, b{1..3}": an array or list field holding the objects (or their components of
+		// the element type) at those paths, made when missing, or the values; or one value.
+		static void Fill(string row)
+		{
+			string[] sides = row.Split('=');
+			string target = sides[0].Trim();
+			int dot = target.LastIndexOf('.');
+			GameObject owner = Path(target.Substring(0, dot));
+			string field = target.Substring(dot + 1);
+			foreach (Component c in owner.components.ToArray())
+			{
+				System.Reflection.FieldInfo f = c.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+				System.Reflection.PropertyInfo p = f == null ? c.GetType().GetProperty(field) : null;
+				if (f == null && p == null) continue;
+				Type type = f != null ? f.FieldType : p.PropertyType;
+				List<string> paths = new List<string>();
+				foreach (string item in sides[1].Split(',')) paths.AddRange(Expand(item.Trim()));
+				object value;
+				if (type.IsArray || type.IsGenericType)
+				{
+					Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+					System.Collections.IList values = type.IsArray ? Array.CreateInstance(element, paths.Count) : (System.Collections.IList)Activator.CreateInstance(type);
+					for (int i = 0; i < paths.Count; i++)
+						if (type.IsArray) values[i] = Value(element, paths[i]); else values.Add(Value(element, paths[i]));
+					value = values;
+				}
+				else value = Value(type, paths[0]);
+				if (f != null) f.SetValue(c, value); else p.SetValue(c, value);
+				return;
+			}
+			throw new ArgumentException("no field " + target);
+		}
+
+		// One value of a row: the object at a path (or its component of the type), an enum name, "x y z",
+		// a number or a word.
+		static object Value(Type type, string s)
+		{
+			if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+			{
+				GameObject go = Path(s);
+				return type == typeof(GameObject) ? (object)go : (go.GetComponent(type) ?? go.AddComponent(type));
+			}
+			if (type.IsEnum) return Enum.Parse(type, s);
+			if (type != typeof(Vector3)) return Convert.ChangeType(s, type, System.Globalization.CultureInfo.InvariantCulture);
+			string[] v = s.Split(' ');
+			return new Vector3(float.Parse(v[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(v[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(v[2], System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		// "a{1..3}" stands for a1, a2, a3.
+		static List<string> Expand(string p)
+		{
+			List<string> paths = new List<string>();
+			int open = p.IndexOf('{');
+			if (open < 0) { paths.Add(p); return paths; }
+			string[] range = p.Substring(open + 1, p.IndexOf('}') - open - 1).Split("..");
+			for (int i = int.Parse(range[0]); i <= int.Parse(range[1]); i++) paths.Add(p.Substring(0, open) + i + p.Substring(p.IndexOf('}') + 1));
+			return paths;
 		}
 
 		static GameObject Path(string path)

@@ -34,6 +34,23 @@ namespace Game.Tests
 
 		public static string Scene { get { return Application.loadedLevelName; } }
 
+		// A guest logged in (once per session) and the main menu open.
+		public static void InMainScene()
+		{
+			if (Scene == "MainScene" && Player.Instance.Init) return;
+			Boot();
+			Until(() => Scene == "LoginScene", 2, "LoginScene");
+			if (!Player.Instance.Init)
+			{
+				Do("click DeviceButton");
+				Do("call Dialog OK");
+				Until(() => Player.Instance.Init && RankInfoMgr.playerFriendsInfo != null, 10, "log-in");
+			}
+			Do("click enterButton");
+			Until(() => Scene == "MainScene", 5, "MainScene");
+			Run(0.5f);
+		}
+
 		// Exactly this much game time.
 		public static void Run(float seconds)
 		{

@@ -42,8 +42,7 @@ namespace UnityEngine
 
 		internal static List<GameObject> Live()
 		{
-			objects.RemoveAll(o => o.destroyed);
-			return new List<GameObject>(objects);
+			return objects.FindAll(o => !o.destroyed);
 		}
 
 		// Runs a on the main thread at the start of the next frame; callable from any thread.
@@ -145,10 +144,12 @@ namespace UnityEngine
 			}
 			frameCount++;
 			time += FrameTime * Time.timeScale;
+			objects.RemoveAll(o => o.destroyed);
 
 			List<MonoBehaviour> behaviours = ActiveBehaviours();
-			foreach (MonoBehaviour mb in behaviours)
-				if (!mb.started && Runs(mb)) { mb.started = true; Send(mb, "Start"); }
+			// Objects made later (a scene's children) start first, as a loaded scene does.
+			for (int i = behaviours.Count - 1; i >= 0; i--)
+				if (!behaviours[i].started && Runs(behaviours[i])) { behaviours[i].started = true; Send(behaviours[i], "Start"); }
 			foreach (MonoBehaviour mb in behaviours)
 				if (mb.started && Runs(mb)) Send(mb, "Update");
 			RunInvokes();

@@ -153,8 +153,9 @@ namespace UnityEngine
 
 		public static Object Load(string path) { return Load(path, null); }
 
-		// Text files come back as TextAssets; a path whose last part names a game script type comes
-		// back as a prefab carrying it; anything else is a blank placeholder of the asked type, or of
+		// Text files come back as TextAssets; a path naming an inactive object of the scene (the host's
+		// template of a prefab) comes back as that object; a path whose last part names a game script
+		// type comes back as a prefab carrying it; anything else is a blank placeholder of the asked type, or of
 		// the kind its folder holds.
 		public static Object Load(string path, Type type)
 		{
@@ -179,6 +180,8 @@ namespace UnityEngine
 					return new TextAsset(File.ReadAllBytes(file)) { name = name };
 			}
 			if (type == typeof(TextAsset)) return null;
+			foreach (GameObject go in Engine.Live())
+				if (type == null && !go.activeInHierarchy && go.transform.Path == path) return go;   // a prefab the scene holds
 			Type script = type != null && typeof(Component).IsAssignableFrom(type) ? type : ScriptType(name);
 			if (script != null)
 			{
