@@ -85,12 +85,20 @@ namespace Host
 			throw new ArgumentException("no method " + w[1] + "." + w[2] + " with " + (w.Length - 3) + " arguments");
 		}
 
+		// FingerGestures hands its event to the handlers that take it (a parameterless OnFingerUp is a
+		// Messenger callback), on the objects its detectors target where the scene names them.
 		static void Broadcast(string message, object arg)
 		{
+			string targets;
+			Scenes.Fingers.TryGetValue(Application.loadedLevelName, out targets);
 			foreach (GameObject go in Engine.Live())
 				if (go.activeInHierarchy && !go.inactiveAsset)
 					foreach (Component c in go.components.ToArray())
-						if (c is MonoBehaviour && Engine.Method(c.GetType(), message) != null && go.activeInHierarchy) Engine.Send(c, message, arg);
+					{
+						MethodInfo m = c is MonoBehaviour ? Engine.Method(c.GetType(), message) : null;
+						if (m != null && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(arg)
+							&& (targets == null || Array.IndexOf(targets.Split(' '), c.GetType().Name) >= 0) && go.activeInHierarchy) Engine.Send(c, message, arg);
+					}
 		}
 
 		static FingerEvent Finger(string[] w, string line)

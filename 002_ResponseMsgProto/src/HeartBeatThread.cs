@@ -18,6 +18,7 @@ public class HeartBeatThread {
 	 * 启动心跳线程
 	 */
 	public void Start(){
+		isStop = false;
 		thread = new Thread(delegate() {
             Player player = Player.Instance;
             DateTime startTime = DateTime.Now;
@@ -110,7 +111,6 @@ public class HeartBeatThread {
 	 */
 	public void Stop(){
 		if (thread.IsAlive) {
-			thread.Abort();
 			isStop = true;
 		}
 	}

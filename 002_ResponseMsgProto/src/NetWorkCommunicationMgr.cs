@@ -156,5 +156,7 @@ public class NetworkCommunicationMgr
 			foreach (KeyValuePair<SERVER, NetworkCommunication> current in this.dict) {
 				current.Value.CloseConnectAndThread ();
 			}
+			lock (receiveDataDic) receiveDataDic.Clear ();
+			lock (serverPushDatadic) serverPushDatadic.Clear ();
 		}
 	}

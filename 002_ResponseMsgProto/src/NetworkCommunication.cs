@@ -45,7 +45,7 @@ public class NetworkCommunication {
 	public void NewThread () {
 		if (thread != null && thread.IsAlive) {
             StopThread();
-			thread.Abort();
+			thread.Join();
 		}
 
         this.stopThread = false;
@@ -212,6 +212,7 @@ public class NetworkCommunication {
 				}
 			} else {
 				Debug.Log(ip + ":" + port + " Close connection");
+				CloseConnectAndThread();
 			}
 		} catch (Exception e) {
 			Debug.Log("ReceiveCallback has exception: " + e.Message + ", " + e.StackTrace);

@@ -105,6 +105,7 @@ namespace GameServer
 					Account a;
 					if (!tokens.TryGetValue(request.auth ?? string.Empty, out a)) throw new CommandError(LoginAgain);
 					Roll(a);
+					sessions[a.Id] = connection;
 					switch (request.cmd)
 					{
 						case "LOGIN": return Login(connection, a, Parse<RequestLoginCmd>(request));

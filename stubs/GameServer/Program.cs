@@ -15,6 +15,19 @@ namespace GameServer
 				int.Parse(settings.GetAttribute("img-port")), int.Parse(settings.GetAttribute("pay-port")));
 			Console.WriteLine("game server stand-in on " + Server.Ip + ": login " + server.LoginPort + ", game " + server.GamePort
 				+ ", img " + server.ImgPort + ", pay " + server.PayPort);
+			// "stop" and "start" on standard input take the server off line and back, accounts kept.
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				if (line.Trim() == "stop")
+				{
+					server.Stop();
+				}
+				else if (line.Trim() == "start")
+				{
+					server.Restart();
+				}
+			}
 			Thread.Sleep(Timeout.Infinite);
 		}
 	}

@@ -65,6 +65,19 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>
+		/// Listens again on the same ports after Stop, with the same accounts: the server back on line.
+		/// </summary>
+		public void Restart()
+		{
+			stopped = false;
+			listeners.Clear();
+			Listen(LoginPort, ServeLogin);
+			Listen(GamePort, ServeGame);
+			Listen(ImgPort, ServeHttp);
+			Listen(PayPort, ServeHttp);
+		}
+
 		private int Listen(int port, Action<TcpClient> serve)
 		{
 			TcpListener listener = new TcpListener(IPAddress.Loopback, port);

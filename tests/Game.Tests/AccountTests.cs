@@ -1,23 +1,114 @@
+using System;
+using System.IO;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
+	// Jobs J1–J9: log-in, enter, change of user, lost connection, pushes, quit.
 	public class AccountTests
 	{
+		static void LoggedIn()
+		{
+			Session.Until(() => Session.Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
+		}
+
 		// J2: guest log-in through LoginServer's chain (AUTH, LOGIN, QUERYRANK, QUERYFRIENDS).
 		[Fact]
 		public void GuestLogInLoadsTheServersProfile()
 		{
-			Session.Boot();
-			Session.Until(() => Session.Scene == "LoginScene", 1, "LoginScene");
+			Session.SignedOut("guest-a");
 			Session.Do("click DeviceButton");
 			Session.Do("call Dialog OK");
-			Session.Until(() => Player.Instance.Init && RankInfoMgr.playerFriendsInfo != null, 10, "log-in");
+			LoggedIn();
 			Assert.Equal(1000, Player.Instance.Gold);
 			Assert.Equal(20, Player.Instance.Diamond);
 			Assert.Contains(Player.Instance.PlayerCannonList, c => c.CannonId == 1);
 			Assert.NotNull(ScoreRankInfoMgr.playerRankInfos);
 			Assert.True(Session.Script<EnterButton>().gameObject.activeSelf);
+		}
+
+		// J3: the QQ sign-in answers LoginMessage, which runs the same chain; a cancel restores the button.
+		[Fact]
+		public void QQLogInAndCancel()
+		{
+			Session.SignedOut("qq-b");
+			Environment.SetEnvironmentVariable("GAME_QQ_SIGNIN", "cancel");
+			try
+			{
+				Session.Do("call QQLoginButton OnClicked");
+				Session.Run(1);
+			}
+			finally { Environment.SetEnvironmentVariable("GAME_QQ_SIGNIN", null); }
+			Assert.False(Player.Instance.Init);
+			Assert.True(Session.Script<LoginServer>().QQButton.gameObject.activeSelf);
+
+			Session.Do("call QQLoginButton OnClicked");
+			LoggedIn();
+			Assert.Equal("qq-qq-b", Player.Instance.PlatformId);
+			Assert.Equal("qq-qq-b", PlayerPrefs.GetString("openid"));
+		}
+
+		// J4: a QQ log-in on a device that played as guest asks to merge; OK logs in to the guest's data.
+		[Fact]
+		public void QQLogInOnAGuestsDeviceMergesOnOk()
+		{
+			Session.SignedOut("merge-c");
+			Session.Do("click DeviceButton");
+			Session.Do("call Dialog OK");
+			LoggedIn();
+			string guestId = Player.Instance.Id;
+
+			Session.SignedOut("merge-c");
+			Session.Do("call QQLoginButton OnClicked");
+			Session.Until(() => Session.Script<LoginServer>().loginTipDialog.gameObject.activeSelf, 5, "merge question");
+			Session.Do("call Dialog OK");
+			LoggedIn();
+			Assert.Equal(guestId, Player.Instance.Id);
+		}
+
+		// J5 and J6: enter the main menu, then change user back to the log-in screen and log in again.
+		[Fact]
+		public void EnterThenChangeUser()
+		{
+			Session.SignedOut("enter-d");
+			Session.Do("click DeviceButton");
+			Session.Do("call Dialog OK");
+			LoggedIn();
+			Session.Do("click enterButton");
+			Session.Until(() => Session.Scene == "MainScene", 5, "MainScene");
+			Session.Run(0.1f);
+			Assert.NotNull(SoundMgr.Instance.transform.Find("Audio:m4"));
+
+			Session.Do("call MainSceneScript OpenSettingModule");
+			Session.Do("call SettingButtonControll ChangeUser");
+			Session.Until(() => Session.Scene == "LoginScene", 5, "LoginScene");
+			Assert.False(Player.Instance.Init);
+			Assert.False(PlayerPrefs.HasKey("access_token"));
+			Assert.False(NetworkCommunicationMgr.INSTANCE.GetNetworkCommunication(Vallatix.Definition.SERVER.GameServer).IsConnect());
+
+			Session.Do("click DeviceButton");
+			Session.Do("call Dialog OK");
+			LoggedIn();
+		}
+
+		// J9: Escape and "more games" reach the platform.
+		[Fact]
+		public void EscapeQuitsAndMoreGamesOpensTheStore()
+		{
+			Session.SignedOut("quit-e");
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			try
+			{
+				Session.Do("key Escape");
+				Session.Do("call LoginServer MoreGame");
+				Session.Run(0.1f);
+			}
+			finally { Console.SetOut(console); }
+			Assert.Contains("currentActivity.quit()", log.ToString());
+			Assert.Contains("open url http://www.play.cn", log.ToString());
 		}
 	}
 }

@@ -12,15 +12,17 @@ namespace Game.Tests
 	public static class Session
 	{
 		static bool ready;
+		public static GameServer.Server Server;
 
 		public static void Prepare()
 		{
 			if (ready) return;
 			ready = true;
+			if (Environment.GetEnvironmentVariable("TEST_LOG") != null) { StreamWriter w = new StreamWriter(Environment.GetEnvironmentVariable("TEST_LOG")) { AutoFlush = true }; Console.SetOut(TextWriter.Synchronized(w)); }
 			string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
 			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "test-device");
-			GameServer.Server server = GameServer.Server.Start(0, 0, 0, 0);
+			GameServer.Server server = Server = GameServer.Server.Start(0, 0, 0, 0);
 			// The game reads a settings file in its storage before the shipped one.
 			File.WriteAllText(Path.Combine(Application.persistentDataPath, "settings.xml"), "<settings server-ip=\"127.0.0.1\" login-port=\""
 				+ server.LoginPort + "\" game-port=\"" + server.GamePort + "\" img-port=\"" + server.ImgPort + "\" pay-port=\"" + server.PayPort + "\"/>");
@@ -34,6 +36,27 @@ namespace Game.Tests
 
 		public static string Scene { get { return Application.loadedLevelName; } }
 
+		// The log-in screen of a device, nobody logged in: the game's own change of user when
+		// somebody is.
+		public static void SignedOut(string device)
+		{
+			Prepare();
+			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", device);
+			if (Player.Instance.Init && Scene != "LogoScene")
+			{
+				GameObject settings = new GameObject("settings");
+				settings.SetActive(false);
+				settings.AddComponent<SettingButtonControll>().ChangeUser();
+				Until(() => Scene == "LoginScene", 5, "LoginScene");
+			}
+			else
+			{
+				Boot();
+				Until(() => Scene == "LoginScene", 2, "LoginScene");
+			}
+			Run(0.1f);
+		}
+
 		// A guest logged in (once per session) and the main menu open.
 		public static void InMainScene()
 		{
@@ -44,7 +67,7 @@ namespace Game.Tests
 			{
 				Do("click DeviceButton");
 				Do("call Dialog OK");
-				Until(() => Player.Instance.Init && RankInfoMgr.playerFriendsInfo != null, 10, "log-in");
+				Until(() => Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
 			}
 			Do("click enterButton");
 			Until(() => Scene == "MainScene", 5, "MainScene");

@@ -20,6 +20,12 @@ namespace UnityEngine
 			switch (methodName)
 			{
 				case "login":
+					// GAME_QQ_SIGNIN=cancel: the player cancels the QQ sign-in.
+					if (Environment.GetEnvironmentVariable("GAME_QQ_SIGNIN") == "cancel")
+					{
+						Engine.SendToType("TencentAndroidReceiver", "CancelMessage", "cancel");
+						break;
+					}
 					string id = SystemInfo.deviceUniqueIdentifier;
 					Dictionary<string, string> answer = new Dictionary<string, string>
 					{

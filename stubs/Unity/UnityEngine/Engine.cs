@@ -28,6 +28,17 @@ namespace UnityEngine
 		static string pendingScene;
 		static AsyncOperation pendingOperation;
 
+		// As in Unity's player, an exception that ends a script's own thread is logged and the game
+		// goes on.
+		static Engine()
+		{
+			System.Runtime.ExceptionServices.ExceptionHandling.SetUnhandledExceptionHandler(delegate (Exception e)
+			{
+				Debug.LogError(e.GetType().Name + ": " + e.Message + " in thread " + System.Threading.Thread.CurrentThread.Name);
+				return true;
+			});
+		}
+
 		class Invocation { public MonoBehaviour owner; public string method; public float at; public float repeat; }
 		class Routine
 		{
