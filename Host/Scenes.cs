@@ -215,7 +215,15 @@ namespace Host
 		{
 			foreach (string row in rows)
 			{
-				if (row.Contains("=")) { Fill(row); continue; }
+				if (row.Contains("="))
+				{
+					// "a{1..3}.field = a{1..3}/b": one row per number.
+					string left = row.Substring(0, row.IndexOf('='));
+					if (!left.Contains("{")) { Fill(row); continue; }
+					string token = left.Substring(left.IndexOf('{'), left.IndexOf('}') - left.IndexOf('{') + 1);
+					foreach (string n in Expand(token)) Fill(row.Replace(token, n));
+					continue;
+				}
 				string[] parts = row.Split(':');
 				foreach (string path in Expand(parts[0].Trim()))
 				{

@@ -92,6 +92,26 @@ namespace Game.Tests
 			LoggedIn();
 		}
 
+		// J8: pushes reach Player through the heartbeat thread: a friend's request (NEWMAIL) and the
+		// task progress of a finished game (NEWTASK).
+		[Fact]
+		public void PushesReachThePlayer()
+		{
+			Session.InMainScene();
+			Player player = Player.Instance;
+			using (OtherPlayer other = new OtherPlayer("pusher-f"))
+			{
+				other.Send("SENDADDFRIEND", new RequestMsgProto.RequestSendAddFriendCmd { to_player_id = player.Id });
+				Session.Until(() => player.playerMailList.Exists(m => m.FromPlayerId == other.Id), 5, "NEWMAIL");
+			}
+			Assert.Equal(player.playerMailList.Count, player.mailCount);
+
+			ResponseMsgProto.ResponseStartGameCmd game = (ResponseMsgProto.ResponseStartGameCmd)player.GetPlayerDao().StartGame(player, 1, 1);
+			player.GetPlayerDao().EndGame(player, game.game_id, 1, 1, 1, 1000, 0, 1, new System.Collections.Generic.Dictionary<Skill, int>(),
+				new System.Collections.Generic.Dictionary<string, int> { { TaskEnum.combo_num.ToString(), 4 } });
+			Session.Until(() => player.playerTaskDict.ContainsKey(1) && player.playerTaskDict[1].Progress >= 4, 5, "NEWTASK");
+		}
+
 		// J9: Escape and "more games" reach the platform.
 		[Fact]
 		public void EscapeQuitsAndMoreGamesOpensTheStore()

@@ -63,6 +63,7 @@ namespace Game.Tests
 			if (Scene == "MainScene" && Player.Instance.Init) return;
 			Boot();
 			Until(() => Scene == "LoginScene", 2, "LoginScene");
+			Run(0.1f);
 			if (!Player.Instance.Init)
 			{
 				Do("click DeviceButton");
