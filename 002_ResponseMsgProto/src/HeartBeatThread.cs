@@ -112,6 +112,8 @@ public class HeartBeatThread {
 	public void Stop(){
 		if (thread.IsAlive) {
 			isStop = true;
+			thread.Interrupt();
+			thread.Join();
 		}
 	}
 }

@@ -92,6 +92,33 @@ namespace Game.Tests
 			LoggedIn();
 		}
 
+		// J7: a request whose connection is lost shows the retry dialog; OK reconnects and redoes it,
+		// Cancel goes back to the log-in screen.
+		[Fact]
+		public void LostConnectionRetriesOnOkAndLogsOutOnCancel()
+		{
+			Session.InMainScene();
+			using (OtherPlayer other = new OtherPlayer("lost-g"))
+			{
+				Dialog dialog = Session.Script<MainSceneScript>().dialog;
+				Session.Server.Stop();
+				Session.Do("call MainSceneScript OpenRoleInfo " + other.Id);
+				Session.Until(() => dialog.gameObject.activeSelf, 5, "retry dialog");
+				Assert.Equal(ResourcesMgr.Instance.GetErrorMsg(-100, string.Empty), dialog.label.text);
+				Session.Server.Restart();
+				Session.Do("call Dialog OK");
+				Session.Until(() => Session.Script<RoleInfo>().PlayerInfo != null && Session.Script<RoleInfo>().PlayerInfo.PlayerId == other.Id, 5, "the request again");
+
+				Session.Server.Stop();
+				Session.Do("call MainSceneScript OpenRoleInfo " + other.Id);
+				Session.Until(() => dialog.gameObject.activeSelf, 5, "retry dialog");
+				Session.Server.Restart();
+				Session.Do("call Dialog Cancel");
+				Session.Until(() => Session.Scene == "LoginScene", 5, "log-in screen");
+				Assert.False(Player.Instance.Init);
+			}
+		}
+
 		// J8: pushes reach Player through the heartbeat thread: a friend's request (NEWMAIL) and the
 		// task progress of a finished game (NEWTASK).
 		[Fact]
@@ -102,9 +129,8 @@ namespace Game.Tests
 			using (OtherPlayer other = new OtherPlayer("pusher-f"))
 			{
 				other.Send("SENDADDFRIEND", new RequestMsgProto.RequestSendAddFriendCmd { to_player_id = player.Id });
-				Session.Until(() => player.playerMailList.Exists(m => m.FromPlayerId == other.Id), 5, "NEWMAIL");
+				Session.Until(() => player.playerMailList.Exists(m => m.FromPlayerId == other.Id) && player.mailCount == player.playerMailList.Count, 5, "NEWMAIL");
 			}
-			Assert.Equal(player.playerMailList.Count, player.mailCount);
 
 			ResponseMsgProto.ResponseStartGameCmd game = (ResponseMsgProto.ResponseStartGameCmd)player.GetPlayerDao().StartGame(player, 1, 1);
 			player.GetPlayerDao().EndGame(player, game.game_id, 1, 1, 1, 1000, 0, 1, new System.Collections.Generic.Dictionary<Skill, int>(),
