@@ -57,13 +57,21 @@ namespace Host
 			return go;
 		}
 
+		// The scene's script of that type, an active one first: a button's target may be a hidden
+		// dialog.
 		public static Component Script(string typeName)
 		{
+			Component hidden = null;
 			foreach (GameObject go in Engine.Live())
-				if (go.activeInHierarchy && !go.inactiveAsset)
+				if (!go.inactiveAsset)
 					foreach (Component c in go.components)
-						if (c.GetType().Name == typeName) return c;
-			throw new ArgumentException("no active " + typeName);
+						if (c.GetType().Name == typeName)
+						{
+							if (go.activeInHierarchy) return c;
+							if (hidden == null) hidden = c;
+						}
+			if (hidden == null) throw new ArgumentException("no " + typeName);
+			return hidden;
 		}
 
 		static void Call(string[] w)

@@ -42,7 +42,7 @@ public class CannonBuyButton : MonoBehaviour {
 				gameObject.SetActive(true);
 			}
 			int curLevel = playerCannon.Level;
-			if( (curLevel+1) < maxLevel){
+			if( (curLevel+1) <= maxLevel){
 				CannonLevel levelPrice = cannon.GetCannonLevels()[curLevel+1];
 				if(levelPrice.Gold > 0){
 					goldSprite.gameObject.SetActive(true);

@@ -97,10 +97,6 @@ public class DailyRewardMgr : MonoBehaviour {
 			mainSceneScript.CloseDailyRewardModule();
 		};
 		
-		processor.succProcess = delegate {
-			mainSceneScript.CloseDailyRewardModule();
-		};
-		
 		processor.OpenLoadAndStartThread();
 	}
 	

@@ -592,7 +592,7 @@ public class InGameUI : Singleton<InGameUI>
     public void UpgradeCannonButton()
     {
         MainSceneScript.OpenStartModule(Module.CannonModule, FightMode.SOLO);
-        LevelMgr.Instance.LoadLevelByLoading("mainScene");
+        LevelMgr.Instance.LoadLevelByLoading("MainScene");
     }
 
     public void CheckIfOverFriend()
@@ -658,13 +658,13 @@ public class InGameUI : Singleton<InGameUI>
             if (LevelMgr.Instance.IsEndlessLevel())
             {
                 MainSceneScript.OpenStartModule(Module.PreparedModule, FightMode.SOLO);
-                LevelMgr.Instance.LoadLevelByLoading("mainScene");
+                LevelMgr.Instance.LoadLevelByLoading("MainScene");
             }
             else
             {
                 LevelChooseController.LevelToOpen = LevelMgr.Instance.GetCurLevel();
                 MainSceneScript.OpenStartModule(Module.LevelChooseModule, FightMode.SOLO);
-                LevelMgr.Instance.LoadLevelByLoading("mainScene");
+                LevelMgr.Instance.LoadLevelByLoading("MainScene");
             }
         }
         else
@@ -673,7 +673,7 @@ public class InGameUI : Singleton<InGameUI>
             {
                 LevelChooseController.LevelToOpen = -1;
                 MainSceneScript.OpenStartModule(Module.LevelChooseModule, FightMode.SOLO);
-                LevelMgr.Instance.LoadLevelByLoading("mainScene");
+                LevelMgr.Instance.LoadLevelByLoading("MainScene");
             }
             else
             {
@@ -910,6 +910,7 @@ public class InGameUI : Singleton<InGameUI>
     {
         if (LevelMgr.Instance.GetNextLevel() < 10)
         {
+            Player.Instance.GetPlayerDao().StartGame(Player.Instance, LevelMgr.Instance.CurChapter, LevelMgr.Instance.GetNextLevel());
             LevelMgr.Instance.LoadNextLevel();
         }
         else

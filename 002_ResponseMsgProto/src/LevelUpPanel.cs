@@ -30,8 +30,8 @@ public class LevelUpPanel : MonoBehaviour
         }
         if (numGold > 0)
         {
-            rewardSpr1.spriteName = "gold";
-            rewardText1.text += " X " + numGold;
+            rewardSpr2.spriteName = "gold";
+            rewardText2.text += " X " + numGold;
         }
         if (numHealth > 0)
         {

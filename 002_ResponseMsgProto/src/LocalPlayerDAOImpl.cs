@@ -102,6 +102,10 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 		cmd.device_id = player.deviceId;
 		cmd.syn_data = player.synData;
 		PlayerMsg playerMsg = Reply<PlayerMsg>(Request(player, Command.LOGIN, cmd));
+		// The items in the bag go into the game (and again at each STARTGAME), where the item buttons
+		// count them (PlayerTool).
+		player.ClearPlayerGameItems();
+		foreach (PlayerItemMsg item in playerMsg.playerItemMsgs) player.AddPlayerGameItem(item.item_id, item.amount);
 		player.playerMailList = ToPlayerMails(playerMsg.playerMailMsgs);
 		player.mailCount = player.playerMailList.Count;
 		return playerMsg;
@@ -208,6 +212,8 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 		player.GameId = res.game_id;
 		player.Live = res.live;
 		player.LiveUpdateTime = DateUtil.ConvertServerTimeToDateTime(res.live_time);
+		player.ClearPlayerGameItems();
+		foreach (PlayerItem item in player.GetPlayerItemDic().Values) player.AddPlayerGameItem(item.ItemId, item.Amount);
 		return res;
 	}
 
@@ -281,7 +287,7 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 	}
 
 	/// <summary>
-	/// Grants the attachments; item -1 (a friend) grants nothing here.
+	/// Grants the attachments; item -1 (a friend) grants nothing here. The mail badge counts the mails taken off.
 	/// </summary>
 	public object ReceiveMail(Player player, int type, int id, bool receiveAll) {
 		RequestReceiveMailCmd cmd = new RequestReceiveMailCmd();
@@ -294,6 +300,8 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 				player.AddItem(receiveMailItem.item_id, receiveMailItem.amount);
 			}
 		}
+		player.mailCount -= res.receiveMailItems.Count;
+		player.updateMailCount = true;
 		return res;
 	}
 
@@ -303,6 +311,8 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 		cmd.id = id;
 		cmd.all = refuseAll;
 		Request(player, Command.REFUSEMAIL, cmd);
+		player.mailCount--;
+		player.updateMailCount = true;
 	}
 
 	/// <summary>

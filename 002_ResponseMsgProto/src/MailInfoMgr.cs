@@ -110,9 +110,8 @@ public class MailInfoMgr : MonoBehaviour
 			foreach (ReceiveMailItem receiveMailItem in _responseReceiveMailCmd.receiveMailItems) {
 				if (receiveMailItem.item_id == -1) {
 					player.NeedLoadPlayerFriend = true;
-				}
-				if (dic.ContainsKey (receiveMailItem.item_id)) {
-					dic [receiveMailItem.item_id] ++;
+				} else if (dic.ContainsKey (receiveMailItem.item_id)) {
+					dic [receiveMailItem.item_id] += receiveMailItem.amount;
 				} else {
 					dic.Add (receiveMailItem.item_id, receiveMailItem.amount);
 				}

@@ -61,6 +61,7 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
         {
             myList.Add(m);
         }
+        endMonster = myList.Count > 0 ? myList[myList.Count - 1] : null;
     }
     public bool IfBackCollision(Monster m)
     {
@@ -635,7 +636,7 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
                 {
                     ScoreMgr.Instance.AddScore(500);
                     clearList[i].BreakShield();
-                    clearList.RemoveAt(i);
+                    clearList.RemoveAt(i--);
                 }
             }
             ClearAndCheck();

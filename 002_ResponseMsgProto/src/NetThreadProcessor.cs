@@ -112,10 +112,10 @@ public class NetThreadProcessor {
 		}
 
 		if (isSucc) {
+			isSucc = false;
 			if (succProcess != null) {
 				succProcess();
 			}
-			isSucc = false;
 		}
 
 		if (closeLoad) {

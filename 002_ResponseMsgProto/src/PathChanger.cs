@@ -121,6 +121,7 @@ public class PathChanger : MonoBehaviour
             // ShootPoint is refreshed.
             ReadSpecialList();
             tmpMyList.Clear();
+            tmpMyList.AddRange(MonsterListMgr.Instance.GetMyList());
             ShootPoint.Instance.RefreshMonster();
             SkillBonusMgr.Instance.ClearAllBonus();
             MonsterListMgr.Instance.ChangeMyList(tmpList);

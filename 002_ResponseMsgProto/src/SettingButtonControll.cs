@@ -43,7 +43,7 @@ public class SettingButtonControll : MonoBehaviour
 		}
 		else
 		{
-			music = 1;
+			music = 0;
 			MusicContent1.gameObject.SetActive(true);
 			MusicContent2.gameObject.SetActive(false);
 		}
@@ -67,7 +67,7 @@ public class SettingButtonControll : MonoBehaviour
 		}
 		else
 		{
-			sound = 1;
+			sound = 0;
 			SoundContent1.gameObject.SetActive(true);
 			SoundContent2.gameObject.SetActive(false);
 		}

@@ -22,7 +22,7 @@ public class SkillBonus : MonoBehaviour {
         if (mSkill >= Skill.COLORCHANGE) {
             SkillBonusMgr.Instance.CastSkill(mSkill, transform.position);
         } else {
-            Player.Instance.AddSkill(mSkill, 1);
+            Player.Instance.AddGameSkill(mSkill, 1);
             InGameUI.Instance.RefreshText();
         }
         SelfDespawn();

@@ -19,6 +19,8 @@ namespace GameServer
 		public const bool OpenLiveSend = true;
 		/// <summary>item id, amount: 3 frozen, 3 bombs, 3 re-colours, 1 revive potion</summary>
 		public static readonly int[,] Items = { { 4, 3 }, { 5, 3 }, { 6, 3 }, { 9, 1 } };
+		/// <summary>item id, amount: the system's welcome mails, 500 and 300 gold and 2 frozen</summary>
+		public static readonly int[,] Mails = { { 1, 500 }, { 1, 300 }, { 4, 2 } };
 	}
 
 	public class Mail

@@ -42,6 +42,7 @@ namespace GameServer
 		private const long LiveMillis = 20 * 60 * 1000L;
 		private const int MaxMails = 50;
 		private const int FriendMailType = 2;
+		private const int SystemMailType = 3;
 		/// <summary>gold for places 1.. of last week's ranking and of yesterday's (the reward screens' figures)</summary>
 		private static readonly int[] WeekRankGold = { 20000, 15000, 10000, 8000, 5000 };
 		private static readonly int[] DailyRankGold = { 8888, 5888, 2888, 988, 988, 988, 988, 988, 988, 988,
@@ -62,7 +63,9 @@ namespace GameServer
 		}
 
 		private static ResourcesMgr Res { get { return ResourcesMgr.Instance; } }
-		private static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
+		/// <summary>moves the server's clock on, for the day and week changes (rank rewards, sign-in)</summary>
+		public static TimeSpan ClockOffset;
+		private static long Now() { return DateTimeOffset.UtcNow.Add(ClockOffset).ToUnixTimeMilliseconds(); }
 		private static DateTime Day(long time) { return DateTimeOffset.FromUnixTimeMilliseconds(time).LocalDateTime.Date; }
 		private static DateTime WeekStart(DateTime day) { return day.AddDays(-(((int)day.DayOfWeek + 6) % 7)); }
 		private static T Parse<T>(RequestMsg request) { return ProtobufUtility.DeserializeProtobuf<T>(request.msg); }
@@ -173,6 +176,10 @@ namespace GameServer
 			for (int i = 0; i < NewAccount.Items.GetLength(0); i++)
 			{
 				a.Items[NewAccount.Items[i, 0]] = NewAccount.Items[i, 1];
+			}
+			for (int i = 0; i < NewAccount.Mails.GetLength(0); i++)
+			{
+				a.Mails.Add(new Mail { Id = nextMailId++, Type = SystemMailType, ItemId = NewAccount.Mails[i, 0], Amount = NewAccount.Mails[i, 1], Time = now, From = string.Empty, Title = "系统" });
 			}
 			accounts[a.Id] = a;
 			byPlatform[platformId] = a;

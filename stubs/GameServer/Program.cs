@@ -15,7 +15,8 @@ namespace GameServer
 				int.Parse(settings.GetAttribute("img-port")), int.Parse(settings.GetAttribute("pay-port")));
 			Console.WriteLine("game server stand-in on " + Server.Ip + ": login " + server.LoginPort + ", game " + server.GamePort
 				+ ", img " + server.ImgPort + ", pay " + server.PayPort);
-			// "stop" and "start" on standard input take the server off line and back, accounts kept.
+			// "stop" and "start" on standard input take the server off line and back, accounts kept; "day"
+			// moves its clock a day on.
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -26,6 +27,10 @@ namespace GameServer
 				else if (line.Trim() == "start")
 				{
 					server.Restart();
+				}
+				else if (line.Trim() == "day")
+				{
+					Game.ClockOffset += TimeSpan.FromDays(1);
 				}
 			}
 			Thread.Sleep(Timeout.Infinite);

@@ -28,9 +28,12 @@ namespace Game.Tests
 				+ server.LoginPort + "\" game-port=\"" + server.GamePort + "\" img-port=\"" + server.ImgPort + "\" pay-port=\"" + server.PayPort + "\"/>");
 		}
 
+		// A new start of the game. A new process would also start the receiver's static guard afresh,
+		// which would otherwise make the new billing receiver remove itself.
 		public static void Boot()
 		{
 			Prepare();
+			typeof(AndroidMMReceiver).GetField("isStarted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 			Host.Game.Boot();
 		}
 
@@ -47,6 +50,7 @@ namespace Game.Tests
 				GameObject settings = new GameObject("settings");
 				settings.SetActive(false);
 				settings.AddComponent<SettingButtonControll>().ChangeUser();
+				Until(() => Scene == "loading", 2, "loading");
 				Until(() => Scene == "LoginScene", 5, "LoginScene");
 			}
 			else
