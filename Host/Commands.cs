@@ -24,7 +24,6 @@ namespace Host
 					case "type": Need(w[1]).GetComponent<UIInput>().label.text = Rest(line, 2); break;
 					case "key": Engine.keysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 					case "screen": Console.Write(Screen()); break;
-					case "tree": foreach (GameObject go in Engine.Live()) if (go.activeInHierarchy && !go.inactiveAsset && (w.Length < 2 || go.transform.Path.Contains(w[1]))) { Console.Write("  " + go.transform.Path + " ["); foreach (Component c in go.components) if (!(c is Transform)) Console.Write(c.GetType().Name + " "); Console.WriteLine("]"); } break;
 					default: Console.WriteLine("unknown command " + w[0]); break;
 				}
 			}

@@ -48,6 +48,7 @@ public class NetThreadProcessor {
 			AndroidUtil.logout();
             Player.Instance.Clear();
             NetworkCommunicationMgr.INSTANCE.Clear();
+            HeartBeatThread.INSTANCE.Stop();
             ScoreRankInfoMgr.playerRankInfos = null;
             ScoreRankInfoMgr.isShowed = false;
             RankInfoMgr.playerFriendsInfo = null;

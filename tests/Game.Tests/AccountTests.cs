@@ -8,19 +8,12 @@ namespace Game.Tests
 	// Jobs J1–J9: log-in, enter, change of user, lost connection, pushes, quit.
 	public class AccountTests
 	{
-		static void LoggedIn()
-		{
-			Session.Until(() => Session.Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
-		}
-
 		// J2: guest log-in through LoginServer's chain (AUTH, LOGIN, QUERYRANK, QUERYFRIENDS).
 		[Fact]
 		public void GuestLogInLoadsTheServersProfile()
 		{
 			Session.SignedOut("guest-a");
-			Session.Do("click DeviceButton");
-			Session.Do("call Dialog OK");
-			LoggedIn();
+			Session.LogIn();
 			Assert.Equal(1000, Player.Instance.Gold);
 			Assert.Equal(20, Player.Instance.Diamond);
 			Assert.Contains(Player.Instance.PlayerCannonList, c => c.CannonId == 1);
@@ -44,7 +37,7 @@ namespace Game.Tests
 			Assert.True(Session.Script<LoginServer>().QQButton.gameObject.activeSelf);
 
 			Session.Do("call QQLoginButton OnClicked");
-			LoggedIn();
+			Session.Until(() => Session.Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
 			Assert.Equal("qq-qq-b", Player.Instance.PlatformId);
 			Assert.Equal("qq-qq-b", PlayerPrefs.GetString("openid"));
 		}
@@ -54,16 +47,14 @@ namespace Game.Tests
 		public void QQLogInOnAGuestsDeviceMergesOnOk()
 		{
 			Session.SignedOut("merge-c");
-			Session.Do("click DeviceButton");
-			Session.Do("call Dialog OK");
-			LoggedIn();
+			Session.LogIn();
 			string guestId = Player.Instance.Id;
 
 			Session.SignedOut("merge-c");
 			Session.Do("call QQLoginButton OnClicked");
 			Session.Until(() => Session.Script<LoginServer>().loginTipDialog.gameObject.activeSelf, 5, "merge question");
 			Session.Do("call Dialog OK");
-			LoggedIn();
+			Session.Until(() => Session.Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
 			Assert.Equal(guestId, Player.Instance.Id);
 		}
 
@@ -72,9 +63,7 @@ namespace Game.Tests
 		public void EnterThenChangeUser()
 		{
 			Session.SignedOut("enter-d");
-			Session.Do("click DeviceButton");
-			Session.Do("call Dialog OK");
-			LoggedIn();
+			Session.LogIn();
 			Session.Do("click enterButton");
 			Session.Until(() => Session.Scene == "MainScene", 5, "MainScene");
 			Session.Run(0.1f);
@@ -87,13 +76,11 @@ namespace Game.Tests
 			Assert.False(PlayerPrefs.HasKey("access_token"));
 			Assert.False(NetworkCommunicationMgr.INSTANCE.GetNetworkCommunication(Vallatix.Definition.SERVER.GameServer).IsConnect());
 
-			Session.Do("click DeviceButton");
-			Session.Do("call Dialog OK");
-			LoggedIn();
+			Session.LogIn();
 		}
 
 		// J7: a request whose connection is lost shows the retry dialog; OK reconnects and redoes it,
-		// Cancel goes back to the log-in screen.
+		// Cancel goes back to the log-in screen, where the next log-in gets its own pushes.
 		[Fact]
 		public void LostConnectionRetriesOnOkAndLogsOutOnCancel()
 		{
@@ -116,6 +103,14 @@ namespace Game.Tests
 				Session.Do("call Dialog Cancel");
 				Session.Until(() => Session.Scene == "LoginScene", 5, "log-in screen");
 				Assert.False(Player.Instance.Init);
+			}
+			Session.Run(0.1f);
+			Session.LogIn();
+			Player player = Player.Instance;
+			using (OtherPlayer other = new OtherPlayer("lost-h"))
+			{
+				other.Send("SENDADDFRIEND", new RequestMsgProto.RequestSendAddFriendCmd { to_player_id = player.Id });
+				Session.Until(() => player.playerMailList.Exists(m => m.FromPlayerId == other.Id), 5, "NEWMAIL");
 			}
 		}
 

@@ -28,13 +28,7 @@ namespace Game.Tests
 		static void Guest()
 		{
 			TalkingPanel.IsShowing = SpecialTutorial.IsSpecialTutorial = false;
-			Session.SignedOut("level-" + System.Guid.NewGuid().ToString("N"));
-			Session.Do("click DeviceButton");
-			Session.Do("call Dialog OK");
-			Session.Until(() => Session.Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
-			Session.Do("click enterButton");
-			Session.Until(() => Session.Scene == "MainScene", 5, "MainScene");
-			Session.Run(0.5f);
+			Session.Guest("level-" + System.Guid.NewGuid().ToString("N"));
 		}
 
 		static void Begin(string level, bool fromMap)

@@ -11,17 +11,9 @@ namespace Game.Tests
 	public class MenuTests : IDisposable
 	{
 		// A new guest account (1000 gold, 20 diamonds, 5 lives, cannon 1) in the main menu, the finger up.
-		// From the log-in screen no new boot: a second boot would find the kept objects' static guards set.
 		static void Fresh(string device)
 		{
-			if (Session.Scene == "LoginScene" && !P.Init) Environment.SetEnvironmentVariable("GAME_DEVICE_ID", device);
-			else Session.SignedOut(device);
-			Session.Do("click DeviceButton");
-			Session.Do("call Dialog OK");
-			Session.Until(() => Session.Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
-			Session.Do("click enterButton");
-			Session.Until(() => Session.Scene == "MainScene", 5, "MainScene");
-			Session.Run(0.5f);
+			Session.Guest(device);
 			Session.Do("up 0 0");
 		}
 
@@ -36,16 +28,6 @@ namespace Game.Tests
 		static LevelChooseController Map { get { return Session.Script<LevelChooseController>(); } }
 		static Dialog MainDialog { get { return Session.Script<MainSceneScript>().dialog; } }
 
-		// What the game printed while a ran (the billing stand-in logs each call it gets).
-		static string Logged(Action a)
-		{
-			TextWriter old = Console.Out;
-			StringWriter log = new StringWriter();
-			Console.SetOut(TextWriter.Synchronized(log));
-			try { a(); }
-			finally { Console.SetOut(old); }
-			return log.ToString();
-		}
 
 		// Buys goods through the player's DAO, as the shop does (goods 1: 2000 gold for 10 diamonds).
 		static void Buy(int goodsId, int times)
@@ -173,14 +155,14 @@ namespace Game.Tests
 			BuyLiveDialog dialog = Map.buyLiveDialog;
 			dialog.Open();
 			Session.Run(0.1f);
-			string log = Logged(() => { dialog.BuyLive(); Session.Run(0.2f); });
+			string log = Session.Logged(() => { dialog.BuyLive(); Session.Run(0.2f); });
 			Assert.DoesNotContain("iapPay", log);
 			Assert.Equal("体力已经到达最大值，不能购买。", MainDialog.label.text);
 			Assert.True(dialog.gameObject.activeSelf);
 			Session.Do("call Dialog OK");
 
 			P.GetPlayerDao().StartGame(P, 1, 1);
-			log = Logged(() => { dialog.BuyLive(); Session.Run(0.3f); });
+			log = Session.Logged(() => { dialog.BuyLive(); Session.Run(0.3f); });
 			Assert.Contains("iapPay(200, 补满体力, zuma044)", log);
 			Assert.Equal(4, P.Live);
 			Assert.False(dialog.gameObject.activeSelf);
@@ -242,7 +224,7 @@ namespace Game.Tests
 			Assert.True(Chosen(tabs.diamondButton));
 			ItemInfo[] diamonds = shop.itemInfoMgr.GetComponentsInChildren<ItemInfo>();
 			Assert.Equal(new[] { "X 10", "X 60", "X 130" }, Array.ConvertAll(diamonds, i => i.amountLabel.text));
-			string log = Logged(() => { diamonds[1].Buy(); Session.Run(0.3f); });
+			string log = Session.Logged(() => { diamonds[1].Buy(); Session.Run(0.3f); });
 			Assert.Contains("iapPay(600, 60钻石, zuma012)", log);
 			Assert.Equal(10, P.Diamond);
 
@@ -263,17 +245,17 @@ namespace Game.Tests
 			Session.Run(0.2f);
 			GoldItem[] packs = Map.goldItemMgr.grid.GetComponentsInChildren<GoldItem>();
 			Assert.Equal("￥10", packs[0].priceLabel.text);
-			string log = Logged(() => { packs[0].BuyGold(); Session.Run(0.3f); });
+			string log = Session.Logged(() => { packs[0].BuyGold(); Session.Run(0.3f); });
 			Assert.Contains("iapPay(1000, 2000金币, zuma001)", log);
 			Assert.DoesNotContain("ERROR", log);
 
 			Session.Do("call LocalButtonMgr OpenNewGiftDialog");
 			Assert.Equal("新手礼包", Map.buyGiftDialog.title.text);
-			log = Logged(() => { Session.Do("call BuyGiftDialog Buy"); Session.Run(0.3f); });
+			log = Session.Logged(() => { Session.Do("call BuyGiftDialog Buy"); Session.Run(0.3f); });
 			Assert.Contains("iapPay(100, 新手礼包, zuma045)", log);
 			Session.Do("call LocalButtonMgr OpenOverFlowGiftDialog");
 			Assert.Equal("超值礼包", Map.buyGiftDialog.title.text);
-			log = Logged(() => { Session.Do("call BuyGiftDialog Buy"); Session.Run(0.3f); });
+			log = Session.Logged(() => { Session.Do("call BuyGiftDialog Buy"); Session.Run(0.3f); });
 			Assert.Contains("iapPay(600, 超值礼包, zuma046)", log);
 
 			Assert.Equal(1000, P.Gold);

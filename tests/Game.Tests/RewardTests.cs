@@ -28,26 +28,15 @@ namespace Game.Tests
 			ResponseStartGameCmd game = (ResponseStartGameCmd)P.GetPlayerDao().StartGame(P, 1, 1);
 			Dictionary<string, int> tasks = new Dictionary<string, int> { { TaskEnum.combo_num.ToString(), combos }, { TaskEnum.boss_num.ToString(), bosses } };
 			P.GetPlayerDao().EndGame(P, game.game_id, 1, 1, 1, score, 0, 1, new Dictionary<Skill, int>(), tasks);
-			Host.Game.RunUntil(() => P.playerTaskDict[13].Progress == combos && P.playerTaskDict[11].Progress == bosses, 5);
-			Console.WriteLine("DIAG " + P.Id + " " + P.playerTaskDict[13].Progress + " " + P.playerTaskDict[11].Progress + " " + P.playerTaskDict.Count + " " + System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(P));
-			Session.Until(() => P.playerTaskDict[13].Progress == combos && P.playerTaskDict[11].Progress == bosses, 1, "task progress");
+			Session.Until(() => P.playerTaskDict[13].Progress == combos && P.playerTaskDict[11].Progress == bosses, 5, "task progress");
 		}
 
-		static string Logged(Action a)
-		{
-			TextWriter old = Console.Out;
-			StringWriter log = new StringWriter();
-			Console.SetOut(TextWriter.Synchronized(log));
-			try { a(); }
-			finally { Console.SetOut(old); }
-			return log.ToString();
-		}
 
 		// J24: a finished task's reward once, its follow-up in its place; an unfinished one refused; badges.
 		[Fact]
 		public void TaskRewardIsGrantedOnceAndBringsTheFollowUp()
 		{
-			SocialTests.Guest("task-a");
+			Session.Guest("task-a");
 			Played(1000, 250, 1);
 			Session.Do("call MainSceneScript OpenRewardModule");
 			Session.Run(0.1f);
@@ -78,7 +67,7 @@ namespace Game.Tests
 		[Fact]
 		public void ActivenessChestsOpenAtTheirThresholds()
 		{
-			SocialTests.Guest("chest-a");
+			Session.Guest("chest-a");
 			Played(1000, 30, 1);
 			Session.Do("call MainSceneScript OpenRewardModule");
 			Session.Run(0.1f);
@@ -110,7 +99,7 @@ namespace Game.Tests
 		[Fact]
 		public void DailyRewardOncePerDay()
 		{
-			SocialTests.Guest("sign-a");
+			Session.Guest("sign-a");
 			Session.Do("call MainSceneScript OpenDailyRewardModule");
 			Session.Run(0.1f);
 			DailyRewardMgr daily = Session.Script<DailyRewardMgr>();
@@ -124,14 +113,14 @@ namespace Game.Tests
 			Session.Run(0.5f);
 			Assert.Equal(1500, P.Gold);
 
-			SocialTests.Guest("sign-a");
+			Session.Guest("sign-a");
 			Session.Do("call MainSceneScript OpenDailyRewardModule");
 			Session.Do("call DailyRewardMgr Receive");
 			Session.Until(() => DialogText == "奖励已领取或任务未完成", 5, "second sign-in refused");
 			Assert.Equal(1500, P.Gold);
 
 			GameServer.Game.ClockOffset = TimeSpan.FromDays(1);
-			SocialTests.Guest("sign-a");
+			Session.Guest("sign-a");
 			Session.Do("call MainSceneScript OpenDailyRewardModule");
 			Session.Do("call DailyRewardMgr Receive");
 			Session.Until(() => P.Gold == 2500, 5, "second day's reward");
@@ -142,7 +131,7 @@ namespace Game.Tests
 		[Fact]
 		public void WeekRankRewardOnceWithTheCup()
 		{
-			SocialTests.Guest("cup-a");
+			Session.Guest("cup-a");
 			using (OtherPlayer friend = new OtherPlayer("cup-b"))
 			{
 				friend.Send("SENDADDFRIEND", new RequestSendAddFriendCmd { to_player_id = P.Id });
@@ -153,7 +142,7 @@ namespace Game.Tests
 			Played(5000, 0, 0);
 
 			GameServer.Game.ClockOffset = TimeSpan.FromDays(7);
-			SocialTests.Guest("cup-a");
+			Session.Guest("cup-a");
 			int gold = P.Gold;
 			Session.Do("call MainSceneScript OpenWeekRankRewardModule");
 			ScoreRankInfoMgr ranks = Session.Script<ScoreRankInfoMgr>();
@@ -165,7 +154,7 @@ namespace Game.Tests
 
 			string path = Path.Combine(Application.persistentDataPath, "screencapture.png");
 			File.Delete(path);
-			string log = Logged(delegate { Session.Do("call CupRewardScript ShareButton"); Session.Run(0.1f); });
+			string log = Session.Logged(delegate { Session.Do("call CupRewardScript ShareButton"); Session.Run(0.1f); });
 			Assert.Contains("wxShare(1, byte[" + new FileInfo(path).Length + "]", log);
 
 			Session.Do("call CupRewardScript OnClick");
@@ -178,7 +167,7 @@ namespace Game.Tests
 		[Fact]
 		public void NoticesShowByGroupThenClose()
 		{
-			SocialTests.Guest("notice-a");
+			Session.Guest("notice-a");
 			Session.Do("call MainSceneScript OpenNoticeModule");
 			Session.Run(0.1f);
 			NoticeLabelMgr notices = Session.Script<NoticeLabelMgr>();
@@ -196,7 +185,7 @@ namespace Game.Tests
 		[Fact]
 		public void TutorialModuleReportsTheGuideOnceAndGoesToItsLevel()
 		{
-			SocialTests.Guest("guide-a");
+			Session.Guest("guide-a");
 			Assert.False(P.GuideDone);
 			Session.Do("call MainSceneScript OpenTutorialModule");
 			Assert.Equal("1", PlayerPrefs.GetString("tutorialOpened"));
@@ -207,7 +196,7 @@ namespace Game.Tests
 			Session.Do("call MainSceneScript CloseTutorialModule");
 			Assert.Equal(seq + 1, P.CommandSeq);
 
-			SocialTests.Guest("guide-a");
+			Session.Guest("guide-a");
 			Assert.True(P.GuideDone);
 			Session.Do("call MainSceneScript OpenTutorialModule");
 			Session.Do("call MainSceneScript GotoTutorial");
@@ -218,7 +207,7 @@ namespace Game.Tests
 		[Fact]
 		public void MusicAndSoundSwitchesAreKept()
 		{
-			SocialTests.Guest("sound-a");
+			Session.Guest("sound-a");
 			try
 			{
 				Session.Do("call MainSceneScript OpenSettingModule");
@@ -231,7 +220,7 @@ namespace Game.Tests
 				Assert.Equal(0, SoundMgr.Instance.transform.Find("Audio:m4").GetComponent<AudioSource>().volume);
 				Assert.Equal(0, NGUITools.soundVolume);
 
-				string log = Logged(delegate { Session.Boot(); Session.InMainScene(); });
+				string log = Session.Logged(delegate { Session.Boot(); Session.InMainScene(); });
 				Assert.DoesNotContain("[sound] play", log);
 				Session.Do("call MainSceneScript OpenSettingModule");
 				Session.Run(0.1f);
@@ -257,7 +246,7 @@ namespace Game.Tests
 			Session.InMainScene();
 			string path = Path.Combine(Application.persistentDataPath, "screencapture.png");
 			File.Delete(path);
-			string log = Logged(delegate { Session.Do("call MainSceneScript TestShare"); Session.Run(0.1f); });
+			string log = Session.Logged(delegate { Session.Do("call MainSceneScript TestShare"); Session.Run(0.1f); });
 			byte[] png = File.ReadAllBytes(path);
 			Assert.Equal(new byte[] { 137, 80, 78, 71 }, new[] { png[0], png[1], png[2], png[3] });
 			Assert.Contains("wxShare(1, byte[" + png.Length + "], byte[" + png.Length + "])", log);

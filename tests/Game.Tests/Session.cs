@@ -18,7 +18,6 @@ namespace Game.Tests
 		{
 			if (ready) return;
 			ready = true;
-			if (Environment.GetEnvironmentVariable("TEST_LOG") != null) { StreamWriter w = new StreamWriter(Environment.GetEnvironmentVariable("TEST_LOG")) { AutoFlush = true }; Console.SetOut(TextWriter.Synchronized(w)); }
 			string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
 			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "test-device");
@@ -29,10 +28,12 @@ namespace Game.Tests
 		}
 
 		// A new start of the game. A new process would also start the receiver's static guard afresh,
-		// which would otherwise make the new billing receiver remove itself.
+		// which would otherwise make the new billing receiver remove itself, and have no heartbeat of
+		// the last one, which would take the new player's pushes.
 		public static void Boot()
 		{
 			Prepare();
+			if (Player.Instance.Init) HeartBeatThread.INSTANCE.Stop();
 			typeof(AndroidMMReceiver).GetField("isStarted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 			Host.Game.Boot();
 		}
@@ -40,7 +41,7 @@ namespace Game.Tests
 		public static string Scene { get { return Application.loadedLevelName; } }
 
 		// The log-in screen of a device, nobody logged in: the game's own change of user when
-		// somebody is.
+		// somebody is, else a new start of the game.
 		public static void SignedOut(string device)
 		{
 			Prepare();
@@ -61,6 +62,40 @@ namespace Game.Tests
 			Run(0.1f);
 		}
 
+		// The guest button and its dialog's OK, until the enter button shows.
+		public static void LogIn()
+		{
+			Do("click DeviceButton");
+			Do("call Dialog OK");
+			Until(() => Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
+		}
+
+		public static void Enter()
+		{
+			Do("click enterButton");
+			Until(() => Scene == "MainScene", 5, "MainScene");
+			Run(0.5f);
+		}
+
+		// A new guest of this device in the main menu.
+		public static void Guest(string device)
+		{
+			SignedOut(device);
+			LogIn();
+			Enter();
+		}
+
+		// What the game printed while a ran (the stand-ins log each call they get).
+		public static string Logged(Action a)
+		{
+			TextWriter old = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(TextWriter.Synchronized(log));
+			try { a(); }
+			finally { Console.SetOut(old); }
+			return log.ToString();
+		}
+
 		// A guest logged in (once per session) and the main menu open.
 		public static void InMainScene()
 		{
@@ -68,15 +103,8 @@ namespace Game.Tests
 			Boot();
 			Until(() => Scene == "LoginScene", 2, "LoginScene");
 			Run(0.1f);
-			if (!Player.Instance.Init)
-			{
-				Do("click DeviceButton");
-				Do("call Dialog OK");
-				Until(() => Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
-			}
-			Do("click enterButton");
-			Until(() => Scene == "MainScene", 5, "MainScene");
-			Run(0.5f);
+			if (!Player.Instance.Init) LogIn();
+			Enter();
 		}
 
 		// Exactly this much game time.

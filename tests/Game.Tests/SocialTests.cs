@@ -12,23 +12,6 @@ namespace Game.Tests
 {
 	public class SocialTests : IDisposable
 	{
-		// A new guest of this device in the main menu.
-		internal static void Guest(string device)
-		{
-			// What an earlier session left running ends first: a log-in on its way, and heartbeats, which
-			// would take this player's pushes (a stopped one ends within its second).
-			if (Session.Scene == "LoginScene") Host.Game.RunUntil(() => false, 1);
-			Session.SignedOut(device);
-			if (Player.Instance.Id == null && Host.Game.Frames > 0) try { HeartBeatThread.INSTANCE.Stop(); } catch (NullReferenceException) { }
-			Host.Game.RunUntil(() => false, 1.2f);
-			Session.Do("click DeviceButton");
-			Session.Do("call Dialog OK");
-			Session.Until(() => Session.Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
-			Session.Do("click enterButton");
-			Session.Until(() => Session.Scene == "MainScene", 5, "MainScene");
-			Session.Run(0.5f);
-		}
-
 		// The other tests find the shared guest logged in again.
 		public void Dispose()
 		{
@@ -87,7 +70,7 @@ namespace Game.Tests
 		[Fact]
 		public void RankingListsWeeklyAndDailyScoresInPages()
 		{
-			Guest("rank-a");
+			Session.Guest("rank-a");
 			string me = Player.Instance.Id;
 			List<OtherPlayer> friends = new List<OtherPlayer>();
 			for (int i = 1; i <= 20; i++)
@@ -130,7 +113,7 @@ namespace Game.Tests
 		[Fact]
 		public void SendingALifeMarksTheRowAndMailsTheFriend()
 		{
-			Guest("live-a");
+			Session.Guest("live-a");
 			string me = Player.Instance.Id;
 			using (OtherPlayer friend = new OtherPlayer("live-b"))
 			{
@@ -166,7 +149,7 @@ namespace Game.Tests
 		[Fact]
 		public void ProfilesShowTheAddFriendButtonForStrangers()
 		{
-			Guest("profile-a");
+			Session.Guest("profile-a");
 			string me = Player.Instance.Id;
 			WeeklyRanking();
 			Session.Do("tap " + Row(me).name);
@@ -193,7 +176,7 @@ namespace Game.Tests
 		[Fact]
 		public void FriendRequestByIdChecksTheId()
 		{
-			Guest("request-a");
+			Session.Guest("request-a");
 			Session.Do("call MainModuleScript OpenAddFriend");
 			Assert.Equal(Player.Instance.Id, Session.Script<AddFriendScript>().gameIdLabel.text);
 			Session.Do("call AddFriendScript Send");
@@ -219,7 +202,7 @@ namespace Game.Tests
 		[Fact]
 		public void MailGrantsItsAmountsAndFriendRequests()
 		{
-			Guest("mail-a");
+			Session.Guest("mail-a");
 			Player player = Player.Instance;
 			string me = player.Id;
 			Assert.Equal(3, player.mailCount);
