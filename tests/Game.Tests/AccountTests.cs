@@ -37,7 +37,7 @@ namespace Game.Tests
 			Assert.True(Session.Script<LoginServer>().QQButton.gameObject.activeSelf);
 
 			Session.Do("call QQLoginButton OnClicked");
-			Session.Until(() => Session.Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
+			Session.LoggedIn();
 			Assert.Equal("qq-qq-b", Player.Instance.PlatformId);
 			Assert.Equal("qq-qq-b", PlayerPrefs.GetString("openid"));
 		}
@@ -54,7 +54,7 @@ namespace Game.Tests
 			Session.Do("call QQLoginButton OnClicked");
 			Session.Until(() => Session.Script<LoginServer>().loginTipDialog.gameObject.activeSelf, 5, "merge question");
 			Session.Do("call Dialog OK");
-			Session.Until(() => Session.Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
+			Session.LoggedIn();
 			Assert.Equal(guestId, Player.Instance.Id);
 		}
 

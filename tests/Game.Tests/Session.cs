@@ -28,12 +28,10 @@ namespace Game.Tests
 		}
 
 		// A new start of the game. A new process would also start the receiver's static guard afresh,
-		// which would otherwise make the new billing receiver remove itself, and have no heartbeat of
-		// the last one, which would take the new player's pushes.
+		// which would otherwise make the new billing receiver remove itself.
 		public static void Boot()
 		{
 			Prepare();
-			if (Player.Instance.Init) HeartBeatThread.INSTANCE.Stop();
 			typeof(AndroidMMReceiver).GetField("isStarted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 			Host.Game.Boot();
 		}
@@ -67,6 +65,11 @@ namespace Game.Tests
 		{
 			Do("click DeviceButton");
 			Do("call Dialog OK");
+			LoggedIn();
+		}
+
+		public static void LoggedIn()
+		{
 			Until(() => Script<LoginServer>().scaleLabel.gameObject.activeSelf, 10, "log-in");
 		}
 
