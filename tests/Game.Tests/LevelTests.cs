@@ -24,11 +24,14 @@ namespace Game.Tests
 		}
 
 		// A new guest on the map, with no talk bubble or special-round tutorial left showing (static in
-		// the game) by another test's level, as when the game is launched.
+		// the game) by another test's level, as when the game is launched. A finger up ends the last
+		// press: another test's menu button leaves the map's static "button pressed" set until one
+		// comes, and the map ignores taps till then.
 		static void Guest()
 		{
 			TalkingPanel.IsShowing = SpecialTutorial.IsSpecialTutorial = false;
 			Session.Guest("level-" + System.Guid.NewGuid().ToString("N"));
+			Session.Do("up 0 0");
 		}
 
 		static void Begin(string level, bool fromMap)
@@ -202,6 +205,9 @@ namespace Game.Tests
 		public void SpecialBallsClearTheirWay()
 		{
 			Frozen("1");
+			// No two neighbours alike, so that only the shots clear: the waves' own colours can make a
+			// clear pull back into more clears and leave too few balls for the last shots.
+			for (int i = 0; i < Chain.Count; i++) Chain[i].SetKind(i % 3 + 1);
 			Colours(1, "1213");
 			int n = Chain.Count;
 			ShootAt(Chain[2], 1, "OnChange");
