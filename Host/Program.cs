@@ -57,6 +57,8 @@ namespace Host
 			}
 			Game.Quit();
 			if (server != null) server.Stop();
+			// When Unity quits, the application's threads (the heartbeat) end with it.
+			Environment.Exit(0);
 			return 0;
 		}
 	}

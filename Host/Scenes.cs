@@ -25,7 +25,8 @@ namespace Host
 				"-UIRoot/Camera/Panel/dialog: Dialog",
 				"UIRoot/Camera/Panel/QQButton: QQLoginButton",
 				"UIRoot/Camera/Panel/DeviceButton: DeviceLoginButton",
-				"UIRoot/Camera/Panel/enterButton: EnterButton",
+				// The enter button lies under the cover that LoginServer shows only after a log-in.
+				"UIRoot/Camera/Panel/boxCollider/enterButton: EnterButton",
 				"TencentAndroidReceiver: TencentAndroidReceiver" } },
 			{ "loading", new[] { "UIRoot/Camera/Panel: Loading" } },
 			{ "MainScene", new[] {

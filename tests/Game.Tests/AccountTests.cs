@@ -13,12 +13,13 @@ namespace Game.Tests
 		public void GuestLogInLoadsTheServersProfile()
 		{
 			Session.SignedOut("guest-a");
+			Assert.False(Session.Script<EnterButton>().gameObject.activeInHierarchy);
 			Session.LogIn();
 			Assert.Equal(1000, Player.Instance.Gold);
 			Assert.Equal(20, Player.Instance.Diamond);
 			Assert.Contains(Player.Instance.PlayerCannonList, c => c.CannonId == 1);
 			Assert.NotNull(ScoreRankInfoMgr.playerRankInfos);
-			Assert.True(Session.Script<EnterButton>().gameObject.activeSelf);
+			Assert.True(Session.Script<EnterButton>().gameObject.activeInHierarchy);
 		}
 
 		// J3: the QQ sign-in answers LoginMessage, which runs the same chain; a cancel restores the button.
@@ -72,9 +73,11 @@ namespace Game.Tests
 			Session.Do("call MainSceneScript OpenSettingModule");
 			Session.Do("call SettingButtonControll ChangeUser");
 			Session.Until(() => Session.Scene == "LoginScene", 5, "LoginScene");
+			Session.Run(0.1f);
 			Assert.False(Player.Instance.Init);
 			Assert.False(PlayerPrefs.HasKey("access_token"));
 			Assert.False(NetworkCommunicationMgr.INSTANCE.GetNetworkCommunication(Vallatix.Definition.SERVER.GameServer).IsConnect());
+			Assert.False(Session.Script<EnterButton>().gameObject.activeInHierarchy);
 
 			Session.LogIn();
 		}
