@@ -27,11 +27,18 @@ namespace Game.Tests
 				+ server.LoginPort + "\" game-port=\"" + server.GamePort + "\" img-port=\"" + server.ImgPort + "\" pay-port=\"" + server.PayPort + "\"/>");
 		}
 
-		// A new start of the game. A new process would also start the receiver's static guard afresh,
-		// which would otherwise make the new billing receiver remove itself.
+		// A new start of the game. A new process would also start with nobody logged in, no heartbeat
+		// or connection, and the receiver's static guard afresh, which would otherwise make the new
+		// billing receiver remove itself.
 		public static void Boot()
 		{
 			Prepare();
+			if (Player.Instance.Init)
+			{
+				HeartBeatThread.INSTANCE.Stop();
+				NetworkCommunicationMgr.INSTANCE.Clear();
+				Player.Instance.Clear();
+			}
 			typeof(AndroidMMReceiver).GetField("isStarted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 			Host.Game.Boot();
 		}
@@ -99,14 +106,14 @@ namespace Game.Tests
 			return log.ToString();
 		}
 
-		// A guest logged in (once per session) and the main menu open.
+		// A guest in the main menu: the one there already, else a new start of the game and a log-in.
 		public static void InMainScene()
 		{
 			if (Scene == "MainScene" && Player.Instance.Init) return;
 			Boot();
 			Until(() => Scene == "LoginScene", 2, "LoginScene");
 			Run(0.1f);
-			if (!Player.Instance.Init) LogIn();
+			LogIn();
 			Enter();
 		}
 
