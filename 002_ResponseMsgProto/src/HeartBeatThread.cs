@@ -89,8 +89,9 @@ public class HeartBeatThread {
                         if (player.playerMailList.Count > 50) {
                             player.playerMailList.RemoveAt(50);
                         }
-                        player.mailCount = player.playerMailList.Count;
+                        player.mailCount++;
                         player.updateMailCount = true;
+                        player.needRefreshMail = true;
                         Debug.Log(player.playerMailList.Count + " " + player.updateMailCount);
 
                         dp = NetworkCommunicationMgr.INSTANCE.GetServerPushDataPackage("NEWMAIL", 0);

@@ -95,7 +95,7 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 	}
 
 	/// <summary>
-	/// LoginServer copies the profile; the mails it leaves are kept here.
+	/// LoginServer copies the profile; the mail count it leaves is kept here.
 	/// </summary>
 	public object Login(Player player) {
 		RequestLoginCmd cmd = new RequestLoginCmd();
@@ -106,8 +106,8 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 		// count them (PlayerTool).
 		player.ClearPlayerGameItems();
 		foreach (PlayerItemMsg item in playerMsg.playerItemMsgs) player.AddPlayerGameItem(item.item_id, item.amount);
-		player.playerMailList = ToPlayerMails(playerMsg.playerMailMsgs);
-		player.mailCount = player.playerMailList.Count;
+		// Only the count (the badge): the mail module queries the mails when it opens.
+		player.mailCount = playerMsg.playerMailMsgs.Count;
 		return playerMsg;
 	}
 

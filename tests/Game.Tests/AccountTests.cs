@@ -124,10 +124,11 @@ namespace Game.Tests
 		{
 			Session.InMainScene();
 			Player player = Player.Instance;
+			int count = player.mailCount;
 			using (OtherPlayer other = new OtherPlayer("pusher-f"))
 			{
 				other.Send("SENDADDFRIEND", new RequestMsgProto.RequestSendAddFriendCmd { to_player_id = player.Id });
-				Session.Until(() => player.playerMailList.Exists(m => m.FromPlayerId == other.Id) && player.mailCount == player.playerMailList.Count, 5, "NEWMAIL");
+				Session.Until(() => player.playerMailList.Exists(m => m.FromPlayerId == other.Id) && player.mailCount == count + 1, 5, "NEWMAIL");
 			}
 
 			ResponseMsgProto.ResponseStartGameCmd game = (ResponseMsgProto.ResponseStartGameCmd)player.GetPlayerDao().StartGame(player, 1, 1);

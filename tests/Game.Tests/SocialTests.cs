@@ -32,10 +32,13 @@ namespace Game.Tests
 			return ProtobufUtility.DeserializeProtobuf<ResponseQueryPlayerFriendsCmd>(other.Send("QUERYFRIENDS", query).msg).player_friend_msgs;
 		}
 
+		// The spinner that a request shows until its answer is in.
+		static bool Loading { get { return Session.Script<MainSceneScript>().load.gameObject.activeSelf; } }
+
 		static void OpenMailTab(int type)
 		{
 			Session.Do("call MainSceneScript OpenMailModule");
-			Session.Run(0.2f);
+			Session.Until(() => !Loading, 5, "mails");
 			Session.Do("click mailTabMgr/tab" + type);
 			Session.Run(0.2f);
 		}
@@ -55,7 +58,7 @@ namespace Game.Tests
 		{
 			Session.Do("call MainModuleScript Open");
 			Session.Do("call MainSceneScript ChoicePlayerFriendMode");
-			Session.Until(() => !Player.Instance.NeedLoadPlayerFriend && RankInfoMgr.rankInfoList[0].gameObject.activeSelf, 5, "ranking");
+			Session.Until(() => !Player.Instance.NeedLoadPlayerFriend && !Loading && RankInfoMgr.rankInfoList[0].gameObject.activeSelf, 5, "ranking");
 			Session.Run(0.2f);
 		}
 
@@ -194,6 +197,31 @@ namespace Game.Tests
 				other.Send("RECEIVEMAIL", new RequestReceiveMailCmd { type = 2, all = true });
 				Session.Do("call AddFriendScript Send");
 				Session.Until(() => DialogText == "你们已经是好友了", 5, "request to a friend refused");
+			}
+		}
+
+		// J23: the first open queries the mails and shows the lowest type's tab; a mail pushed while the
+		// module is closed shows when it opens again, in the tab that was left open.
+		[Fact]
+		public void MailIsQueriedOnOpenAndAPushedMailShowsOnReopening()
+		{
+			Session.Guest("mail-d");
+			Player player = Player.Instance;
+			Assert.Empty(player.playerMailList);
+			OpenMailTab(3);
+			MailInfoMgr mails = Session.Script<MailInfoMgr>();
+			Assert.Equal(3, mails.mailTabMgr.type);
+			Assert.Equal(3, mails.mailInfoList.Count);
+			Session.Do("click mailTabMgr/tab2");
+			Session.Do("call MainSceneScript CloseMailModule");
+
+			using (OtherPlayer other = new OtherPlayer("mail-e"))
+			{
+				other.Send("SENDADDFRIEND", new RequestSendAddFriendCmd { to_player_id = player.Id });
+				Session.Until(() => Session.Script<MailAmountScript>().label.text == "4", 5, "badge of the request");
+				Session.Do("call MainSceneScript OpenMailModule");
+				Session.Run(0.2f);
+				Assert.Equal(other.Id, Assert.Single(mails.mailInfoList).PlayerMail.FromPlayerId);
 			}
 		}
 
