@@ -81,7 +81,7 @@ namespace Host
 				// One dialog for all; the modules and popups are saved hidden, each Open shows its own.
 				"-UIRoot/Camera/Panel/dialog: Dialog",
 				"UIRoot/Camera/Panel/load: Load",
-				"UIRoot/Camera/Panel/mainModuleScript: MainModuleScript",
+				"-UIRoot/Camera/Panel/mainModuleScript: MainModuleScript",
 				"-UIRoot/Camera/Panel/mainModuleScript/addFriendScript: AddFriendScript",
 				"UIRoot/Camera/Panel/mainModuleScript/rankInfoMgr: RankInfoMgr",
 				"UIRoot/Camera/Panel/mainModuleScript/rankInfoMgr/draggablePanel: UIScrollView UIPanel",

@@ -197,6 +197,7 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 		player.AddItem(res.item_id, res.amount);
 		player.Gold = res.gold;
 		player.Diamond = res.diamond;
+		player.needRefreshGold = player.needRefreshDiamond = true;
 		player.Live = res.live;
 		player.LiveUpdateTime = DateUtil.ConvertServerTimeToDateTime(res.live_time);
 		Dictionary<int, int> dic = new Dictionary<int, int>();

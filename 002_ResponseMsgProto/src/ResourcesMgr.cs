@@ -98,7 +98,8 @@ public class ResourcesMgr
 
 	public Stage GetStage(int chapter, int stage)
 	{
-		if (chapter < 0)
+		// Endless is asked for as chapter -1 or as stage -1, the tutorial as stage -2.
+		if (chapter < 0 || stage == -1)
 		{
 			return XmlUtil.LoadStageFile("stage_endless");
 		}

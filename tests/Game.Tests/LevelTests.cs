@@ -562,6 +562,7 @@ namespace Game.Tests
 			PlayerPrefs.SetString(Player.Instance.Name + "Special", string.Empty);
 			Begin("-1", false);
 			Session.Until(() => GameStateController.Instance.GetGameState() == GameState.RUN, 5, "run");
+			Assert.Contains("无尽模式", Label("UIRoot/Camera/SpecialReminder/text"));
 			Session.Until(() => InGameUI.Instance.friendText.text == "3000", 5, "the friend to beat");
 			ToRing();
 			Assert.Equal(GameState.RINGRUN, GameStateController.Instance.GetGameState());

@@ -344,12 +344,13 @@ namespace Game.Tests
 			Role first = roles.grid.GetComponentsInChildren<Role>()[0];
 			Assert.Equal("火焰炮", first.nameLable[1].text);
 			Assert.Equal("5000", first.roleBuyButtons[1].priceLabel.text);
-			Session.Do("tap Role2");
+			Assert.DoesNotContain("Exception", Session.Logged(delegate { Session.Do("tap Role2"); }));
 			Assert.Equal(1, P.CurCannonId);
 
 			first.BuyCannon2();
 			Session.Run(0.1f);
 			Assert.Equal(0, P.Gold);
+			Assert.Equal("0", Session.Script<GoldInfosScript>().goldLabel.text);
 			Assert.Equal(2, P.CurCannonId);
 			Assert.False(first.buyButton[1].gameObject.activeSelf);
 			Assert.True(first.bgSprite[1].gameObject.activeSelf);

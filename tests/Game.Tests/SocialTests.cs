@@ -180,6 +180,7 @@ namespace Game.Tests
 		public void FriendRequestByIdChecksTheId()
 		{
 			Session.Guest("request-a");
+			Session.Do("call MainModuleScript Open");
 			Session.Do("call MainModuleScript OpenAddFriend");
 			Assert.Equal(Player.Instance.Id, Session.Script<AddFriendScript>().gameIdLabel.text);
 			Session.Do("call AddFriendScript Send");
