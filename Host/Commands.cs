@@ -39,13 +39,17 @@ namespace Host
 			return parts.Length > words ? parts[words] : string.Empty;
 		}
 
-		// An active object by name or by path (the end of its path is enough).
+		// An active object by name or by path (the end of its path is enough); "path#2" is the second
+		// of the rows that screen lists under one path, such as a list's clones.
 		public static GameObject Find(string name)
 		{
-			GameObject go = GameObject.Find(name);
+			int hash = name.LastIndexOf('#'), nth;
+			if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out nth)) nth = 1;
+			else name = name.Substring(0, hash);
+			GameObject go = nth == 1 ? GameObject.Find(name) : null;
 			if (go != null) return go;
 			foreach (GameObject o in Engine.Live())
-				if (o.activeInHierarchy && !o.inactiveAsset && ("/" + o.transform.Path).EndsWith("/" + name)) return o;
+				if (o.activeInHierarchy && !o.inactiveAsset && ("/" + o.transform.Path).EndsWith("/" + name) && --nth == 0) return o;
 			return null;
 		}
 
@@ -73,22 +77,25 @@ namespace Host
 			return hidden;
 		}
 
+		// The method on the scripts of the active object that the first word names, else on the
+		// scene's script of that type.
 		static void Call(string[] w)
 		{
-			Component target = Script(w[1]);
-			foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
-			{
-				ParameterInfo[] ps = m.GetParameters();
-				if (m.Name != w[2] || ps.Length != w.Length - 3) continue;
-				object[] args = new object[ps.Length];
-				for (int i = 0; i < ps.Length; i++)
+			GameObject go = Find(w[1]);
+			foreach (Component target in go != null ? go.components.ToArray() : new[] { Script(w[1]) })
+				foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
 				{
-					Type t = ps[i].ParameterType;
-					args[i] = t.IsEnum ? Enum.Parse(t, w[3 + i]) : Convert.ChangeType(w[3 + i], t, CultureInfo.InvariantCulture);
+					ParameterInfo[] ps = m.GetParameters();
+					if (m.Name != w[2] || ps.Length != w.Length - 3) continue;
+					object[] args = new object[ps.Length];
+					for (int i = 0; i < ps.Length; i++)
+					{
+						Type t = ps[i].ParameterType;
+						args[i] = t.IsEnum ? Enum.Parse(t, w[3 + i]) : Convert.ChangeType(w[3 + i], t, CultureInfo.InvariantCulture);
+					}
+					m.Invoke(target, args);
+					return;
 				}
-				m.Invoke(target, args);
-				return;
-			}
 			throw new ArgumentException("no method " + w[1] + "." + w[2] + " with " + (w.Length - 3) + " arguments");
 		}
 
