@@ -221,6 +221,13 @@ namespace Host
 				"LevelConfig.NeedTiming = true",
 				"LevelConfig.LimitTimeConfig = 30",
 				"Level/TutorialMgr: TutorialMgr" } },
+			// The path tool: samples "path1" into path<level>.txt in the device's storage.
+			{ "MapMaker", new[] {
+				"MapMaker: MapMaker",
+				"MapMaker.level = 21",
+				"path1: iTweenPath",
+				"path1.pathName = path1",
+				"path1.nodes = -300 0 0, 0 300 0, 300 0 0, 0 -200 0" } },
 		};
 
 		// Where a scene's FingerGestures detectors send only to some scripts: the tutorial's TutorialMgr

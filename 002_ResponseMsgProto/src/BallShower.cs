@@ -53,7 +53,7 @@ public class BallShower : MonoBehaviour {
 	public void AddIndex()
 	{
 		balls[index].gameObject.SetActive(false);
-		if( index >= balls.GetLength(0) || index >= numBalls - 1)
+		if( index >= balls.GetLength(0) - 1 || index >= numBalls - 1)
 		{			ring.gameObject.SetActive(false);
 			return;
 		}

@@ -274,7 +274,7 @@ public partial class MonsterListMgr : Singleton<MonsterListMgr>
 
     private bool CanAddMonster(int pathId = 0)
     {
-        if (waveRest[pathId]) return false;
+        if (waveRest[pathId] || GameStateController.Instance.GetGameState() == GameState.RINGRUN) return false;
         bool can = true;
         Vector3 nearPos = LevelMgr.Instance.GetPosByStep(1,pathId);
         if (LevelConfig.DoublePath)

@@ -571,11 +571,15 @@ namespace Game.Tests
 			Assert.Equal(115, MonsterListMgr.Instance.stepSpeed, 1);
 			Session.Run(1);
 			Assert.True(InGameUI.Instance.ballShower.gameObject.activeSelf);
-			for (int i = 0; i < 5 && GameStateController.Instance.GetGameState() == GameState.RINGRUN; i++)
+			string shots = Session.Logged(delegate
 			{
-				ShootAt(Chain[3].GetStep());
-				Session.Run(0.3f);
-			}
+				for (int i = 0; i < 7 && GameStateController.Instance.GetGameState() == GameState.RINGRUN; i++)
+				{
+					ShootAt(Chain[3].GetStep());
+					Session.Run(0.3f);
+				}
+			});
+			Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(shots, @"\[sound\] play shoot").Count);
 			Session.Until(() => GameStateController.Instance.GetGameState() == GameState.RUN, 5, "back from the ring");
 			Assert.All(before, m => Assert.Contains(m, Chain));
 			Session.Until(() => InGameUI.Instance.lostPanel.gameObject.activeSelf, 120, "the end reported");
@@ -648,23 +652,23 @@ namespace Game.Tests
 			Assert.True(PlayerPrefs.HasKey(Player.Instance.Name + "Special"));
 		}
 	
-		// J50: MapMaker with the iTweenPath "path1" samples the path about one unit apart into
-		// path<N>.txt in the device's storage; put among the game's path files as "path21" (level 1's
+		// J50: the MapMaker scene, whose iTweenPath "path1" MapMaker samples about one unit apart into
+		// path21.txt in the device's storage; put among the game's path files as "path21" (level 1's
 		// second path), LevelMgr reads it when level 1 loads.
 		[Fact]
 		public void MapMakerWritesAPathFileThatLevelMgrReads()
 		{
 			Session.Boot();
-			iTweenPath path = new GameObject("path1").AddComponent<iTweenPath>();
-			path.pathName = "path1";
-			path.nodes.AddRange(new[] { new Vector3(-300, 0, 0), new Vector3(0, 300, 0), new Vector3(300, 0, 0), new Vector3(0, -200, 0) });
-			new GameObject("MapMaker").AddComponent<MapMaker>().level = 21;
-			Session.Run(0.1f);
+			Session.Until(() => Session.Scene == "LoginScene", 2, "LoginScene");
 			string file = Path.Combine(Application.persistentDataPath, "path21.txt");
+			File.Delete(file);
+			Session.Do("call LevelMgr LoadLevelByLoading MapMaker");
+			Session.Until(() => File.Exists(file), 5, "the MapMaker scene's path file");
+			Vector3[] nodes = iTweenPath.GetPath("path1");
 			List<Vector3> points = new List<Vector3>();
 			foreach (string line in File.ReadAllLines(file)) { string[] v = line.Split(','); points.Add(new Vector3(float.Parse(v[0]), float.Parse(v[1]), float.Parse(v[2]))); }
-			Assert.Equal(path.nodes[0], points[0]);
-			Assert.True((points[points.Count - 1] - path.nodes[3]).magnitude < 1.5f);
+			Assert.Equal(nodes[0], points[0]);
+			Assert.True((points[points.Count - 1] - nodes[3]).magnitude < 1.5f);
 			for (int i = 1; i < points.Count; i++) Assert.InRange((points[i] - points[i - 1]).magnitude, 0.85f, 1.15f);
 			string shipped = Path.Combine(System.AppContext.BaseDirectory, "Resources", "GamePath", "path21.txt");
 			File.Copy(file, shipped, true);
