@@ -257,7 +257,8 @@ namespace Game.Tests
 		}
 	
 		// J38: a clear charges the cannon's skill by balls × combo step (of 300); the skill button does
-		// nothing before it is full and then makes the next ball the cannon's skill (cannon 1: electric).
+		// nothing before it is full and then casts the cannon's skill (cannon 1: colour erase, which
+		// clears the current ball's colour).
 		[Fact]
 		public void ClearsChargeTheCannonSkillThatTheButtonCasts()
 		{
@@ -271,9 +272,11 @@ namespace Game.Tests
 			Assert.Equal(kind, ShootPoint.Instance.GetNowKind());
 			ShootPoint.Instance.AddSkillProg(294);
 			Assert.True(shower.lightObj.activeSelf);
+			List<Monster> same = Chain.FindAll(m => m.GetKind() == kind);
 			Session.Do("call InGameUI OnSkillButton");
-			Assert.Equal(14, ShootPoint.Instance.GetNowKind());
-			Assert.Equal(0, shower.stars[0].fillAmount);
+			Assert.Equal("COLORERASE", shower.skillSpr.spriteName);
+			Assert.DoesNotContain(Chain, m => same.Contains(m));
+			Assert.True(shower.stars[0].fillAmount < 1);
 		}
 
 		// J39: the items carried in (3 of each) work and count down, each a USEITEM; with none left the
@@ -307,8 +310,8 @@ namespace Game.Tests
 			Assert.Equal(1, Time.timeScale);
 		}
 
-		// J40: after some clears (the wave's count) a skill bonus drops; a Frozen bonus flies to the
-		// item buttons and adds a Frozen; a colour-erase bonus waits to be shot and erases that colour.
+		// J40: after some clears (the wave's count) a skill bonus drops; level 1's, a Frozen, flies to
+		// the item buttons and adds a Frozen; a colour-erase bonus waits to be shot and erases that colour.
 		[Fact]
 		public void SkillBonusesDropAndArePickedUp()
 		{
@@ -316,7 +319,6 @@ namespace Game.Tests
 			Session.Until(() => !MonsterListMgr.Instance.IsSpeedUp, 5, "the chain in");
 			for (int i = 0; i < 11; i++) ScoreMgr.Instance.OnRemoved(3, Vector3.zero, Chain);
 			Assert.Contains(Engine.Live(), go => go.activeInHierarchy && go.GetComponent<SkillBonus>() != null);
-			SkillBonusMgr.Instance.CreateBonusAt(new Vector3(100, 100, 0), Skill.FROZEN);
 			Session.Run(1.1f);
 			Assert.Equal("4", InGameUI.Instance.frozenText.text);
 			MonsterListMgr.Instance.OnFrozen();
