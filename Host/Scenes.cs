@@ -196,7 +196,8 @@ namespace Host
 				"Prefabs/BullBoss.healthSprs = Prefabs/BullBoss/health{1..5}",
 				"Prefabs/TweenBoss.healthSprs = Prefabs/TweenBoss/health{1..5}",
 				"-Prefabs: " } },
-			// Rows of single level scenes: cannon bases, a timed level, a bad tower, the boss, endless, tutorial.
+			// Rows of single level scenes: cannon bases, a timed level, the tween pair, a bad tower firing
+			// runners with the flashing boss, the bull boss, the boss stage, endless, tutorial.
 			{ "3", new[] {
 				"CannonBases/base1/CannonBase: ",
 				"CannonBases/base2/CannonBase: ",
@@ -206,9 +207,20 @@ namespace Host
 				"LevelConfig.LimitTimeConfig = 90",
 				"LevelConfig.MIssions = SCOREGET",
 				"LevelConfig.ScoreDist = 15000" } },
+			{ "5", new[] {
+				"LevelConfig.HasBoss = true",
+				"LevelConfig.BossType = TWEEN" } },
 			{ "6", new[] {
 				"BadTower: BadTower",
-				"BadTower.localPosition = 0 180 0" } },
+				"BadTower.localPosition = 0 180 0",
+				"BadTower.isRunMonster = true",
+				"LevelConfig.HasBoss = true",
+				"LevelConfig.BossType = FLASHING" } },
+			{ "7", new[] {
+				"LevelConfig.HasBoss = true",
+				"LevelConfig.BossType = BULL",
+				"startTrans.localPosition = -560 250 0",
+				"endTrans.localPosition = -560 -250 0" } },
 			{ "8", new[] {
 				"LevelConfig.HasBoss = true",
 				"LevelConfig.MIssions = BOSSKILLER",

@@ -331,12 +331,13 @@ namespace Game.Tests
 			Assert.DoesNotContain(Chain, m => same.Contains(m));
 		}
 
-		// J41: a timed level counts down from its limit, alerts in the last seconds and, at zero,
-		// loses (the chain held still by the game's pause).
+		// J41: a timed level, whose goal is a score in time, counts down from its limit, alerts in the
+		// last seconds and, at zero, loses (the chain held still by the game's pause).
 		[Fact]
 		public void TheTimerCountsDownAndTimeOutLoses()
 		{
 			Play("4");
+			Assert.Contains("90秒内得分超过15000", Session.Script<SpecialReminder>().text.GetComponent<UILabel>().text);
 			MonsterListMgr.Instance.Pause = true;
 			Assert.StartsWith("01:2", InGameUI.Instance.timeText.text);
 			Session.Until(() => InGameUI.Instance.timeText.text == "00:05", 90, "five seconds left");
@@ -361,7 +362,8 @@ namespace Game.Tests
 
 		// J42: the boss stage's boss and two small moving ones; a bomb ball cleared near a boss (here by
 		// the colour-erase skill) stuns it and costs it a life; three each and they die; the last death
-		// wins the stage.
+		// wins the stage. Levels 5, 6 and 7 hold the tween pair (hurt by turns), the flashing boss and
+		// the bull, which move and fall to bomb bursts too.
 		[Fact]
 		public void BombsKillTheBossesAndTheLastDeathWins()
 		{
@@ -380,16 +382,32 @@ namespace Game.Tests
 			}
 			Session.Until(() => !BossMgr.HasBoss, 3, "the bosses dead");
 			Session.Until(Won, 20, "the stage won");
+			foreach (string level in new[] { "5", "6", "7" })
+			{
+				Frozen(level);
+				List<InGameBoss> others = Live<InGameBoss>();
+				Assert.Equal(level == "5" ? "TweenBoss TweenBoss" : level == "6" ? "NormalBoss" : "BullBoss", string.Join(" ", others.ConvertAll(b => b.GetType().Name)));
+				Vector3 at = others[0].transform.position;
+				for (int round = 0; round < 3; round++)
+				{
+					Session.Run(3.1f);
+					if (round == 0) Assert.NotEqual(at, others[0].transform.position);
+					for (int twice = 0; twice < 2; twice++)
+						foreach (InGameBoss boss in others) BossMgr.Instance.CheckBombed(boss.transform.position);
+				}
+				Session.Until(() => !BossMgr.HasBoss, 3, "the bosses of " + level + " dead");
+			}
 		}
 
-		// J43: the bad tower fires balls into the chain; bombs that burst near it take its three lives,
-		// it falls and the stage is won.
+		// J43: level 6, won by clearing its balls: the bad tower fires runners into the chain; bombs
+		// that burst near it take its three lives, it falls and the stage is won.
 		[Fact]
 		public void TheBadTowerFiresAndFallsToBombs()
 		{
 			Play("6");
+			Assert.Contains("消除所有小球", Session.Script<SpecialReminder>().text.GetComponent<UILabel>().text);
 			BadTower tower = Session.Script<BadTower>();
-			Session.Until(() => Chain.Exists(m => m.IsEnemy), 6, "the tower's ball");
+			Session.Until(() => Chain.Exists(m => m.IsEnemy && m.GetKind() == 9), 6, "the tower's runner");
 			for (int round = 0; round < 3; round++)
 			{
 				MonsterListMgr.Instance.DisFrozen();
