@@ -392,6 +392,7 @@ namespace Game.Tests
 				{
 					Session.Run(3.1f);
 					if (round == 0) Assert.NotEqual(at, others[0].transform.position);
+					// Twice, as the tween pair's turn passes from one to the other.
 					for (int twice = 0; twice < 2; twice++)
 						foreach (InGameBoss boss in others) BossMgr.Instance.CheckBombed(boss.transform.position);
 				}
