@@ -83,7 +83,8 @@ namespace Game.Tests
 		}
 
 		// J7: a request whose connection is lost shows the retry dialog; OK reconnects and redoes it,
-		// Cancel goes back to the log-in screen, where the next log-in gets its own pushes.
+		// Cancel goes back to the log-in screen, where the next log-in gets its own pushes. A request sent
+		// before the game sees the connection close waits out its 10 s for a reply.
 		[Fact]
 		public void LostConnectionRetriesOnOkAndLogsOutOnCancel()
 		{
@@ -93,7 +94,7 @@ namespace Game.Tests
 				Dialog dialog = Session.Script<MainSceneScript>().dialog;
 				Session.Server.Stop();
 				Session.Do("call MainSceneScript OpenRoleInfo " + other.Id);
-				Session.Until(() => dialog.gameObject.activeSelf, 5, "retry dialog");
+				Session.Until(() => dialog.gameObject.activeSelf, 15, "retry dialog");
 				Assert.Equal(ResourcesMgr.Instance.GetErrorMsg(-100, string.Empty), dialog.label.text);
 				Session.Server.Restart();
 				Session.Do("call Dialog OK");
@@ -101,7 +102,7 @@ namespace Game.Tests
 
 				Session.Server.Stop();
 				Session.Do("call MainSceneScript OpenRoleInfo " + other.Id);
-				Session.Until(() => dialog.gameObject.activeSelf, 5, "retry dialog");
+				Session.Until(() => dialog.gameObject.activeSelf, 15, "retry dialog");
 				Session.Server.Restart();
 				Session.Do("call Dialog Cancel");
 				Session.Until(() => Session.Scene == "LoginScene", 5, "log-in screen");
