@@ -170,14 +170,17 @@ namespace Game.Tests
 			Session.Do("drag 1000 360");
 			up = sp.cannon.transform.rotation * Vector3.up;
 			Assert.True(up.x > 0.99f);
-			ShootPoint.Instance.SetNowKind(1);
-			ShootPoint.Instance.SetNextKind(2);
+			// Two colours of the chain: a shot re-colours the cannon's next ball when the chain has none of its colour.
+			List<int> kinds = null;
+			Session.Until(() => (kinds = new List<int>(MonsterListMgr.Instance.GetShootableMonster())).Count > 1, 5, "two colours");
+			ShootPoint.Instance.SetNowKind(kinds[0]);
+			ShootPoint.Instance.SetNextKind(kinds[1]);
 			Session.Do("down cannon");
 			Session.Do("up 1000 360");
-			Assert.Equal(2, sp.GetNowKind());
+			Assert.Equal(kinds[1], sp.GetNowKind());
 			Session.Run(0.3f);
 			Session.Do("up 1000 360");
-			Assert.Equal(1, sp.GetNowKind());
+			Assert.Equal(kinds[0], sp.GetNowKind());
 			Session.Do("down base2/CannonBase");
 			Assert.Equal(-220, sp.transform.position.y, 1);
 		}
