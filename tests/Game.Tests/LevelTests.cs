@@ -590,7 +590,9 @@ namespace Game.Tests
 			Session.Until(() => InGameUI.Instance.friendText.text == "3000", 5, "the friend to beat");
 			ToRing();
 			Assert.Equal(GameState.RINGRUN, GameStateController.Instance.GetGameState());
+			// The chain as the special list replaces it, 0.7 s on: the last clears may still take balls till then.
 			List<Monster> before = new List<Monster>(Chain);
+			Session.Until(() => { bool swapped = !Chain.Exists(before.Contains); if (!swapped) before = new List<Monster>(Chain); return swapped; }, 2, "the special list");
 			Assert.NotEmpty(before);
 			Assert.Equal(115, MonsterListMgr.Instance.stepSpeed, 1);
 			Session.Run(1);
