@@ -94,6 +94,7 @@ public class DailyRewardMgr : MonoBehaviour {
 		};
 		
 		processor.dialogCancelProcess = delegate {
+			isClicked = false;
 			mainSceneScript.CloseDailyRewardModule();
 		};
 		
@@ -101,6 +102,7 @@ public class DailyRewardMgr : MonoBehaviour {
 	}
 	
 	void CloseDailyReward() {
+		isClicked = false;
 		mainSceneScript.CloseDailyRewardModule();
 	}
 }

@@ -96,7 +96,7 @@ public class LiveInfosScript : MonoBehaviour
                     player.AddLive(tempNum);
                 }
                 live = player.Live;
-                player.LiveUpdateTime = DateTime.Now;
+                player.LiveUpdateTime = live < player.MaxLiveAmount ? player.LiveUpdateTime.AddSeconds(tempNum * cdTime) : DateTime.Now;
                 player.GetPlayerDao().SaveData(player);
             }
             if (live < player.MaxLiveAmount)

@@ -41,6 +41,8 @@ public class MainSceneScript : MonoBehaviour {
 		if(statck.Count == 1) {
 			levelChooseModule.Open();
 		}
+		OpenModule (startModule, startModuleParam);
+		startModule = Module.MainModule;
 
 		Messenger<string>.AddListener("ShowDialog", OnShowDialog);
 
@@ -253,8 +255,10 @@ public class MainSceneScript : MonoBehaviour {
 	}
 
 	public void OpenLevelChooseModule() {
-		CloseCurModule ();
-		statck.Push (levelChooseModule);
+		if (statck.Peek () != levelChooseModule) {
+			CloseCurModule ();
+			statck.Push (levelChooseModule);
+		}
 		levelChooseModule.Open ();
 	}
 

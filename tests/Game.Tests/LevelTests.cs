@@ -493,7 +493,8 @@ namespace Game.Tests
 	
 		// J45: a ball at the end: the game-over banner, then the revive offer; the revive potion (item
 		// 9, USEITEM) pulls the chain back; at the next loss the revive is bought through billing, which
-		// stays unpaid, so the count-down ends in the game-over panel.
+		// stays unpaid, so the count-down ends in the game-over panel; its cannon upgrade opens the menu's
+		// cannon module.
 		[Fact]
 		public void LosingOffersARevivePotionThenAnUnpaidPurchaseThenGameOver()
 		{
@@ -513,6 +514,10 @@ namespace Game.Tests
 			Session.Until(() => InGameUI.Instance.lostPanel.gameObject.activeSelf, 10, "game over");
 			Assert.True(InGameUI.Instance.lostPanel.lostPanel.activeSelf);
 			Assert.Equal("再试一次", InGameUI.Instance.lostPanel.lostLabel.text);
+			Session.Do("call InGameUI UpgradeCannonButton");
+			Session.Until(() => Session.Scene == "MainScene", 10, "the menu");
+			Session.Run(0.5f);
+			Assert.True(Session.Script<CannonModuleScript>().gameObject.activeSelf);
 		}
 	
 		// J46: pause stops the game (a shot while paused does nothing); continue goes on; "restart"

@@ -147,7 +147,7 @@ namespace Game.Tests
 		}
 
 		// J13: at the maximum the "full" message and no purchase; below it goods 44 goes to billing,
-		// which stays unpaid: lives unchanged.
+		// which stays unpaid: lives unchanged; a life comes back every 20 minutes.
 		[Fact]
 		public void BuyLivesAtMaximumSaysFullElseStaysUnpaid()
 		{
@@ -167,6 +167,13 @@ namespace Game.Tests
 			Assert.Equal(4, P.Live);
 			Assert.False(dialog.gameObject.activeSelf);
 			Assert.False(MainDialog.gameObject.activeSelf);
+
+			// 30 minutes after a life was spent: one life back, the 10 minutes over count on.
+			P.GetPlayerDao().StartGame(P, 1, 1);
+			P.LiveUpdateTime = DateTime.Now.AddMinutes(-30);
+			Session.Run(0.5f);
+			Assert.Equal(4, P.Live);
+			Assert.StartsWith("9:", Session.Script<LiveInfosScript>().timeLabel.text);
 		}
 
 		// J14: solo and PK preparation list the cannon and the items; an item bought; StartGame spends a

@@ -95,7 +95,8 @@ namespace Game.Tests
 			Assert.Throws<ResponseException>(() => P.GetPlayerDao().ReceiveReward(P, 5));
 		}
 
-		// J26: today's sign-in reward once; again the same day refused; the next day's the next reward.
+		// J26: today's sign-in reward once; again the same day refused; the next day's the next reward,
+		// in the same menu too.
 		[Fact]
 		public void DailyRewardOncePerDay()
 		{
@@ -124,6 +125,12 @@ namespace Game.Tests
 			Session.Do("call MainSceneScript OpenDailyRewardModule");
 			Session.Do("call DailyRewardMgr Receive");
 			Session.Until(() => P.Gold == 2500, 5, "second day's reward");
+			Session.Until(() => !Session.Script<DailyRewardMgr>().gameObject.activeInHierarchy, 5, "module closed");
+
+			GameServer.Game.ClockOffset = TimeSpan.FromDays(2);
+			Session.Do("call MainSceneScript OpenDailyRewardModule");
+			Session.Do("call DailyRewardMgr Receive");
+			Session.Until(() => P.Diamond == 25, 5, "third day's reward in the same menu");
 		}
 
 		// J27 and J31 from the cup: last week's ranking with the cup for first place, its reward once; the
