@@ -26,7 +26,7 @@ public class BuyGiftDialog : MonoBehaviour {
 
     void OnDestroy()
     {
-
+        Messenger.RemoveListener("BuyGiftDialogClose", Close);
     }
 
     // Update is called once per frame

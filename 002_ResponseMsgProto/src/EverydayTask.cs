@@ -57,6 +57,7 @@ public class EverydayTask : MonoBehaviour
             }
         }
 
+        taskStateList.Clear();
         for (int i = 0; i < everydayTaskList.Count; i++)
         {
             taskStateList.Add(0);

@@ -34,7 +34,7 @@ public class ItemGiftInfo : MonoBehaviour {
 	{
 		nameLabel.text = goods.Name;
 		priceLabel.text = goods.Price + "";
-		itemSprite.name = goods.Img;
+		itemSprite.spriteName = goods.Img;
 		prePriceLabel.text = goods.Price + goods.FreeGive + "";				
 	}	
 }

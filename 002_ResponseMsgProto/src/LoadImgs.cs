@@ -150,6 +150,8 @@ public class LoadImgs {
 		Texture2D t =new Texture2D(100,100);
 		byte[] byteImgs = File.ReadAllBytes(Application.persistentDataPath + "/screencapture.png");
 		AndroidUtil.shareToWXFriendCircle(byteImgs, byteImgs);
+		UnityEngine.Object.Destroy(tex);
+		UnityEngine.Object.Destroy(t);
     }
 
 }

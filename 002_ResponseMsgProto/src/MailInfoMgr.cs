@@ -150,7 +150,7 @@ public class MailInfoMgr : MonoBehaviour
 					player.NeedLoadPlayerFriend = true;
 				}
 				if (dic.ContainsKey (receiveMailItem.item_id)) {
-					dic [receiveMailItem.item_id] ++;
+					dic [receiveMailItem.item_id] += receiveMailItem.amount;
 				} else {
 					dic.Add (receiveMailItem.item_id, receiveMailItem.amount);
 				}

@@ -241,8 +241,8 @@ public class Player  {
 	
 	/// <summary>
 	/// Adds one health per whole elapsed minute and then moves the reference to now, so any part of
-	/// a minute is dropped: after 3.7 minutes health gains 3 and the 0.7 minute is lost. No upper
-	/// limit is applied here.
+	/// a minute is dropped: after 3.7 minutes health gains 3 and the 0.7 minute is lost. Health stops
+	/// at the full 10.
 	/// </summary>
 	private void RefreshHealth()
 	{
@@ -251,7 +251,7 @@ public class Player  {
 		if(span.TotalMinutes >= 1)
 		{
 			// Check更新回复体力时间
-			this.health += (int)span.TotalMinutes;
+			this.health = Math.Min(this.health + (int)span.TotalMinutes, 10);
 			this.lastHealthTime = now;
 			// Stores the new time and health in PlayerPrefs under "healthTime" and "health",
 			// outside the DAO save.
@@ -742,7 +742,7 @@ public class Player  {
                 cannon = c;
             }
         }
-        if (cannon == null) return null;
+        if (cannon == null || GetCurPlayerCannon() == null) return null;
         // The indexer receives the raw Level value, so an owned cannon at level 1 reads the table
         // entry at index 1.
         return cannon.GetCannonLevels()[GetCurPlayerCannon().Level];
@@ -757,7 +757,7 @@ public class Player  {
     {
         float res = 0f;
         CannonLevel cl = GetCurCannonLevelInfo();
-        if (cl.GetSkillValueDic().ContainsKey((int)_skill))
+        if (cl != null && cl.GetSkillValueDic().ContainsKey((int)_skill))
         {
             res = cl.GetSkillValueDic()[(int)_skill];
         }

@@ -18,7 +18,7 @@ public class RewardInfo : MonoBehaviour
     public BonusDialog bonusDialog;
     public UITexture texture;
     private NetThreadProcessor processor = new NetThreadProcessor();
-    void start()
+    void Start()
     {
 
         Refresh();

@@ -14,6 +14,7 @@ public class ShieldButton : MonoBehaviour
     {
         // Screen size is read once here, so later resolution changes won't resize the blocker.
         realScale = new Vector3(Screen.width, Screen.height, 1);
+        box = GetComponent<BoxCollider>();
         // Zero scale hides the blocker before OpenShieldButton first restores realScale.
         gameObject.transform.localScale = Vector3.zero;
     }
