@@ -26,16 +26,14 @@ public class DynamicRankInfoScript : MonoBehaviour {
 		int index = 0;
 		int showCount = 0;
 		for (; index < gridCount; index++) {
-			if (UICamera.IsPressed (rankInfoMgr.gameObjectList [index])) {
-				if (index >= hideCount && showCount < emptyGrid) {
-					if (!rankInfoMgr.gameObjectList [index].activeSelf) {
-						NGUITools.SetActive (rankInfoMgr.gameObjectList [index], true, false);
-					}
-					showCount ++;
-					count ++;
-				} else {
-					NGUITools.SetActive (rankInfoMgr.gameObjectList [index], false, false);
+			if (index >= hideCount && showCount < emptyGrid) {
+				if (!rankInfoMgr.gameObjectList [index].activeSelf) {
+					NGUITools.SetActive (rankInfoMgr.gameObjectList [index], true, false);
 				}
+				showCount ++;
+				count ++;
+			} else {
+				NGUITools.SetActive (rankInfoMgr.gameObjectList [index], false, false);
 			}
 		}
 		if (count < emptyGrid) {

@@ -308,6 +308,7 @@ public class RankInfo : MonoBehaviour
         }
         bool notHasHeadImg = true;
         Dictionary<string, object> dicJson = Json.Deserialize(wJson.text) as Dictionary<string, object>;
+        wJson.Dispose();
         foreach (KeyValuePair<string, object> entry in dicJson)
         {
             notHasHeadImg = false;
@@ -343,6 +344,7 @@ public class RankInfo : MonoBehaviour
 
                 if (img.isDone)
                     Refresh();
+                img.Dispose();
             }
             else
             {

@@ -174,7 +174,7 @@ public class RankInfoMgr : MonoBehaviour
                 currentPlayerFriendList = playerFriendsInfo.SportFriendList;
                 totalPage = playerFriendsInfo.SportFriendTotalPage;
             }
-            if (currentPlayerFriendList == null || currentPlayerFriendList.Count == 0)
+            if (currentPlayerFriendList == null)
             {
                 LoadPlayerFriends((int) friendMode, 1, pageSize, true);
                 return;
@@ -183,11 +183,11 @@ public class RankInfoMgr : MonoBehaviour
                 friendMode == FriendMode.SportFriend && player.NeedLoadSportFriend)
             {
                 LoadPlayerFriends((int) friendMode, 1, pageSize, true);
-                if (player.NeedLoadPlayerFriend)
+                if (friendMode == FriendMode.PlayerFriend)
                 {
                     player.NeedLoadPlayerFriend = false;
                 }
-                if (player.NeedLoadSportFriend)
+                if (friendMode == FriendMode.SportFriend)
                 {
                     player.NeedLoadSportFriend = false;
                 }

@@ -41,7 +41,9 @@ public class Role : MonoBehaviour {
 		isStarted = true;
 	}
 
-	void OnDestory(){
+	void OnDestroy(){
+		Messenger.RemoveListener("RefreshCannonRole",RefreshButton);
+		isStarted = false;
 	}
 
 	public void RefreshAndChoice(){

@@ -55,6 +55,7 @@ public class RoleModuleScript : BaseModuleScript
 			playerInfo.GoldMedal = player.GoldMedal;
 			playerInfo.SilverMedal = player.SilverMedal;
 			playerInfo.CuMedal = player.CuMedal;
+			playerInfo.CurCannonId = player.CurCannonId;
 			
 			foreach(PlayerCannon playerCannon in player.PlayerCannonList){
 				playerInfo.AddPlayerCannon(playerCannon);

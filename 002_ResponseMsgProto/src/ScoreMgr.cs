@@ -138,6 +138,8 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
 
     void GetOverScorePage()
     {
+        // No page until this one arrives: score changes meanwhile wait for it.
+        rqos = null;
         processor.dialog = null;
         processor.load = null;
         processor.succProcess = 
@@ -155,17 +157,16 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
 
     /// <summary>
     /// Shows the first fetched score above the current one as the target to beat. With no such
-    /// entry it moves to the next page and refetches. Once curPage reaches total_page, it treats
+    /// entry it moves to the next page and refetches. Once curPage passes total_page, it treats
     /// the player as top and shows either their stored best or the best marker. Example: with
     /// total_page 1 and no higher entry, curPage becomes 2 and the player is top.
     /// </summary>
     void GetAndDisplayFriend()
     {
         PlayerFriendScoreMsg friend = null;
-        //第一次进来 得到的服务器的玩家排名数据为空
+        // No page yet: the one asked for is still on its way (or its query failed).
         if (rqos == null)
         {
-            GetOverScorePage();
             return;
         }
 
@@ -180,7 +181,7 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
         if (friend == null)
         {
             ++curPage;
-            if (rqos.total_page <= curPage)
+            if (rqos.total_page < curPage)
             {
                 isMySelfFirst = true;
                 if (GetScore() < Player.Instance.Score)
@@ -214,7 +215,7 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
         if (LevelMgr.Instance.IsEndlessLevel())
         {
             // Runs on every score change in endless levels and reuses the last fetched page, so
-            // only a page miss triggers a new query.
+            // only a page miss triggers a new query; while a page is on its way it does nothing.
             GetAndDisplayFriend();
         }
 

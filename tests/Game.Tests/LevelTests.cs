@@ -617,6 +617,18 @@ namespace Game.Tests
 			Assert.Equal(ScoreMgr.Instance.GetScore(), Player.Instance.MaxScore);
 		}
 	
+		// J47: a friend to beat on the ranking's last page is fetched too: twenty friends without a score
+		// fill the first page, the one to beat is alone on the second.
+		[Fact]
+		public void EndlessFetchesTheLastPageForTheFriendToBeat()
+		{
+			Guest();
+			for (int i = 0; i < 20; i++) Friend(0);
+			Friend(3000);
+			Begin("-1", false);
+			Session.Until(() => InGameUI.Instance.friendText.text == "3000", 10, "the friend to beat");
+		}
+	
 		static int Step { get { return TutorialMgr.Step; } }
 
 		// J48: the tutorial level from the tutorial module: taps turn its pages, a shot only on the mark
