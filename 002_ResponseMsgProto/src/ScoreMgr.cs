@@ -38,6 +38,7 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
 
     NetThreadProcessor processor = new NetThreadProcessor();
     ResponseMsgProto.ResponseQueryOverScoreCmd rqos;
+    bool fetching;
 
     int _pingJiaIndex = 0;
 
@@ -138,7 +139,9 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
 
     void GetOverScorePage()
     {
-        // No page until this one arrives: score changes meanwhile wait for it.
+        // One query at a time, and no page until it arrives: score changes meanwhile wait for it.
+        if (fetching) return;
+        fetching = true;
         rqos = null;
         processor.dialog = null;
         processor.load = null;
@@ -149,7 +152,8 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
         {
             // Runs in the processor's thread callback and fetches 20 entries of page curPage; the
             // success callback then calls GetAndDisplayFriend.
-            rqos = (ResponseMsgProto.ResponseQueryOverScoreCmd)(Player.Instance.GetPlayerDao().QueryOverScore(Player.Instance, curPage, 20));
+            try { rqos = (ResponseMsgProto.ResponseQueryOverScoreCmd)(Player.Instance.GetPlayerDao().QueryOverScore(Player.Instance, curPage, 20)); }
+            finally { fetching = false; }
         };
         
         processor.StartTread();
@@ -164,9 +168,10 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
     void GetAndDisplayFriend()
     {
         PlayerFriendScoreMsg friend = null;
-        // No page yet: the one asked for is still on its way (or its query failed).
+        //第一次进来 得到的服务器的玩家排名数据为空
         if (rqos == null)
         {
+            GetOverScorePage();
             return;
         }
 
@@ -215,7 +220,7 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
         if (LevelMgr.Instance.IsEndlessLevel())
         {
             // Runs on every score change in endless levels and reuses the last fetched page, so
-            // only a page miss triggers a new query; while a page is on its way it does nothing.
+            // only a page miss triggers a new query.
             GetAndDisplayFriend();
         }
 
