@@ -78,6 +78,11 @@ public class FighterPreparedPanel : MonoBehaviour
 
         switch (len)
         {
+            case 0:
+                this.task1.SetActive(false);
+                this.task2.SetActive(false);
+                this.task3.SetActive(false);
+                break;
             case 1:
                 this.task1.SetActive(true);
                 this.task1.GetComponentInChildren<UILabel>().text = conditions[0].Description;
@@ -92,14 +97,13 @@ public class FighterPreparedPanel : MonoBehaviour
                 this.task3.SetActive(false);
                 break;
             case 3:
+            default:
                 this.task1.SetActive(true);
                 this.task1.GetComponentInChildren<UILabel>().text = conditions[0].Description;
                 this.task2.SetActive(true);
                 this.task2.GetComponentInChildren<UILabel>().text = conditions[1].Description;
                 this.task3.SetActive(true);
                 this.task3.GetComponentInChildren<UILabel>().text = conditions[2].Description;
-                break;
-            default:
                 break;
         }
         

@@ -19,7 +19,7 @@ public class FireBullet : MonoBehaviour {
 		transform.eulerAngles = rotateAngles;
 		
 		
-		par.startRotation = -transform.rotation.eulerAngles.z * Mathf.PI/90f;
+		par.startRotation = -transform.rotation.eulerAngles.z * Mathf.PI/180f;
 		Speed = _speed;
 
 

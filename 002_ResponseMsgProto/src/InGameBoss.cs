@@ -30,7 +30,7 @@ public class InGameBoss : MonoBehaviour {
         canHurt = true;
         yunObj.SetActive(false);
         mySpr.Play("bidle");
-        scale = 1f;
+        scale = _scale;
         position = 1f;
         maxHealth = _maxHealth;
         health = maxHealth;

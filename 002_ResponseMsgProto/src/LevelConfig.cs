@@ -98,10 +98,10 @@ public class LevelConfig : MonoBehaviour {
 	void ShowMission(){
 		Stage stageInfo = ResourcesMgr.Instance.GetStage (LevelMgr.Instance.CurChapter, LevelMgr.Instance.GetCurLevel ());
 		string[] descriptions = stageInfo.Description.Split (new char[]{'|'});
-		string curDes = string.Empty;
+		string curDes = descriptions [0];
 		if (descriptions.Length > 1) {
-			for (int i = 0; i < descriptions.Length - 1; i+=2) {
-				curDes = descriptions [i] + '\n' + descriptions [i + 1];
+			for (int i = 1; i < descriptions.Length; i++) {
+				curDes += '\n' + descriptions [i];
 			}
 		} else {
 			curDes = stageInfo.Description;

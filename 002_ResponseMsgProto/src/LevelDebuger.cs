@@ -39,16 +39,16 @@ public class LevelDebuger:MonoBehaviour
 			NeedTiming = GUI.Toggle(new Rect(10,240,80,30),NeedTiming,"计时");
 			HasBoss = GUI.Toggle(new Rect(10,280,80,30),HasBoss,"Boss");
 
-			LimitTimeConfig = float.Parse(GUI.TextField(new Rect(10,80,80,30),LimitTimeConfig.ToString()));
+			float.TryParse(GUI.TextField(new Rect(10,80,80,30),LimitTimeConfig.ToString()), out LimitTimeConfig);
 			GUI.Label(new Rect(90,80,80,30),"时间限制");
 
-			TimeDeltaConfig = float.Parse(GUI.TextField(new Rect(10,120,80,30),TimeDeltaConfig.ToString()));
+			float.TryParse(GUI.TextField(new Rect(10,120,80,30),TimeDeltaConfig.ToString()), out TimeDeltaConfig);
 			GUI.Label(new Rect(90,120,80,30),"时间减少");
 
-			FireCD = float.Parse(GUI.TextField(new Rect(10,160,80,30),FireCD.ToString()));
+			float.TryParse(GUI.TextField(new Rect(10,160,80,30),FireCD.ToString()), out FireCD);
 			GUI.Label(new Rect(90,160,80,30),"发射CD");
 
-			FireCount = int.Parse(GUI.TextField(new Rect(10,200,80,30),FireCount.ToString()));
+			int.TryParse(GUI.TextField(new Rect(10,200,80,30),FireCount.ToString()), out FireCount);
 			GUI.Label(new Rect(90,200,80,30),"发射数量");
 
 			string[] str = new string[2]{"普通","泡泡"};
@@ -57,7 +57,7 @@ public class LevelDebuger:MonoBehaviour
 			string[] str1 = new string[3]{"移动","固定","闪现"};
 			BossType = (BOSSTYPE)GUI.Toolbar(new Rect(10,360,210,30),(int)BossType,str1);
 
-			Speed = float.Parse(GUI.TextField(new Rect(10,400,80,30),Speed.ToString()));
+			float.TryParse(GUI.TextField(new Rect(10,400,80,30),Speed.ToString()), out Speed);
 			GUI.Label(new Rect(90,400,80,30),"移动速度");
 		}
 	}

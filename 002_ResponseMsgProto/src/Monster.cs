@@ -345,6 +345,7 @@ public class Monster : MonoBehaviour {
                     {
 						ExplosionMgr.Instance.MakeBirdExp(transform.position, GetKind());
                         SelfDespawn();
+                        break;
                     }
 
 

@@ -66,9 +66,10 @@ public class PreparePanel : MonoBehaviour
         string [] descriptions=stage.Description.Split('|');
         if (descriptions.Length > 1)
         {
-            for (int i = 0; i < descriptions.Length-1; i = i + 2)
+            descriptionText.text = descriptions[0];
+            for (int i = 1; i < descriptions.Length; i++)
             {
-                descriptionText.text = descriptions[i] +'\n'+descriptions[i + 1];
+                descriptionText.text += '\n' + descriptions[i];
             }
         }
         else

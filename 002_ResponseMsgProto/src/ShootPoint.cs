@@ -136,6 +136,7 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
             if (SpecialTutorial.Step > 6) return;
 
             Vector3 nowDir = e.Position - new Vector2(Screen.width / 2f, Screen.height / 2f);
+            nowDir *= BackgroundHeightAdaption.CameraHeight * 2 / Screen.height;
             Vector3 tarPos;
             if (SpecialTutorial.Step != 4)
             {

@@ -20,7 +20,7 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr> {
         offsetPos.x = Mathf.Clamp(offsetPos.x, 5f, Screen.width - 5);
         offsetPos.y = Mathf.Clamp(offsetPos.y, 5f, Screen.height - 5);
         SkillBonus sb = PoolManager.Pools["BombExp"].Spawn(skillBonusPrefab.transform).GetComponent<SkillBonus>();
-        sb.transform.position = pos + Vector3.back * 5;
+        sb.transform.position = offsetPos - new Vector3(Screen.width / 2f, Screen.height / 2f) + Vector3.back * 5;
         sb.SetUp(magic);
         myBonusList.Add(sb);
     }

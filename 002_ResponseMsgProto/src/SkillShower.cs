@@ -49,8 +49,8 @@ public class SkillShower : MonoBehaviour
     }
 
     /// <summary>
-    /// prog counts filled stars. For example, 1.4 gives fills of 1, 0.4 and 0. At 3 or more, no
-    /// branch runs and the stars keep their fill from the previous call.
+    /// prog counts filled stars. For example, 1.4 gives fills of 1, 0.4 and 0, and 3 (the most that
+    /// AddSkillProg gives) fills all three.
     /// </summary>
     public void SetShow(float prog)
     {
@@ -66,7 +66,7 @@ public class SkillShower : MonoBehaviour
             stars[1].fillAmount = prog - 1;
             stars[2].fillAmount = 0;
         }
-        else if (prog < 3)
+        else if (prog <= 3)
         {
             stars[0].fillAmount = 1;
             stars[1].fillAmount = 1;

@@ -8,7 +8,7 @@ public class SlowTower : MonoBehaviour {
 	private float slowCheckInterval = 0.3f;
 	private float slowCD = 10f;
 	private float slowLastTime = 5;
-	private float slowRangeSqr;
+	private float slowRangeSqr = 90000;
 	private bool isSlowing;
 	// Use this for initialization
 	void Start () {

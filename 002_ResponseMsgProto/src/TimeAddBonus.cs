@@ -42,7 +42,7 @@ public class TimeAddBonus : MonoBehaviour
     }
 
     public void OnCollected() {
-        gameObject.tag = string.Empty;
+        gameObject.tag = "Untagged";
         par.Stop();
         par.Clear();
         GameStateController.Instance.AddTime(myAddTime);

@@ -127,17 +127,31 @@ namespace Game.Tests
 
 		static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
+		// Level 1's stage file in the device's storage, which the game reads before the shipped one,
+		// with this description.
+		internal static string StageFile(string description)
+		{
+			string file = Path.Combine(Application.persistentDataPath, "stage_1_1.xml");
+			File.WriteAllText(file, File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "data", "stage_1_1.xml")).Replace("目标|消除所有小球", description));
+			return file;
+		}
+
 		// J33: the map's level 1 → STARTGAME (a life) → "loading" → "1": path file, stage waves, the
-		// mission reminder, the talk, then RUN 2.5 s after START.
+		// mission reminder (every line of a description of two pairs), the talk, then RUN 2.5 s after START.
 		[Fact]
 		public void StartingALevelLoadsItsPathWavesAndMission()
 		{
-			Start("1", true);
+			string file = StageFile("目标|消除所有小球|提示|小心泡泡");
+			try
+			{
+				Start("1", true);
+				Session.Run(0.5f);
+			}
+			finally { File.Delete(file); }
 			Assert.Equal(4, Player.Instance.Live);
-			Session.Run(0.5f);
 			Assert.Equal(2000, LevelMgr.Instance.GetPathLength());
 			Assert.Equal(41, MonsterCreator.Instance.GetTotalCount());
-			Assert.Contains("消除所有小球", Label("UIRoot/Camera/SpecialReminder/text"));
+			Assert.Contains("目标\n消除所有小球\n提示\n小心泡泡", Label("UIRoot/Camera/SpecialReminder/text"));
 			Assert.Equal(GameState.START, GameStateController.Instance.GetGameState());
 			Assert.True(MonsterListMgr.Instance.Pause);
 			Session.Run(2.5f);
@@ -280,6 +294,8 @@ namespace Game.Tests
 			Assert.Equal("COLORERASE", shower.skillSpr.spriteName);
 			Assert.DoesNotContain(Chain, m => same.Contains(m));
 			Assert.True(shower.stars[0].fillAmount < 1);
+			ShootPoint.Instance.AddSkillProg(900);
+			Assert.Equal(1, shower.stars[2].fillAmount);
 		}
 
 		// J39: the items carried in (3 of each) work and count down, each a USEITEM; with none left the
@@ -325,6 +341,8 @@ namespace Game.Tests
 			Session.Run(1.1f);
 			Assert.Equal("4", InGameUI.Instance.frozenText.text);
 			MonsterListMgr.Instance.OnFrozen();
+			SkillBonusMgr.Instance.CreateBonusAt(new Vector3(900, 0, 0), Skill.COLORERASE);
+			Assert.Contains(Live<SkillBonus>(), b => b.transform.position.x == Screen.width / 2f - 5);
 			SkillBonusMgr.Instance.CreateBonusAt(new Vector3(0, 150, 0), Skill.COLORERASE);
 			int kind = Chain[0].GetKind();
 			List<Monster> same = Chain.FindAll(m => m.GetKind() == kind);
@@ -383,6 +401,9 @@ namespace Game.Tests
 				Session.Run(3.1f);
 				foreach (NormalBoss boss in bosses) BossMgr.Instance.CheckBombed(boss.transform.position);
 			}
+			// Each shrinks from its own size as it dies.
+			Session.Run(0.1f);
+			Assert.All(bosses, b => Assert.True(b.transform.localScale.x < (b == big ? 1 : 0.6f)));
 			Session.Until(() => !BossMgr.HasBoss, 3, "the bosses dead");
 			Session.Until(Won, 20, "the stage won");
 			foreach (string level in new[] { "5", "6", "7" })
@@ -421,6 +442,17 @@ namespace Game.Tests
 			Session.Until(Won, 10, "the stage won");
 		}
 	
+		// J43: a slow tower slows the balls near it for five seconds of every ten.
+		[Fact]
+		public void TheSlowTowerSlowsTheBallsNearIt()
+		{
+			Frozen("1");
+			GameObject tower = new GameObject("SlowTower");
+			tower.transform.position = Chain[10].transform.position;
+			tower.AddComponent<SlowTower>();
+			Session.Until(() => Chain.Exists(m => m.IsSlowed), 12, "a slowed ball");
+		}
+
 		// Clears the chain from the front as the erase skill does, until the level ends.
 		static void ClearAll()
 		{
@@ -653,8 +685,13 @@ namespace Game.Tests
 			Assert.Equal(5, Step);
 			ShootAt(Chain[4].GetStep() - 25);
 			Session.Until(() => Step == 8, 15, "the skill page");
+			// The tutorial's own bombs serve a player who has none.
+			Player.Instance.AddGameSkill(Skill.BOMB, -Player.Instance.GetGameSkillNum(Skill.BOMB));
 			Session.Do("call InGameUI SectorErasure");
 			Assert.Equal("1", InGameUI.Instance.bombText.text);
+			Session.Run(0.6f);
+			Assert.NotEmpty(Live<FireBullet>());
+			Assert.All(Live<FireBullet>(), b => Assert.Equal(-b.transform.eulerAngles.z * Mathf.Deg2Rad, b.par.startRotation, 3));
 			Session.Until(() => Chain.Count > 3, 5, "balls again");
 			ShootAt(Chain[0].GetStep());
 			Session.Until(() => Step == 11, 40, "time out");
@@ -693,6 +730,11 @@ namespace Game.Tests
 			Assert.True(SpecialTutorial.IsSpecialTutorial);
 			Assert.Equal("请在5个球内尽可能的消除小球", InGameUI.Instance.talkingPanel.talkText.text);
 			Assert.True(PlayerPrefs.HasKey(Player.Instance.Name + "Special"));
+			// Its pages turn on taps, then a shot at the marked fifth ball goes on.
+			for (int i = 0; i < 3; i++) Session.Do("up 640 600");
+			Assert.Equal(4, SpecialTutorial.Step);
+			ShootAt(Chain[4].GetStep());
+			Assert.Equal(5, SpecialTutorial.Step);
 		}
 	
 		// J50: the MapMaker scene, whose iTweenPath "path1" MapMaker samples about one unit apart into

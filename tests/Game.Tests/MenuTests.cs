@@ -103,6 +103,11 @@ namespace Game.Tests
 			Session.Run(0.2f);
 			PreparePanel panel = Map.preparePanel;
 			Assert.Equal("目标\n消除所有小球", panel.descriptionText.text);
+			// Every line of a description of two pairs.
+			string file = LevelTests.StageFile("目标|消除所有小球|提示|小心泡泡");
+			try { panel.SetUp(1); }
+			finally { File.Delete(file); }
+			Assert.Equal("目标\n消除所有小球\n提示\n小心泡泡", panel.descriptionText.text);
 			SkillButton bomb = panel.skillButton[1];
 			Assert.Equal("300", bomb.moneyLabel.text);
 			Assert.Equal("3", bomb.amountLabel.text);
