@@ -235,7 +235,7 @@ public class LoginServer : MonoBehaviour {
 		};
 		processor.succProcess = delegate()
 		{
-			AndroidAutoAuth();
+			ConnectLoginServerAndAuth();
 		};
 		processor.OpenLoadAndStartThread();
 		return false;
@@ -291,8 +291,7 @@ public class LoginServer : MonoBehaviour {
 		
 		if (!responseLoginCmd.auth_succ)
 		{
-			responseException = new ResponseException(2001, string.Empty);
-			return;
+			throw new ResponseException(2001, string.Empty);
 		}
 	}
 	

@@ -18,6 +18,8 @@ public class NetworkCommunication {
 
 	private int BUFF_SIZE = 20 * 1024;
 
+	private byte[] rest = new byte[0];
+
     private SERVER server;
 
     private int sendTimeout = 5*1000;
@@ -73,7 +75,7 @@ public class NetworkCommunication {
 	 * 关闭连接
  	*/
 	public void CloseConnect(){
-        if (socket != null && socket.Connected) {
+        if (socket != null) {
 			socket.Close();
 		}
 	}
@@ -104,6 +106,8 @@ public class NetworkCommunication {
 		try {
 			if(socket != null && socket.Connected){
 		        socket.Shutdown(SocketShutdown.Both);
+			}
+			if(socket != null){
 				socket.Close();
 			}
 			
@@ -112,6 +116,7 @@ public class NetworkCommunication {
 			socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, receiveTimeout);
             this.ip = ip;
             this.port = port;
+            rest = new byte[0];
 			socket.Connect(ip, port);
 		} catch (Exception e) {
 			Debug.Log("connect has exception: " + e.Message);
@@ -163,7 +168,7 @@ public class NetworkCommunication {
 				recManualEvent.WaitOne();
 			} catch (Exception e) {
 				Debug.Log(this.server + " receive has exception: " + e.Message);
-				throw new ResponseException(-3, ip + ":" + port + ", 网络不给力，接收数据失败。");
+				break;
 			}
 		}
 	}
@@ -172,13 +177,18 @@ public class NetworkCommunication {
 		try {
 			DataWrap dataWrap = (DataWrap)result.AsyncState;
 			if(!dataWrap.Socket.Connected){
+				if (dataWrap.Socket == socket) {
+					CloseConnectAndThread();
+				}
 				return;
 			}
 			int bufferLen = dataWrap.Socket.EndReceive(result);
 			if (bufferLen > 0) {
-				byte[] bt1 = new byte[bufferLen];
-				byte[] bt2 = dataWrap.Data;
-				Array.Copy(bt2, bt1, bufferLen);
+				byte[] bt1 = new byte[rest.Length + bufferLen];
+				Array.Copy(rest, bt1, rest.Length);
+				Array.Copy(dataWrap.Data, 0, bt1, rest.Length, bufferLen);
+				byte[] bt2 = bt1;
+				bufferLen = bt1.Length;
 
 				int offset = 0;
 				List<byte[]> packageStreams = new List<byte[]>(); 
@@ -197,9 +207,14 @@ public class NetworkCommunication {
 						packageStreams.Add(packageStream);
 						offset = end + len;
 					} else {
+						if (len <= 0) {
+							offset = bufferLen;
+						}
 						break;
 					}
 				}
+				rest = new byte[bufferLen - offset];
+				Array.Copy(bt2, offset, rest, 0, rest.Length);
 				
 				foreach(byte[] packageStream in packageStreams){
 					ResponseMsg responseMsg = ProtobufUtility.DeserializeProtobuf<ResponseMsg>(packageStream);

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +44,20 @@ namespace Game.Tests
 			Session.LoggedIn();
 			Assert.Equal("qq-qq-b", Player.Instance.PlatformId);
 			Assert.Equal("qq-qq-b", PlayerPrefs.GetString("openid"));
+		}
+
+		// J3 on iOS: the sign-in's DidLogin authenticates the account that it names.
+		[Fact]
+		public void IOSSignInLogsInItsAccount()
+		{
+			Session.SignedOut("ios-j");
+			Player.Instance.useDevice = false;
+			Player.Instance.PayToken = null;
+			TencentIOSReceiver receiver = new GameObject("ios").AddComponent<TencentIOSReceiver>();
+			receiver.loginServer = Session.Script<LoginServer>();
+			receiver.SendMessage("DidLogin", "token-j,ios-j");
+			Session.LoggedIn();
+			Assert.Equal("ios-j", Player.Instance.PlatformId);
 		}
 
 		// J4: a QQ log-in on a device that played as guest asks to merge; OK logs in to the guest's data.
@@ -136,6 +153,38 @@ namespace Game.Tests
 			player.GetPlayerDao().EndGame(player, game.game_id, 1, 1, 1, 1000, 0, 1, new System.Collections.Generic.Dictionary<Skill, int>(),
 				new System.Collections.Generic.Dictionary<string, int> { { TaskEnum.combo_num.ToString(), 4 } });
 			Session.Until(() => player.playerTaskDict.ContainsKey(1) && player.playerTaskDict[1].Progress >= 4, 5, "NEWTASK");
+		}
+
+		// J8: a message that comes in several reads, one longer than the read buffer, arrives whole; the
+		// connection that the server resets is closed and its receive thread ends.
+		[Fact]
+		public void SplitMessageArrivesWholeAndAResetConnectionIsClosed()
+		{
+			Session.Prepare();
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			NetworkCommunication network = new NetworkCommunication(Vallatix.Definition.SERVER.GameServer);
+			network.ConnectAndStartThread("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+			using (TcpClient server = listener.AcceptTcpClient())
+			{
+				byte[] msg = ProtobufUtility.SerializeProtobuf(new ResponseMsgProto.ResponseMsg { cmd = "SPLIT", msg = new byte[30000] });
+				byte[] framed = new byte[msg.Length + 2];
+				framed[0] = (byte)(msg.Length >> 8);
+				framed[1] = (byte)msg.Length;
+				msg.CopyTo(framed, 2);
+				server.NoDelay = true;
+				server.GetStream().Write(framed, 0, 100);
+				Thread.Sleep(300);
+				server.GetStream().Write(framed, 100, framed.Length - 100);
+				DataPackage dp = NetworkCommunicationMgr.INSTANCE.GetServerPushDataPackage("SPLIT", 5000);
+				Assert.Equal(msg, dp == null ? null : dp.bytes);
+				server.LingerState = new LingerOption(true, 0);
+				server.Client.Close();
+			}
+			listener.Stop();
+			Func<string, object> field = name => typeof(NetworkCommunication).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(network);
+			Session.Until(() => !((Thread)field("thread")).IsAlive, 2, "the receive thread to end");
+			Assert.True(((Socket)field("socket")).SafeHandle.IsClosed);
 		}
 
 		// J9: Escape and "more games" reach the platform.
