@@ -42,6 +42,8 @@ public class NetThreadProcessor {
 
 	private int loadDelaySecond;
 
+	private int netErrorType;
+
 	public NetThreadProcessor() {
 		this.dialogNetCancelProcess = delegate () {
 			LevelMgr.Instance.LoadLevelByLoading("LoginScene");
@@ -58,14 +60,15 @@ public class NetThreadProcessor {
 	public void Process () {
 		if (responseException != null && dialog != null) {
 			if (responseException.ErrorCode < 0 || responseException.ErrorCode == 1006) {
-				int type = responseException.ErrorCode < 0 ? 1 : 2;
+				netErrorType = responseException.ErrorCode < 0 ? 1 : 2;
 
 				if (dialogNetProcess == null) {
 					dialogNetProcess = delegate () {
 						NetworkCommunication network = NetworkCommunicationMgr.INSTANCE.GetNetworkCommunication(Vallatix.Definition.SERVER.GameServer);
 						ThreadProcess oldThreadProcess = threadProcess;
 						threadProcess = delegate() {
-							if (type == 1) {
+							threadProcess = oldThreadProcess;
+							if (netErrorType == 1) {
 								network.CloseConnectAndThread();
 								network.ReConnectAndStartThread();
 							}else{
@@ -136,6 +139,7 @@ public class NetThreadProcessor {
 				responseException = e;
 			} catch (Exception e) {
 				Debug.Log("NetThreadProcessor has Exception: " + e.Message + "," + e.Source + "," + e.StackTrace);
+				responseException = new ResponseException(-3, e.Message);
 			} finally {
 				closeLoad = true;
 			}

@@ -135,6 +135,48 @@ namespace Game.Tests
 			}
 		}
 
+		// J7: a retry that fails again and then goes through leaves its processor the request itself, not
+		// a reconnect wrapped around it for the next run.
+		[Fact]
+		public void ARetryLeavesTheProcessorItsOwnRequest()
+		{
+			Session.InMainScene();
+			Player player = Player.Instance;
+			Dialog dialog = Session.Script<MainSceneScript>().dialog;
+			NetThreadProcessor processor = new NetThreadProcessor();
+			processor.dialog = dialog;
+			int runs = 0;
+			NetThreadProcessor.ThreadProcess request = () => { player.GetPlayerDao().QueryRank(player); runs++; };
+			processor.threadProcess = request;
+			Func<Func<bool>, Func<bool>> processing = condition => () => { processor.Process(); return condition(); };
+			Session.Server.Stop();
+			try
+			{
+				processor.OpenLoadAndStartThread();
+				Session.Until(processing(() => dialog.gameObject.activeSelf), 15, "retry dialog");
+				Session.Do("call Dialog OK");
+				Session.Until(processing(() => dialog.gameObject.activeSelf), 15, "retry dialog again");
+			}
+			finally { Session.Server.Restart(); }
+			Session.Do("call Dialog OK");
+			Session.Until(processing(() => runs == 1), 5, "the request again");
+			Assert.Same(request, processor.threadProcess);
+
+			// A session error after it logs in again on the same connection, not a reconnect.
+			Func<object> socket = () => typeof(NetworkCommunication).GetField("socket", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.GetValue(NetworkCommunicationMgr.INSTANCE.GetNetworkCommunication(Vallatix.Definition.SERVER.GameServer));
+			string auth = player.Auth;
+			player.Auth = "expired";
+			processor.OpenLoadAndStartThread();
+			Session.Until(processing(() => dialog.gameObject.activeSelf), 15, "retry dialog");
+			object before = socket();
+			Session.Do("call Dialog OK");
+			Session.Until(processing(() => dialog.gameObject.activeSelf), 15, "retry dialog again");
+			player.Auth = auth;
+			dialog.Close();
+			Assert.Same(before, socket());
+		}
+
 		// J8: pushes reach Player through the heartbeat thread: a friend's request (NEWMAIL) and the
 		// task progress of a finished game (NEWTASK).
 		[Fact]
