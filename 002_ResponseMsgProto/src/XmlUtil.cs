@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;
 
@@ -20,8 +21,14 @@ public class XmlUtil
             StreamReader sr2 = file.OpenText();
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(sr2);
-            sr2.Close();
+            try
+            {
+                doc.Load(sr2);
+            }
+            finally
+            {
+                sr2.Close();
+            }
             return doc;
         }
         else
@@ -52,9 +59,15 @@ public class XmlUtil
         }
         XmlDocument doc = new XmlDocument();
         doc.XmlResolver = null;
-        doc.Load(sr);
-        Debug.Log(doc.ChildNodes.Count);
-        sr.Close();
+        try
+        {
+            doc.Load(sr);
+            Debug.Log(doc.ChildNodes.Count);
+        }
+        finally
+        {
+            sr.Close();
+        }
         return doc;
 
     }
@@ -160,7 +173,7 @@ public class XmlUtil
                     foreach (XmlElement el3 in el2.SelectNodes("skill-power"))
                     {
                         int id = int.Parse(el3.GetAttribute("id"));
-                        float value = float.Parse(el3.GetAttribute("value"));
+                        float value = float.Parse(el3.GetAttribute("value"), CultureInfo.InvariantCulture);
                         cl.GetSkillValueDic().Add(id, value);
                     }
                     stage.GetCannonLevels().Add(cl.Level, cl);
@@ -238,12 +251,12 @@ public class XmlUtil
             {
                 Wave wave = new Wave();
                 wave.Id = int.Parse(el.GetAttribute("id"));
-                wave.Speed = Single.Parse(el.GetAttribute("speed"));
+                wave.Speed = Single.Parse(el.GetAttribute("speed"), CultureInfo.InvariantCulture);
 
                 wave.ElementNum = int.Parse(el.GetAttribute("element-num"));
                 try
                 {
-                    wave.AddTime = Single.Parse(el.GetAttribute("add-time"));
+                    wave.AddTime = Single.Parse(el.GetAttribute("add-time"), CultureInfo.InvariantCulture);
                 }
                 catch 
                 {
@@ -386,7 +399,7 @@ public class XmlUtil
             item.Description = el.GetAttribute("description");
             item.ItemType = int.Parse(el.GetAttribute("item-type"));
             item.SkillId = int.Parse(el.GetAttribute("skill-id"));
-            item.PowerValue = float.Parse(el.GetAttribute("power-value"));
+            item.PowerValue = float.Parse(el.GetAttribute("power-value"), CultureInfo.InvariantCulture);
             item.GoodsId = int.Parse(el.GetAttribute("goods-id"));
             item.CannonId = int.Parse(el.GetAttribute("cannon-id"));
             item.Img = el.GetAttribute("img");
@@ -406,7 +419,7 @@ public class XmlUtil
             goods.Id = int.Parse(el.GetAttribute("id"));
             goods.Name = el.GetAttribute("name");
             goods.Description = el.GetAttribute("description");
-            goods.Price = float.Parse(el.GetAttribute("price"));
+            goods.Price = float.Parse(el.GetAttribute("price"), CultureInfo.InvariantCulture);
             goods.Amount = int.Parse(el.GetAttribute("amount"));
             goods.ItemId = int.Parse(el.GetAttribute("item-id"));
             goods.ItemType = (ItemType)(int.Parse(el.GetAttribute("item-type")));
@@ -444,8 +457,14 @@ public class XmlUtil
             file.Delete();
         }
         StreamWriter sw = file.CreateText();
-        doc.Save(sw);
-        sw.Close();
+        try
+        {
+            doc.Save(sw);
+        }
+        finally
+        {
+            sw.Close();
+        }
 
 
     }
@@ -473,12 +492,12 @@ public class XmlUtil
             string startTime = el.GetAttribute("start-time");
             if (startTime != null && !startTime.Equals	(string.Empty))
             {
-                task.StartTime =DateTime.Parse(startTime) ;
+                task.StartTime =DateTime.Parse(startTime, CultureInfo.InvariantCulture) ;
             }
             string endTime = el.GetAttribute("end-time");
             if (endTime != null && !endTime.Equals(string.Empty))
             {
-                task.EndTime = DateTime.Parse(endTime);
+                task.EndTime = DateTime.Parse(endTime, CultureInfo.InvariantCulture);
             }
             taskList.Add(task);
         }
@@ -520,7 +539,7 @@ public class XmlUtil
                    level.Reward.Add(Int32.Parse(split2[0]), Int32.Parse(split2[1]));
 
                }
-               level.ScoreAddition = float.Parse(el.GetAttribute("score-addition"));
+               level.ScoreAddition = float.Parse(el.GetAttribute("score-addition"), CultureInfo.InvariantCulture);
                levelList.Add(level);
            }
            return levelList;
@@ -553,8 +572,8 @@ public class XmlUtil
                note.Title = el.GetAttribute("title");
                note.Content = el.GetAttribute("content");
                note.Type = Int32.Parse(el.GetAttribute("type"));
-               note.StartTime = DateTime.Parse(el.GetAttribute("start-time"));
-               note.EndTime = DateTime.Parse(el.GetAttribute("end-time"));
+               note.StartTime = DateTime.Parse(el.GetAttribute("start-time"), CultureInfo.InvariantCulture);
+               note.EndTime = DateTime.Parse(el.GetAttribute("end-time"), CultureInfo.InvariantCulture);
                note.StartLine = Int32.Parse(el.GetAttribute("start-line"));
                note.EndLine = Int32.Parse(el.GetAttribute("end-line"));
                noteList.Add(note);
