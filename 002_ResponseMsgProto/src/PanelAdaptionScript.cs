@@ -21,7 +21,7 @@ public class PanelAdaptionScript : MonoBehaviour {
 		// 4.对于需要裁剪的panel，我们将其根据当前屏幕所显示的具体高宽/640(这是本人所做游戏默认的宽度,以后也可以进行调整)得到的高宽比，来设置其Clip Range中z和w,得到相同的比例。
 		if (ratio - 1.5f >= 0.01f)
 		{
-			scale = 1/(float)Screen.width/2;
+			scale = 1.5f/ratio/(float)Screen.height;
 		}
 		else{
 			scale = 1/(float)Screen.height; 

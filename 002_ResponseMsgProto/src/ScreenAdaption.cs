@@ -10,11 +10,11 @@ public class ScreenAdaption : MonoBehaviour
 	public int height;
 	public int width;
 
-	private float screenRatio = ((float)Screen.width) / ((float)Screen.height);
+	private float screenRatio;
 
 	void Start ()
 	{
-	
+		screenRatio = ((float)Screen.width) / ((float)Screen.height);
 		Camera camera = cameraObject.GetComponent<Camera> ();
 		float gameRatio = ((float)width) / ((float)height);//ui布局比例
 		float gameScale = 1;

@@ -6,10 +6,11 @@ public class UISelfAdaption : MonoBehaviour {
 	public UIPanel panel;
 	public int height;
 	public int width;
-	private float screenRatio = (float)Screen.height / (float)Screen.width;
+	private float screenRatio;
 
 	// Use this for initialization
 	void Awake () {
+		screenRatio = (float)Screen.height / (float)Screen.width;
 		Camera cameraObj = cameraObject.GetComponent<Camera>();  
 		cameraObj.orthographicSize = Screen.height/2f;
 		float ibl = (float)height/(float)width;
