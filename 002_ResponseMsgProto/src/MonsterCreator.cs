@@ -72,7 +72,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
             int count = idxs.Count;
             while (count > 0)
             {
-                int index = UnityEngine.Random.Range(0, count - 1);
+                int index = UnityEngine.Random.Range(0, count);
                 foreach (TmpMonsterInfo tmp in arr[idxs[index]])
                 {
                     monsterInfoList.Add(tmp);
@@ -312,7 +312,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
 	
 	public Monster Next()
 	{
-        if (nCursor < monsterInfoList.Count || (LevelConfig.DoublePath && nCursor < monsterInfoList.Count/2))
+        if (nCursor < monsterInfoList.Count && (!LevelConfig.DoublePath || nCursor < monsterInfoList.Count/2))
 		{
 			TmpMonsterInfo tmp = this.monsterInfoList[nCursor];
 			
@@ -437,7 +437,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
 
             if (BossMgr.HasBoss && UnityEngine.Random.Range(0, 10) < 1)
             {
-                tmp.Buffid = 4;
+                tmp = new TmpMonsterInfo(tmp.Kind, 4);
             }
 			this.nCursor++;
 			

@@ -284,7 +284,7 @@ public partial class MonsterListMgr : Singleton<MonsterListMgr>
             {
                 if (pathId == 1)
                 {
-                    if (endOfList0 < myList.Count - 1)
+                    if (endOfList0 < myList.Count)
                         lastMonster = myList[myList.Count - 1];
                 }
                 else if(endMonster != null)
@@ -318,7 +318,7 @@ public partial class MonsterListMgr : Singleton<MonsterListMgr>
             if (!IsNearEach(myList[i], myList[i + 1])) break;
             if (myList[i + 1].IsSlowed) return true;
         }
-        for (int j = index; j > 1; j--)
+        for (int j = index; j > 0; j--)
         {
             if (!IsNearEach(myList[j], myList[j - 1])) break;
             if (myList[j - 1].IsSlowed) return true;
@@ -368,7 +368,7 @@ public partial class MonsterListMgr : Singleton<MonsterListMgr>
                     {
                         if (myList[j].IsMoving())
                         {
-                            if (myList[j].GetStep() > _m.GetStep())
+                            if (_m == null || myList[j].GetStep() > _m.GetStep())
                                 _m = myList[j];
                             break;
                         }
@@ -673,7 +673,7 @@ public partial class MonsterListMgr : Singleton<MonsterListMgr>
                         removedList.Add(m);
                     else
                         removedList2.Add(m);
-                    i = 0;
+                    i = -1;
                     RestDone(-1);
                 }
             }

@@ -167,7 +167,7 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
                 ExplosionMgr.Instance.MakeBombExp(m.transform.position);
 				BossMgr.Instance.CheckBombed(m.transform.position);
                 foreach (Monster _m in myList){
-                    if (GetDistSqr(m.transform.position, _m.transform.position) < 10000 && _m.GetKind() != 0)
+                    if (GetDistSqr(m.transform.position, _m.transform.position) < 10000 && _m.GetKind() != 0 && !clearList.Contains(_m))
                     {
                         clearList.Add(_m);
                     }
@@ -407,11 +407,11 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
         if (myList.Count < 1) return;
         elcListL.Clear();
         elcListR.Clear();
-        _changeIndexE = Mathf.Clamp(_index, 1, myList.Count);
+        _changeIndexE = Mathf.Clamp(_index, 0, myList.Count);
         elcListL.Add(myList[_changeIndexE]);
         if (myList.Count > 1)
         {
-			int _index2 = 0;
+			int _index2 = 1;
 			for (;;_index2++)
 			{
                 if (_changeIndexE + _index2 < myList.Count)
@@ -426,7 +426,7 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
                 }
 				else break;
 			}
-			int _index3 = 0;
+			int _index3 = 1;
 			for (;;_index3++)
 			{
                 if (_changeIndexE - _index3 >= 0)
@@ -441,9 +441,9 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
                 }
 				else break;
 			}
-            ClearElcListL();
-            ClearElcListR();
         }
+        ClearElcListL();
+        ClearElcListR();
     }
 
     private void ClearElcListL()

@@ -273,6 +273,31 @@ namespace Game.Tests
 			Session.Until(() => Time.timeScale == 0, 3, "the runner at the end");
 		}
 	
+		// J37: a bomb ball in a clear bursts once; an electric shot at the front ball clears it and the
+		// four behind it, each once (an electric clear scores 5 × (30 + 15 × wave)), and a lone ball.
+		[Fact]
+		public void ABombBurstsOnceAndAnElectricShotClearsEachBallOnce()
+		{
+			Frozen("1");
+			for (int i = 0; i < Chain.Count; i++) Chain[i].SetKind(i % 3 + 1);
+			Colours(1, "2113");
+			Chain[3].SetSpecial(SpecialState.BOMB);
+			string log = Session.Logged(() => ShootAt(Chain[2], 1));
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, @"\[sound\] play bomb"));
+			for (int i = 0; i < Chain.Count; i++) Chain[i].SetKind(i % 3 + 1);
+			int n = Chain.Count, score = ScoreMgr.Instance.GetScore();
+			ShootAt(Chain[0], 1, "OnElc");
+			Assert.Equal(n - 5, Chain.Count);
+			Assert.Equal(score + 5 * ScoreOf(5, 1), ScoreMgr.Instance.GetScore());
+			MonsterListMgr.Instance.OnFrozen();
+			Session.Run(0.5f);
+			MonsterListMgr.Instance.ClearFront(Chain.Count - 1);
+			Session.Run(3);
+			Monster last = Assert.Single(Chain);
+			ShootAt(last, 1, "OnElc");
+			Assert.DoesNotContain(last, Chain);
+		}
+
 		// J38: a clear charges the cannon's skill by balls × combo step (of 300); the skill button does
 		// nothing before it is full and then casts the cannon's skill (cannon 1: colour erase, which
 		// clears the current ball's colour).
@@ -422,6 +447,37 @@ namespace Game.Tests
 				}
 				Session.Until(() => !BossMgr.HasBoss, 3, "the bosses of " + level + " dead");
 			}
+		}
+
+		// J34, J42: the creator: a stage's waves read in random order may start with any wave; on two
+		// paths the first path takes the first half of the list only; in a boss fight about one ball in
+		// ten carries a bomb however often the wave list loops.
+		[Fact]
+		public void TheCreatorShufflesWavesHalvesTwoPathsAndKeepsItsList()
+		{
+			Play("7");
+			MonsterCreator creator = MonsterCreator.Instance;
+			System.Func<Monster, Monster> gone = m => { if (m != null) m.SelfDespawn(); return m; };
+			List<int> firsts = new List<int>();
+			for (int i = 0; i < 20; i++)
+			{
+				creator.ReadWaveData(1, 7, true);
+				int n = 1;
+				while (gone(creator.Next()).GetKind() != 0) n++;
+				firsts.Add(n);
+			}
+			Assert.Contains(51, firsts);
+			Assert.True(BossMgr.HasBoss);
+			creator.ReadWaveData(1, 7);
+			int bombs = 0;
+			for (int i = 0; i < 1000; i++) if (gone(creator.UnLimitedNext()).Special == SpecialState.BOMB && i >= 900) bombs++;
+			Assert.InRange(bombs, 0, 35);
+			LevelConfig.DoublePath = true;
+			creator.ReadWaveData(1, 7);
+			int first = 0;
+			while (first < 200 && gone(creator.Next()) != null) first++;
+			LevelConfig.DoublePath = false;
+			Assert.Equal(creator.GetTotalCount() / 2, first);
 		}
 
 		// J43: level 6, won by clearing its balls: the bad tower fires runners into the chain; bombs
@@ -739,7 +795,8 @@ namespace Game.Tests
 	
 		// J50: the MapMaker scene, whose iTweenPath "path1" MapMaker samples about one unit apart into
 		// path21.txt in the device's storage; put among the game's path files as "path21" (level 1's
-		// second path), LevelMgr reads it when level 1 loads.
+		// second path), LevelMgr reads it when level 1 loads, and a two-path level 1 starts one ball on it
+		// and slows down when that ball nears the end.
 		[Fact]
 		public void MapMakerWritesAPathFileThatLevelMgrReads()
 		{
@@ -763,8 +820,18 @@ namespace Game.Tests
 				Session.Run(0.5f);
 				Assert.Equal(points.Count, LevelMgr.Instance.GetPathLength(1));
 				Assert.Equal(points[100].x, LevelMgr.Instance.GetPosByStep(100, 1).x, 0);
+				LevelConfig.DoublePath = true;
+				Session.Run(0.5f);
+				Assert.Single(Chain, m => m.PathId == 1);
+				// Both halves spawned, the first path's cleared, the other's last ball near its end: the chain slows.
+				while (MonsterCreator.Instance.Next() is Monster spawned) spawned.SelfDespawn();
+				while (MonsterCreator.Instance.List2Next() is Monster spawned) spawned.SelfDespawn();
+				MonsterListMgr.Instance.ClearFront(1);
+				Chain.Find(m => m.PathId == 1).SetStep(LevelMgr.Instance.GetPathLength(1) - 200);
+				Session.Run(0.1f);
+				Assert.True(MonsterListMgr.Instance.IsSpeedDown);
 			}
-			finally { File.Delete(shipped); }
+			finally { File.Delete(shipped); LevelConfig.DoublePath = false; }
 		}
 	}
 }
