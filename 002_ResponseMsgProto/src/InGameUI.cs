@@ -472,7 +472,7 @@ public class InGameUI : Singleton<InGameUI>
         ShootPoint.Instance.OnButtonPressed();
 
         Debug.Log("zuma: " + Player.Instance.GetGameSkillNum(Skill.BOMB));
-        if (Player.Instance.GetGameSkillNum(Skill.BOMB) == 0 && !LevelMgr.Instance.IsTutorialLevel())
+        if (Player.Instance.GetGameSkillNum(Skill.BOMB) == 0)
         {
             Goods goods = ResourcesMgr.Instance.GetGoods(53);
             if (!Player.Instance.testMode)

@@ -741,8 +741,6 @@ namespace Game.Tests
 			Assert.Equal(5, Step);
 			ShootAt(Chain[4].GetStep() - 25);
 			Session.Until(() => Step == 8, 15, "the skill page");
-			// The tutorial's own bombs serve a player who has none.
-			Player.Instance.AddGameSkill(Skill.BOMB, -Player.Instance.GetGameSkillNum(Skill.BOMB));
 			Session.Do("call InGameUI SectorErasure");
 			Assert.Equal("1", InGameUI.Instance.bombText.text);
 			Session.Run(0.6f);
