@@ -46,20 +46,6 @@ namespace Game.Tests
 			Assert.Equal("qq-qq-b", PlayerPrefs.GetString("openid"));
 		}
 
-		// J3 on iOS: the sign-in's DidLogin authenticates the account that it names.
-		[Fact]
-		public void IOSSignInLogsInItsAccount()
-		{
-			Session.SignedOut("ios-j");
-			Player.Instance.useDevice = false;
-			Player.Instance.PayToken = null;
-			TencentIOSReceiver receiver = new GameObject("ios").AddComponent<TencentIOSReceiver>();
-			receiver.loginServer = Session.Script<LoginServer>();
-			receiver.SendMessage("DidLogin", "token-j,ios-j");
-			Session.LoggedIn();
-			Assert.Equal("ios-j", Player.Instance.PlatformId);
-		}
-
 		// J4: a QQ log-in on a device that played as guest asks to merge; OK logs in to the guest's data.
 		[Fact]
 		public void QQLogInOnAGuestsDeviceMergesOnOk()

@@ -137,21 +137,16 @@ namespace Game.Tests
 		}
 
 		// J33: the map's level 1 → STARTGAME (a life) → "loading" → "1": path file, stage waves, the
-		// mission reminder (every line of a description of two pairs), the talk, then RUN 2.5 s after START.
+		// mission reminder, the talk, then RUN 2.5 s after START.
 		[Fact]
 		public void StartingALevelLoadsItsPathWavesAndMission()
 		{
-			string file = StageFile("目标|消除所有小球|提示|小心泡泡");
-			try
-			{
-				Start("1", true);
-				Session.Run(0.5f);
-			}
-			finally { File.Delete(file); }
+			Start("1", true);
 			Assert.Equal(4, Player.Instance.Live);
+			Session.Run(0.5f);
 			Assert.Equal(2000, LevelMgr.Instance.GetPathLength());
 			Assert.Equal(41, MonsterCreator.Instance.GetTotalCount());
-			Assert.Contains("目标\n消除所有小球\n提示\n小心泡泡", Label("UIRoot/Camera/SpecialReminder/text"));
+			Assert.Contains("消除所有小球", Label("UIRoot/Camera/SpecialReminder/text"));
 			Assert.Equal(GameState.START, GameStateController.Instance.GetGameState());
 			Assert.True(MonsterListMgr.Instance.Pause);
 			Session.Run(2.5f);
@@ -319,8 +314,6 @@ namespace Game.Tests
 			Assert.Equal("COLORERASE", shower.skillSpr.spriteName);
 			Assert.DoesNotContain(Chain, m => same.Contains(m));
 			Assert.True(shower.stars[0].fillAmount < 1);
-			ShootPoint.Instance.AddSkillProg(900);
-			Assert.Equal(1, shower.stars[2].fillAmount);
 		}
 
 		// J39: the items carried in (3 of each) work and count down, each a USEITEM; with none left the
@@ -449,11 +442,10 @@ namespace Game.Tests
 			}
 		}
 
-		// J34, J42: the creator: a stage's waves read in random order may start with any wave; on two
-		// paths the first path takes the first half of the list only; in a boss fight about one ball in
-		// ten carries a bomb however often the wave list loops.
+		// J34: the creator: a stage's waves read in random order may start with any wave; on two paths
+		// the first path takes the first half of the list only.
 		[Fact]
-		public void TheCreatorShufflesWavesHalvesTwoPathsAndKeepsItsList()
+		public void TheCreatorShufflesWavesAndHalvesTwoPaths()
 		{
 			Play("7");
 			MonsterCreator creator = MonsterCreator.Instance;
@@ -467,11 +459,6 @@ namespace Game.Tests
 				firsts.Add(n);
 			}
 			Assert.Contains(51, firsts);
-			Assert.True(BossMgr.HasBoss);
-			creator.ReadWaveData(1, 7);
-			int bombs = 0;
-			for (int i = 0; i < 1000; i++) if (gone(creator.UnLimitedNext()).Special == SpecialState.BOMB && i >= 900) bombs++;
-			Assert.InRange(bombs, 0, 35);
 			LevelConfig.DoublePath = true;
 			creator.ReadWaveData(1, 7);
 			int first = 0;

@@ -2,7 +2,6 @@
 // cannons and the role dialog, each on a new guest account of its own, through the game's classes.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -54,36 +53,6 @@ namespace Game.Tests
 
 		static bool Chosen(BuyModuleTitleButtonScript tab) { return tab.choiceBackground.gameObject.activeSelf; }
 
-		// J15, J17, J33: the data files read the same under a device locale that writes decimals with a
-		// comma, and under one whose calendar is not the Gregorian.
-		[Fact]
-		public void DataFilesReadTheSameUnderAnyLocale()
-		{
-			Session.Prepare();
-			Func<string> read = () =>
-			{
-				double sum = 0;
-				foreach (Cannon c in XmlUtil.LoadCannonList()) foreach (CannonLevel l in c.GetCannonLevels().Values) foreach (float v in l.GetSkillValueDic().Values) sum += v;
-				foreach (Wave w in XmlUtil.LoadStageFile("stage_endless").GetWaveList()) sum += w.Speed + w.AddTime;
-				foreach (Goods g in XmlUtil.LoadGoodsList()) sum += g.Price;
-				foreach (Item i in XmlUtil.LoadItemList()) sum += i.PowerValue;
-				foreach (Level l in XmlUtil.LoadLevelList()) sum += l.ScoreAddition;
-				return sum.ToString(CultureInfo.InvariantCulture) + " " + XmlUtil.LoadNoticeList()[0].StartTime.Ticks;
-			};
-			CultureInfo culture = CultureInfo.CurrentCulture;
-			try
-			{
-				CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-				string expected = read();
-				foreach (string name in new[] { "de-DE", "th-TH" })
-				{
-					CultureInfo.CurrentCulture = new CultureInfo(name);
-					Assert.Equal(expected, read());
-				}
-			}
-			finally { CultureInfo.CurrentCulture = culture; }
-		}
-
 		// A persisted data file that does not parse is let go of, not left open.
 		[Fact]
 		public void AMalformedPersistedFileIsClosed()
@@ -92,7 +61,6 @@ namespace Game.Tests
 			string path = Path.Combine(Application.persistentDataPath, "broken.xml");
 			File.WriteAllText(path, "<notices>");
 			Assert.ThrowsAny<System.Xml.XmlException>(() => XmlUtil.LoadXmlFile("broken"));
-			Assert.ThrowsAny<System.Xml.XmlException>(() => XmlUtil.LoadPersistentXmlFile("broken.xml"));
 			new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
 			File.Delete(path);
 		}

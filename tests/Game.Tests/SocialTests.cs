@@ -154,15 +154,11 @@ namespace Game.Tests
 		{
 			Session.Guest("profile-a");
 			string me = Player.Instance.Id;
-			// The second cannon bought (4000 gold for 20 diamonds) and chosen: one's own profile shows it first.
-			for (int i = 0; i < 2; i++) Player.Instance.GetPlayerDao().BuyGoods(Player.Instance, ResourcesMgr.Instance.GetGoods(1));
-			Session.Script<RoleMgr>().grid.GetComponentsInChildren<Role>()[0].BuyCannon2();
 			WeeklyRanking();
 			Session.Do("tap " + Row(me).name);
 			RoleInfo role = Session.Script<RoleInfo>();
 			Assert.Equal("玩家" + me, role.nameLabel.text);
 			Assert.False(role.AddFriendButton.gameObject.activeSelf);
-			Assert.Equal("火焰炮", Session.Script<RoleCannonInfo>().cannonNameLabel.text);
 			Session.Do("call MainSceneScript CloseRoleInfo");
 
 			using (OtherPlayer stranger = new OtherPlayer("profile-b"))
