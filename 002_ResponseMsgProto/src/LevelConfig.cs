@@ -98,11 +98,9 @@ public class LevelConfig : MonoBehaviour {
 	void ShowMission(){
 		Stage stageInfo = ResourcesMgr.Instance.GetStage (LevelMgr.Instance.CurChapter, LevelMgr.Instance.GetCurLevel ());
 		string[] descriptions = stageInfo.Description.Split (new char[]{'|'});
-		string curDes = descriptions [0];
+		string curDes = string.Empty;
 		if (descriptions.Length > 1) {
-			for (int i = 1; i < descriptions.Length; i++) {
-				curDes += '\n' + descriptions [i];
-			}
+			curDes = string.Join ("\n", descriptions);
 		} else {
 			curDes = stageInfo.Description;
 		}

@@ -19,7 +19,6 @@ public class LoginServer : MonoBehaviour {
 	
 	private bool isSucc;
 	private bool closeLoad;
-	private ResponseException responseException;
 
 	public LoginDialog loginDialog;
 	

@@ -184,11 +184,10 @@ public class NetworkCommunication {
 			}
 			int bufferLen = dataWrap.Socket.EndReceive(result);
 			if (bufferLen > 0) {
-				byte[] bt1 = new byte[rest.Length + bufferLen];
-				Array.Copy(rest, bt1, rest.Length);
-				Array.Copy(dataWrap.Data, 0, bt1, rest.Length, bufferLen);
-				byte[] bt2 = bt1;
-				bufferLen = bt1.Length;
+				byte[] bt2 = new byte[rest.Length + bufferLen];
+				Array.Copy(rest, bt2, rest.Length);
+				Array.Copy(dataWrap.Data, 0, bt2, rest.Length, bufferLen);
+				bufferLen = bt2.Length;
 
 				int offset = 0;
 				List<byte[]> packageStreams = new List<byte[]>(); 

@@ -742,10 +742,11 @@ public class Player  {
                 cannon = c;
             }
         }
-        if (cannon == null || GetCurPlayerCannon() == null) return null;
+        PlayerCannon playerCannon = GetCurPlayerCannon();
+        if (cannon == null || playerCannon == null) return null;
         // The indexer receives the raw Level value, so an owned cannon at level 1 reads the table
         // entry at index 1.
-        return cannon.GetCannonLevels()[GetCurPlayerCannon().Level];
+        return cannon.GetCannonLevels()[playerCannon.Level];
     }
 
     /// <summary>

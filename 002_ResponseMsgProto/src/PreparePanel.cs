@@ -66,11 +66,7 @@ public class PreparePanel : MonoBehaviour
         string [] descriptions=stage.Description.Split('|');
         if (descriptions.Length > 1)
         {
-            descriptionText.text = descriptions[0];
-            for (int i = 1; i < descriptions.Length; i++)
-            {
-                descriptionText.text += '\n' + descriptions[i];
-            }
+            descriptionText.text = string.Join("\n", descriptions);
         }
         else
         {

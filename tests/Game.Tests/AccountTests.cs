@@ -149,18 +149,17 @@ namespace Game.Tests
 			Assert.Same(request, processor.threadProcess);
 
 			// A session error after it logs in again on the same connection, not a reconnect.
-			Func<object> socket = () => typeof(NetworkCommunication).GetField("socket", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-				.GetValue(NetworkCommunicationMgr.INSTANCE.GetNetworkCommunication(Vallatix.Definition.SERVER.GameServer));
+			NetworkCommunication network = NetworkCommunicationMgr.INSTANCE.GetNetworkCommunication(Vallatix.Definition.SERVER.GameServer);
 			string auth = player.Auth;
 			player.Auth = "expired";
 			processor.OpenLoadAndStartThread();
 			Session.Until(processing(() => dialog.gameObject.activeSelf), 15, "retry dialog");
-			object before = socket();
+			object before = Field(network, "socket");
 			Session.Do("call Dialog OK");
 			Session.Until(processing(() => dialog.gameObject.activeSelf), 15, "retry dialog again");
 			player.Auth = auth;
 			dialog.Close();
-			Assert.Same(before, socket());
+			Assert.Same(before, Field(network, "socket"));
 		}
 
 		// J8: pushes reach Player through the heartbeat thread: a friend's request (NEWMAIL) and the
@@ -210,9 +209,13 @@ namespace Game.Tests
 				server.Client.Close();
 			}
 			listener.Stop();
-			Func<string, object> field = name => typeof(NetworkCommunication).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(network);
-			Session.Until(() => !((Thread)field("thread")).IsAlive, 2, "the receive thread to end");
-			Assert.True(((Socket)field("socket")).SafeHandle.IsClosed);
+			Session.Until(() => !((Thread)Field(network, "thread")).IsAlive, 2, "the receive thread to end");
+			Assert.True(((Socket)Field(network, "socket")).SafeHandle.IsClosed);
+		}
+
+		static object Field(NetworkCommunication network, string name)
+		{
+			return typeof(NetworkCommunication).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(network);
 		}
 
 		// J9: Escape and "more games" reach the platform.

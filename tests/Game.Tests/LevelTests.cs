@@ -127,15 +127,6 @@ namespace Game.Tests
 
 		static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
-		// Level 1's stage file in the device's storage, which the game reads before the shipped one,
-		// with this description.
-		internal static string StageFile(string description)
-		{
-			string file = Path.Combine(Application.persistentDataPath, "stage_1_1.xml");
-			File.WriteAllText(file, File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "data", "stage_1_1.xml")).Replace("目标|消除所有小球", description));
-			return file;
-		}
-
 		// J33: the map's level 1 → STARTGAME (a life) → "loading" → "1": path file, stage waves, the
 		// mission reminder, the talk, then RUN 2.5 s after START.
 		[Fact]

@@ -115,8 +115,10 @@ namespace Game.Tests
 			Session.Run(0.2f);
 			PreparePanel panel = Map.preparePanel;
 			Assert.Equal("目标\n消除所有小球", panel.descriptionText.text);
-			// Every line of a description of two pairs.
-			string file = LevelTests.StageFile("目标|消除所有小球|提示|小心泡泡");
+			// Every line of a description of two pairs, from level 1's stage file in the device's storage,
+			// which the game reads before the shipped one.
+			string file = Path.Combine(Application.persistentDataPath, "stage_1_1.xml");
+			File.WriteAllText(file, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "data", "stage_1_1.xml")).Replace("目标|消除所有小球", "目标|消除所有小球|提示|小心泡泡"));
 			try { panel.SetUp(1); }
 			finally { File.Delete(file); }
 			Assert.Equal("目标\n消除所有小球\n提示\n小心泡泡", panel.descriptionText.text);
