@@ -8,10 +8,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Jobs J1–J9: log-in, enter, change of user, lost connection, pushes, quit.
+	// Log-in, enter, change of user, lost connection, pushes, quit.
 	public class AccountTests
 	{
-		// J2: guest log-in through LoginServer's chain (AUTH, LOGIN, QUERYRANK, QUERYFRIENDS).
+		// Guest log-in through LoginServer's chain (AUTH, LOGIN, QUERYRANK, QUERYFRIENDS).
 		[Fact]
 		public void GuestLogInLoadsTheServersProfile()
 		{
@@ -25,7 +25,7 @@ namespace Game.Tests
 			Assert.True(Session.Script<EnterButton>().gameObject.activeInHierarchy);
 		}
 
-		// J3: the QQ sign-in answers LoginMessage, which runs the same chain; a cancel restores the button.
+		// The QQ sign-in answers LoginMessage, which runs the same chain; a cancel restores the button.
 		[Fact]
 		public void QQLogInAndCancel()
 		{
@@ -46,7 +46,7 @@ namespace Game.Tests
 			Assert.Equal("qq-qq-b", PlayerPrefs.GetString("openid"));
 		}
 
-		// J4: a QQ log-in on a device that played as guest asks to merge; OK logs in to the guest's data.
+		// A QQ log-in on a device that played as guest asks to merge; OK logs in to the guest's data.
 		[Fact]
 		public void QQLogInOnAGuestsDeviceMergesOnOk()
 		{
@@ -62,7 +62,7 @@ namespace Game.Tests
 			Assert.Equal(guestId, Player.Instance.Id);
 		}
 
-		// J5 and J6: enter the main menu, then change user back to the log-in screen and log in again.
+		// Enter the main menu, then change user back to the log-in screen and log in again.
 		[Fact]
 		public void EnterThenChangeUser()
 		{
@@ -85,7 +85,7 @@ namespace Game.Tests
 			Session.LogIn();
 		}
 
-		// J7: a request whose connection is lost shows the retry dialog; OK reconnects and redoes it,
+		// A request whose connection is lost shows the retry dialog; OK reconnects and redoes it,
 		// Cancel goes back to the log-in screen, where the next log-in gets its own pushes. A request sent
 		// before the game sees the connection close waits out its 10 s for a reply.
 		[Fact]
@@ -121,7 +121,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J7: a retry that fails again and then goes through leaves its processor the request itself, not
+		// A retry that fails again and then goes through leaves its processor the request itself, not
 		// a reconnect wrapped around it for the next run.
 		[Fact]
 		public void ARetryLeavesTheProcessorItsOwnRequest()
@@ -162,7 +162,7 @@ namespace Game.Tests
 			Assert.Same(before, Field(network, "socket"));
 		}
 
-		// J8: pushes reach Player through the heartbeat thread: a friend's request (NEWMAIL) and the
+		// Pushes reach Player through the heartbeat thread: a friend's request (NEWMAIL) and the
 		// task progress of a finished game (NEWTASK).
 		[Fact]
 		public void PushesReachThePlayer()
@@ -182,7 +182,7 @@ namespace Game.Tests
 			Session.Until(() => player.playerTaskDict.ContainsKey(1) && player.playerTaskDict[1].Progress >= 4, 5, "NEWTASK");
 		}
 
-		// J8: a message that comes in several reads, one longer than the read buffer, arrives whole; the
+		// A message that comes in several reads, one longer than the read buffer, arrives whole; the
 		// connection that the server resets is closed and its receive thread ends.
 		[Fact]
 		public void SplitMessageArrivesWholeAndAResetConnectionIsClosed()
@@ -218,7 +218,7 @@ namespace Game.Tests
 			return typeof(NetworkCommunication).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(network);
 		}
 
-		// J9: Escape and "more games" reach the platform.
+		// Escape and "more games" reach the platform.
 		[Fact]
 		public void EscapeQuitsAndMoreGamesOpensTheStore()
 		{

@@ -1,4 +1,4 @@
-// Jobs J33-J50: playing a level from the level map to its end, through the game's own classes.
+// Playing a level from the level map to its end, through the game's own classes.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -127,7 +127,7 @@ namespace Game.Tests
 
 		static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
-		// J33: the map's level 1 → STARTGAME (a life) → "loading" → "1": path file, stage waves, the
+		// The map's level 1 → STARTGAME (a life) → "loading" → "1": path file, stage waves, the
 		// mission reminder, the talk, then RUN 2.5 s after START.
 		[Fact]
 		public void StartingALevelLoadsItsPathWavesAndMission()
@@ -145,7 +145,7 @@ namespace Game.Tests
 			Assert.False(MonsterListMgr.Instance.Pause);
 		}
 
-		// J34: the chain rolls in (sped up), each wave ends with a pusher, and a ball at the end loses.
+		// The chain rolls in (sped up), each wave ends with a pusher, and a ball at the end loses.
 		[Fact]
 		public void BallsRollInWavesAndOneAtTheEndLoses()
 		{
@@ -157,7 +157,7 @@ namespace Game.Tests
 			Session.Until(() => InGameUI.Instance.reLifePanel.gameObject.activeSelf, 3, "revive offer");
 		}
 
-		// J35: a drag turns the cannon, a touch on it swaps the balls, a lift shoots the current one,
+		// A drag turns the cannon, a touch on it swaps the balls, a lift shoots the current one,
 		// a touch on another base moves the cannon there.
 		[Fact]
 		public void AimShootSwapAndMoveTheCannon()
@@ -185,7 +185,7 @@ namespace Game.Tests
 			Assert.Equal(-220, sp.transform.position.y, 1);
 		}
 	
-		// J36: three of a colour clear; the front part, now meeting its colour, pulls back and clears
+		// Three of a colour clear; the front part, now meeting its colour, pulls back and clears
 		// as a combo; each clear scores n × (30 + 15 × wave) × c × √c for combo step c; the rated combo
 		// sends a coin to the cannon (1000).
 		[Fact]
@@ -203,7 +203,7 @@ namespace Game.Tests
 			Session.Until(() => ScoreMgr.Instance.GetScore() == score + ScoreOf(3, 2) + ScoreOf(3, 3) + 1000, 5, "coin");
 		}
 
-		// J37: the special shots: colour erase, bomb, electric, fire, colour change and wildcard.
+		// The special shots: colour erase, bomb, electric, fire, colour change and wildcard.
 		[Fact]
 		public void SpecialBallsClearTheirWay()
 		{
@@ -234,7 +234,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(Chain, m => twos.Contains(m));
 		}
 	
-		// J37: shielded balls in a clear lose their shields (+500 each) and stay, two side by side as
+		// Shielded balls in a clear lose their shields (+500 each) and stay, two side by side as
 		// well; a shot near a bubble is eaten; a runner with no ball ahead races to the end.
 		[Fact]
 		public void ShieldsHoldBubblesEatShotsRunnersRunAhead()
@@ -259,7 +259,7 @@ namespace Game.Tests
 			Session.Until(() => Time.timeScale == 0, 3, "the runner at the end");
 		}
 	
-		// J37: a bomb ball in a clear bursts once; an electric shot at the front ball clears it and the
+		// A bomb ball in a clear bursts once; an electric shot at the front ball clears it and the
 		// four behind it, each once (an electric clear scores 5 × (30 + 15 × wave)), and a lone ball.
 		[Fact]
 		public void ABombBurstsOnceAndAnElectricShotClearsEachBallOnce()
@@ -284,7 +284,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(last, Chain);
 		}
 
-		// J38: a clear charges the cannon's skill by balls × combo step (of 300); the skill button does
+		// A clear charges the cannon's skill by balls × combo step (of 300); the skill button does
 		// nothing before it is full and then casts the cannon's skill (cannon 1: colour erase, which
 		// clears the current ball's colour).
 		[Fact]
@@ -307,7 +307,7 @@ namespace Game.Tests
 			Assert.True(shower.stars[0].fillAmount < 1);
 		}
 
-		// J39: the items carried in (3 of each) work and count down, each a USEITEM; with none left the
+		// The items carried in (3 of each) work and count down, each a USEITEM; with none left the
 		// button goes to billing, which stays unpaid, and the game waits paused until "continue".
 		[Fact]
 		public void ItemsWorkAndCountDownThenBillingStaysUnpaid()
@@ -338,7 +338,7 @@ namespace Game.Tests
 			Assert.Equal(1, Time.timeScale);
 		}
 
-		// J40: after some clears (the wave's count) a skill bonus drops; level 1's, a Frozen, flies to
+		// After some clears (the wave's count) a skill bonus drops; level 1's, a Frozen, flies to
 		// the item buttons and adds a Frozen; a colour-erase bonus waits to be shot and erases that colour.
 		[Fact]
 		public void SkillBonusesDropAndArePickedUp()
@@ -361,7 +361,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(Chain, m => same.Contains(m));
 		}
 
-		// J41: a timed level, whose goal is a score in time, counts down from its limit, alerts in the
+		// A timed level, whose goal is a score in time, counts down from its limit, alerts in the
 		// last seconds and, at zero, loses (the chain held still by the game's pause).
 		[Fact]
 		public void TheTimerCountsDownAndTimeOutLoses()
@@ -390,7 +390,7 @@ namespace Game.Tests
 
 		static bool Won() { return InGameUI.Instance.lostPanel.gameObject.activeSelf && InGameUI.Instance.lostPanel.winPanel.activeSelf; }
 
-		// J42: the boss stage's boss and two small moving ones; a bomb ball cleared near a boss (here by
+		// The boss stage's boss and two small moving ones; a bomb ball cleared near a boss (here by
 		// the colour-erase skill) stuns it and costs it a life; three each and they die; the last death
 		// wins the stage. Levels 5, 6 and 7 hold the tween pair (hurt by turns), the flashing boss and
 		// the bull, which move and fall to bomb bursts too.
@@ -433,7 +433,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J34: the creator: a stage's waves read in random order may start with any wave; on two paths
+		// The creator: a stage's waves read in random order may start with any wave; on two paths
 		// the first path takes the first half of the list only.
 		[Fact]
 		public void TheCreatorShufflesWavesAndHalvesTwoPaths()
@@ -458,7 +458,7 @@ namespace Game.Tests
 			Assert.Equal(creator.GetTotalCount() / 2, first);
 		}
 
-		// J43: level 6, won by clearing its balls: the bad tower fires runners into the chain; bombs
+		// Level 6, won by clearing its balls: the bad tower fires runners into the chain; bombs
 		// that burst near it take its three lives, it falls and the stage is won.
 		[Fact]
 		public void TheBadTowerFiresAndFallsToBombs()
@@ -476,7 +476,7 @@ namespace Game.Tests
 			Session.Until(Won, 10, "the stage won");
 		}
 	
-		// J43: a slow tower slows the balls near it for five seconds of every ten.
+		// A slow tower slows the balls near it for five seconds of every ten.
 		[Fact]
 		public void TheSlowTowerSlowsTheBallsNearIt()
 		{
@@ -497,7 +497,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J44: every ball cleared wins: the stars come from the score, ENDGAME reports it, the result
+		// Every ball cleared wins: the stars come from the score, ENDGAME reports it, the result
 		// panel counts the score up, "over" shows the friend overtaken this week and then the map with
 		// the star and level 2 open.
 		[Fact]
@@ -534,7 +534,7 @@ namespace Game.Tests
 			Assert.Equal("0", map.buttons[1].myAnim.CurrentClip.name);
 		}
 
-		// J44: "next" plays level 2 (its STARTGAME first), whose win is reported too; the player's level
+		// "Next" plays level 2 (its STARTGAME first), whose win is reported too; the player's level
 		// goes up and the level-up panel shows the level's rewards, diamonds and gold.
 		[Fact]
 		public void NextPlaysTheNextLevelWhoseWinLevelsUp()
@@ -557,7 +557,7 @@ namespace Game.Tests
 			Assert.Equal("zuanshi  X 1 gold  X 200", up.rewardSpr1.spriteName + " " + up.rewardText1.text + " " + up.rewardSpr2.spriteName + " " + up.rewardText2.text);
 		}
 	
-		// J45: a ball at the end: the game-over banner, then the revive offer; the revive potion (item
+		// A ball at the end: the game-over banner, then the revive offer; the revive potion (item
 		// 9, USEITEM) pulls the chain back; at the next loss the revive is bought through billing, which
 		// stays unpaid, so the count-down ends in the game-over panel; its cannon upgrade opens the menu's
 		// cannon module.
@@ -586,7 +586,7 @@ namespace Game.Tests
 			Assert.True(Session.Script<CannonModuleScript>().gameObject.activeSelf);
 		}
 	
-		// J46: pause stops the game (a shot while paused does nothing); continue goes on; "restart"
+		// Pause stops the game (a shot while paused does nothing); continue goes on; "restart"
 		// opens the map's prepare panel of the same level, whose start plays it again; "menu" goes to
 		// the map.
 		[Fact]
@@ -646,7 +646,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J47: the endless level: the friend to beat (QUERYOVERSCORE); each wave faster; the pusher
+		// The endless level: the friend to beat (QUERYOVERSCORE); each wave faster; the pusher
 		// that closes every third wave opens the ring bonus round with its special list and five shots,
 		// after which the chain comes back; the loss at the end is reported (ENDGAME).
 		[Fact]
@@ -683,7 +683,7 @@ namespace Game.Tests
 			Assert.Equal(ScoreMgr.Instance.GetScore(), Player.Instance.MaxScore);
 		}
 	
-		// J47: a friend to beat on the ranking's last page is fetched too: twenty friends without a score
+		// A friend to beat on the ranking's last page is fetched too: twenty friends without a score
 		// fill the first page, the one to beat is alone on the second.
 		[Fact]
 		public void EndlessFetchesTheLastPageForTheFriendToBeat()
@@ -697,7 +697,7 @@ namespace Game.Tests
 	
 		static int Step { get { return TutorialMgr.Step; } }
 
-		// J48: the tutorial level from the tutorial module: taps turn its pages, a shot only on the mark
+		// The tutorial level from the tutorial module: taps turn its pages, a shot only on the mark
 		// counts, a touch on the cannon swaps, the bomb button is tried, then free play until time runs
 		// out; the last page reports DONENEWERGUIDE and the tutorial panel leads back to the menu.
 		[Fact]
@@ -736,7 +736,7 @@ namespace Game.Tests
 			Session.Until(() => Session.Scene == "MainScene", 10, "the menu");
 		}
 	
-		// J49: hints show once per player: the skill hint when the skill first charges in the endless
+		// Hints show once per player: the skill hint when the skill first charges in the endless
 		// level, the bubble hint with the first special list that has bubbles, the special-round
 		// tutorial at the first ring round.
 		[Fact]
@@ -769,7 +769,7 @@ namespace Game.Tests
 			Assert.Equal(5, SpecialTutorial.Step);
 		}
 	
-		// J50: the MapMaker scene, whose iTweenPath "path1" MapMaker samples about one unit apart into
+		// The MapMaker scene, whose iTweenPath "path1" MapMaker samples about one unit apart into
 		// path21.txt in the device's storage; put among the game's path files as "path21" (level 1's
 		// second path), LevelMgr reads it when level 1 loads, and a two-path level 1 starts one ball on it
 		// and slows down when that ball nears the end.

@@ -1,4 +1,4 @@
-// Jobs J10-J18 in "MainScene": stage map, prepare panel, lives, endless, shop, gold and gift packs,
+// In "MainScene": stage map, prepare panel, lives, endless, shop, gold and gift packs,
 // cannons and the role dialog, each on a new guest account of its own, through the game's classes.
 using System;
 using System.Collections.Generic;
@@ -65,7 +65,7 @@ namespace Game.Tests
 			File.Delete(path);
 		}
 
-		// J10: stars of the played stages, the next stage open, the rest locked, the star total and
+		// Stars of the played stages, the next stage open, the rest locked, the star total and
 		// the chapter door; an open stage opens the prepare panel, a locked one does nothing.
 		[Fact]
 		public void StageMapShowsOpenStagesStarsAndDoors()
@@ -102,7 +102,7 @@ namespace Game.Tests
 			Assert.Equal("收集18颗星星开启下一章节", map.dialog.label.text);
 		}
 
-		// J11: the stage's description and goods; an item bought for gold; short of gold the dialog
+		// The stage's description and goods; an item bought for gold; short of gold the dialog
 		// leads to the gold packs.
 		[Fact]
 		public void PreparePanelBuysAnItemAndShortOfGoldOpensGoldPacks()
@@ -140,7 +140,7 @@ namespace Game.Tests
 			Assert.Equal(3, Map.goldItemMgr.grid.GetComponentsInChildren<GoldItem>().Length);
 		}
 
-		// J12: OnStart spends a life and loads the stage's scene; with no lives the buy-lives dialog.
+		// OnStart spends a life and loads the stage's scene; with no lives the buy-lives dialog.
 		[Fact]
 		public void StartingAStageSpendsALifeAndWithoutLivesAsksToBuy()
 		{
@@ -165,7 +165,7 @@ namespace Game.Tests
 			Assert.Equal("MainScene", Session.Scene);
 		}
 
-		// J13: at the maximum the "full" message and no purchase; below it goods 44 goes to billing,
+		// At the maximum the "full" message and no purchase; below it goods 44 goes to billing,
 		// which stays unpaid: lives unchanged; a life comes back every 20 minutes.
 		[Fact]
 		public void BuyLivesAtMaximumSaysFullElseStaysUnpaid()
@@ -195,7 +195,7 @@ namespace Game.Tests
 			Assert.StartsWith("9:", Session.Script<LiveInfosScript>().timeLabel.text);
 		}
 
-		// J14: solo and PK preparation list the cannon and the items; an item bought; StartGame spends a
+		// Solo and PK preparation list the cannon and the items; an item bought; StartGame spends a
 		// life and loads the endless level "-1".
 		[Fact]
 		public void EndlessPreparationBuysAnItemAndStartsLevelMinus1()
@@ -224,7 +224,7 @@ namespace Game.Tests
 			Session.Until(() => Session.Scene == "-1", 10, "level -1");
 		}
 
-		// J15: the tabs list goods.xml's goods; diamonds buy gold ("you bought"); cash goods go to
+		// The tabs list goods.xml's goods; diamonds buy gold ("you bought"); cash goods go to
 		// billing and stay unpaid; short of diamonds the dialog switches to the diamond tab.
 		[Fact]
 		public void ShopTabsBuyWithDiamondsAndLeaveCashUnpaid()
@@ -262,7 +262,7 @@ namespace Game.Tests
 			Assert.Equal(3000, P.Gold);
 		}
 
-		// J16: a gold pack and the starter and value packs go to billing, unpaid: nothing granted.
+		// A gold pack and the starter and value packs go to billing, unpaid: nothing granted.
 		[Fact]
 		public void GoldAndGiftPacksStayUnpaid()
 		{
@@ -289,7 +289,7 @@ namespace Game.Tests
 			Assert.Equal(3, P.GetPlayerItem(4).Amount);
 		}
 
-		// J17: browse to a cannon not owned, buy it with gold, upgrade it short of gold, browse back to
+		// Browse to a cannon not owned, buy it with gold, upgrade it short of gold, browse back to
 		// an owned one, which is selected.
 		[Fact]
 		public void CannonsBrowseBuyAndSelect()
@@ -326,7 +326,7 @@ namespace Game.Tests
 			Assert.Equal("btn_cannon_1", Session.Script<LocalButtonMgr>().cannonBtnSprite.spriteName);
 		}
 
-		// J17's rule: the price shown is cannons.xml's for the next level, and it is what the upgrade
+		// The rule: the price shown is cannons.xml's for the next level, and it is what the upgrade
 		// costs, up to the last level; the skill values follow the level.
 		[Fact]
 		public void UpgradePriceShownIsWhatTheNextLevelCosts()
@@ -353,7 +353,7 @@ namespace Game.Tests
 			Assert.False(cannons.buyButton.gameObject.activeSelf);
 		}
 
-		// J18: the role dialog covers the map; an owned cannon is chosen by a tap, another bought with
+		// The role dialog covers the map; an owned cannon is chosen by a tap, another bought with
 		// gold, a third short of gold leads to the gold packs.
 		[Fact]
 		public void RoleDialogChoosesAndBuysCannons()

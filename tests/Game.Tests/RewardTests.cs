@@ -1,4 +1,4 @@
-// Jobs J24-J32 in "MainScene": task rewards, activeness chests, the daily sign-in, rank rewards,
+// In "MainScene": task rewards, activeness chests, the daily sign-in, rank rewards,
 // notices, the tutorial module, music and sound, share and "not open yet".
 using System;
 using System.Collections.Generic;
@@ -32,7 +32,7 @@ namespace Game.Tests
 		}
 
 
-		// J24: a finished task's reward once, its follow-up in its place; an unfinished one refused; badges.
+		// A finished task's reward once, its follow-up in its place; an unfinished one refused; badges.
 		[Fact]
 		public void TaskRewardIsGrantedOnceAndBringsTheFollowUp()
 		{
@@ -63,7 +63,7 @@ namespace Game.Tests
 			Assert.Throws<ResponseException>(() => P.GetPlayerDao().ReceiveReward(P, 13));
 		}
 
-		// J25: 60 activeness opens the first two chests; the third is refused; a chest is taken once.
+		// 60 activeness opens the first two chests; the third is refused; a chest is taken once.
 		[Fact]
 		public void ActivenessChestsOpenAtTheirThresholds()
 		{
@@ -95,7 +95,7 @@ namespace Game.Tests
 			Assert.Throws<ResponseException>(() => P.GetPlayerDao().ReceiveReward(P, 5));
 		}
 
-		// J26: today's sign-in reward once; again the same day refused; the next day's the next reward,
+		// Today's sign-in reward once; again the same day refused; the next day's the next reward,
 		// in the same menu too.
 		[Fact]
 		public void DailyRewardOncePerDay()
@@ -133,7 +133,7 @@ namespace Game.Tests
 			Session.Until(() => P.Diamond == 25, 5, "third day's reward in the same menu");
 		}
 
-		// J27 and J31 from the cup: last week's ranking with the cup for first place, its reward once; the
+		// From the cup: last week's ranking with the cup for first place, its reward once; the
 		// cup shared.
 		[Fact]
 		public void WeekRankRewardOnceWithTheCup()
@@ -170,7 +170,7 @@ namespace Game.Tests
 			Assert.Throws<ResponseException>(() => P.GetPlayerDao().ReceiveRankReward(P, 1));
 		}
 
-		// J28: the notices of notice.xml by type: two, then one, then the module closes.
+		// The notices of notice.xml by type: two, then one, then the module closes.
 		[Fact]
 		public void NoticesShowByGroupThenClose()
 		{
@@ -188,7 +188,7 @@ namespace Game.Tests
 			Assert.True(Session.Script<MainSceneScript>().levelChooseModule.gameObject.activeSelf);
 		}
 
-		// J29: closing the tutorial module reports the guide done once; "go" loads the tutorial level.
+		// Closing the tutorial module reports the guide done once; "go" loads the tutorial level.
 		[Fact]
 		public void TutorialModuleReportsTheGuideOnceAndGoesToItsLevel()
 		{
@@ -210,7 +210,7 @@ namespace Game.Tests
 			Session.Until(() => Session.Scene == "-2", 5, "tutorial level");
 		}
 
-		// J30: the switches turn music and sounds off, and they stay off after a restart.
+		// The switches turn music and sounds off, and they stay off after a restart.
 		[Fact]
 		public void MusicAndSoundSwitchesAreKept()
 		{
@@ -246,7 +246,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J31 and J32: the screenshot goes to a file and to the share SDK; "not open yet".
+		// The screenshot goes to a file and to the share SDK; "not open yet".
 		[Fact]
 		public void ShareWritesTheScreenshotAndClosedFunctionSaysSo()
 		{

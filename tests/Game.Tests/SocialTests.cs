@@ -1,4 +1,4 @@
-// Jobs J19-J23 in "MainScene": the friend ranking, lives to friends, profiles, friend requests and
+// In "MainScene": the friend ranking, lives to friends, profiles, friend requests and
 // mail, with the other players talking to the same server stand-in.
 using System;
 using System.Collections.Generic;
@@ -69,7 +69,7 @@ namespace Game.Tests
 			return null;
 		}
 
-		// J19: twenty friends and the player make two pages of the weekly list; the daily list ranks today's scores.
+		// Twenty friends and the player make two pages of the weekly list; the daily list ranks today's scores.
 		[Fact]
 		public void RankingListsWeeklyAndDailyScoresInPages()
 		{
@@ -111,7 +111,7 @@ namespace Game.Tests
 			Assert.False(RankInfoMgr.rankInfoList[1].gameObject.activeSelf);
 		}
 
-		// J20: a life to a friend marks the row sent until 20 minutes have passed and reaches the friend
+		// A life to a friend marks the row sent until 20 minutes have passed and reaches the friend
 		// as a mail; on one's own row the button switches accepting lives off.
 		[Fact]
 		public void SendingALifeMarksTheRowAndMailsTheFriend()
@@ -147,7 +147,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J21 (and J22 from a profile): one's own profile without the add-friend button, another
+		// One's own profile without the add-friend button, another
 		// player's (QUERYPLAYER) with it, and the request it sends.
 		[Fact]
 		public void ProfilesShowTheAddFriendButtonForStrangers()
@@ -174,7 +174,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J22: a friend request by id; an empty id and an unknown one are refused, and so is a
+		// A friend request by id; an empty id and an unknown one are refused, and so is a
 		// request to a friend.
 		[Fact]
 		public void FriendRequestByIdChecksTheId()
@@ -201,7 +201,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J23: the first open queries the mails and shows the lowest type's tab; a mail pushed while the
+		// The first open queries the mails and shows the lowest type's tab; a mail pushed while the
 		// module is closed shows when it opens again, in the tab that was left open.
 		[Fact]
 		public void MailIsQueriedOnOpenAndAPushedMailShowsOnReopening()
@@ -226,7 +226,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J23: the welcome mails taken one and then all (amounts summed), a friend request accepted and
+		// The welcome mails taken one and then all (amounts summed), a friend request accepted and
 		// one refused, and the badges.
 		[Fact]
 		public void MailGrantsItsAmountsAndFriendRequests()
