@@ -14,8 +14,8 @@ public class NetworkCommunicationMgr
 			this.dict = new Dictionary<SERVER, NetworkCommunication> ();
 			this.receiveDataDic = new Dictionary<int, DataPackage> ();
 			this.serverPushDatadic = new Dictionary<string, Queue<DataPackage>> ();
-			foreach (SERVER a in Enum.GetValues (typeof(SERVER))) {
-				this.dict.Add (a, new NetworkCommunication (a));
+			foreach (SERVER server in Enum.GetValues (typeof(SERVER))) {
+				this.dict.Add (server, new NetworkCommunication (server));
 			}
 		}
 	
@@ -61,20 +61,16 @@ public class NetworkCommunicationMgr
 		{
 			Monitor.Enter (this.receiveDataDic);
 			try {
-				DateTime dateTime = DateTime.Now;
+				DateTime startTime = DateTime.Now;
 				while (!this.receiveDataDic.ContainsKey (seq)) {
-					DateTime now = DateTime.Now;
-					TimeSpan timeSpan = now - dateTime;
-					int num = (int)timeSpan.TotalMilliseconds;
-					if (num >= milliseconds) {
+					int elapsed = (int)(DateTime.Now - startTime).TotalMilliseconds;
+					if (elapsed >= milliseconds) {
 						if (this.receiveDataDic.ContainsKey (seq)) {
 							break;
 						}
-						DataPackage result = null;
-						return result;
+						return null;
 					} else {
-						int millisecondsTimeout = milliseconds - num;
-						Monitor.Wait (this.receiveDataDic, millisecondsTimeout);
+						Monitor.Wait (this.receiveDataDic, milliseconds - elapsed);
 					}
 				}
 				DataPackage dataPackage = null;
@@ -92,7 +88,7 @@ public class NetworkCommunicationMgr
 		{
 			Monitor.Enter (serverPushDatadic);
 			try {
-				DateTime dateTime = DateTime.Now;
+				DateTime startTime = DateTime.Now;
 				Queue<DataPackage> queue = null;
 				if (serverPushDatadic.ContainsKey (cmd)) {
 					queue = serverPushDatadic [cmd];
@@ -102,22 +98,17 @@ public class NetworkCommunicationMgr
 						queue = serverPushDatadic [cmd];		
 						break;
 					}
-					DateTime now = DateTime.Now;
-					TimeSpan timeSpan = now - dateTime;
-					int num = (int)timeSpan.TotalMilliseconds;
-					if (num >= milliseconds) {
+					int elapsed = (int)(DateTime.Now - startTime).TotalMilliseconds;
+					if (elapsed >= milliseconds) {
 						return null;
 					}
-					int millisecondsTimeout = milliseconds - num;
-					Monitor.Wait (this.serverPushDatadic, millisecondsTimeout);
+					Monitor.Wait (this.serverPushDatadic, milliseconds - elapsed);
 				}
 				if (queue == null) {
-					DataPackage result = null;
-					return result;
+					return null;
 				}
-				int milliseconds2 = milliseconds - (int)(DateTime.Now - dateTime).TotalMilliseconds;
-				DataPackage dataPackage = this.DequeueBlock (this.serverPushDatadic, queue, milliseconds2);
-				return dataPackage;
+				int remainingMilliseconds = milliseconds - (int)(DateTime.Now - startTime).TotalMilliseconds;
+				return this.DequeueBlock (this.serverPushDatadic, queue, remainingMilliseconds);
 			} finally {
 				Monitor.Exit (serverPushDatadic);
 			}
@@ -125,36 +116,32 @@ public class NetworkCommunicationMgr
 
 		private DataPackage DequeueBlock (object monitorWaitObj, Queue<DataPackage> queue, int milliseconds)
 		{
-			DateTime dateTime = DateTime.Now;
+			DateTime startTime = DateTime.Now;
 			while (queue.Count == 0) {
-				DateTime now = DateTime.Now;
-				TimeSpan timeSpan = now - dateTime;
-				int num = (int)timeSpan.TotalMilliseconds;
-				if (num >= milliseconds) {
-					DataPackage result = null;
-					return result;
+				int elapsed = (int)(DateTime.Now - startTime).TotalMilliseconds;
+				if (elapsed >= milliseconds) {
+					return null;
 				}
-				int millisecondsTimeout = milliseconds - num;
-				Monitor.Wait (monitorWaitObj, millisecondsTimeout);
+				Monitor.Wait (monitorWaitObj, milliseconds - elapsed);
 			}
 			return queue.Dequeue ();
 		}
 
 		public void RemoveDataPackage (int seq)
 		{
-			Dictionary<int, DataPackage> obj;
-			Monitor.Enter (obj = this.receiveDataDic);
+			Dictionary<int, DataPackage> lockedDic;
+			Monitor.Enter (lockedDic = this.receiveDataDic);
 			try {
 				this.receiveDataDic.Remove (seq);
 			} finally {
-				Monitor.Exit (obj);
+				Monitor.Exit (lockedDic);
 			}
 		}
 
 		public void Clear ()
 		{
-			foreach (KeyValuePair<SERVER, NetworkCommunication> current in this.dict) {
-				current.Value.CloseConnectAndThread ();
+			foreach (KeyValuePair<SERVER, NetworkCommunication> entry in this.dict) {
+				entry.Value.CloseConnectAndThread ();
 			}
 			lock (receiveDataDic) receiveDataDic.Clear ();
 			lock (serverPushDatadic) serverPushDatadic.Clear ();
