@@ -5,7 +5,7 @@ using Vallatix.Definition;
 
 
 public class LoginServer : MonoBehaviour {
-	private ResponseMsgProto.ResponseAuthCmd responseLoginCmd;
+	private ResponseMsgProto.ResponseAuthCmd responseAuthCmd;
 	public UIInput input;			//用户名输入框
 
 	public BoxCollider boxCollider;
@@ -55,7 +55,7 @@ public class LoginServer : MonoBehaviour {
 		loginDialog.gameObject.SetActive(false);		//设备登录界面
 		enterButton.gameObject.SetActive(true);
 		
-		responseLoginCmd = null;										//登录信息置空
+		responseAuthCmd = null;										//登录信息置空
 		//登出注销登录
 		LevelMgr.Instance.logoutEnter = true;
 		
@@ -173,7 +173,7 @@ public class LoginServer : MonoBehaviour {
 		processor.succProcess = delegate()
 		{
 			//数据没有合并
-			if (responseLoginCmd.need_sync)
+			if (responseAuthCmd.need_sync)
 			{
 				loginTipDialog.Open("检测到当前机器使用过游客帐号登录，且您QQ帐号未登录过游戏，继续登录会将游客游戏记录同步到您QQ帐号。", delegate()
 					{
@@ -248,7 +248,7 @@ public class LoginServer : MonoBehaviour {
 	{
 		int autoTime = 1;
 		Player player = Player.Instance;
-		if (responseLoginCmd!= null && responseLoginCmd.auth_succ)
+		if (responseAuthCmd!= null && responseAuthCmd.auth_succ)
 		{
 			return;
 		}
@@ -264,22 +264,22 @@ public class LoginServer : MonoBehaviour {
 		}
 
 		//第一次认证
-        _Auth();
-		if (responseLoginCmd.need_new_token)
+        AuthOnce();
+		if (responseAuthCmd.need_new_token)
 		{
 			isNeedInvokeLogin = true;
 			return;
 		}
 
 		//加载中则每秒重新认证一次，最多10次
-		while ((responseLoginCmd == null || responseLoginCmd.loading) && autoTime <= 10)
+		while ((responseAuthCmd == null || responseAuthCmd.loading) && autoTime <= 10)
 		{
-			if (responseLoginCmd != null)
+			if (responseAuthCmd != null)
 			{
 				Thread.Sleep(1000);
 				//认证
-				_Auth();
-				if (responseLoginCmd.need_new_token)
+				AuthOnce();
+				if (responseAuthCmd.need_new_token)
 				{
 					isNeedInvokeLogin = true;
 					return;
@@ -288,7 +288,7 @@ public class LoginServer : MonoBehaviour {
 			}
         }
 		
-		if (!responseLoginCmd.auth_succ)
+		if (!responseAuthCmd.auth_succ)
 		{
 			throw new ResponseException(2001, string.Empty);
 		}
@@ -297,25 +297,25 @@ public class LoginServer : MonoBehaviour {
 	/// <summary>
 	/// 认证
 	/// </summary>
-	private void _Auth()
+	private void AuthOnce()
 	{
 		Player player = Player.Instance;
-		responseLoginCmd = (ResponseMsgProto.ResponseAuthCmd)player.GetPlayerDao().Auth(player);
+		responseAuthCmd = (ResponseMsgProto.ResponseAuthCmd)player.GetPlayerDao().Auth(player);
 		//2.0需要重新认证
-		if(responseLoginCmd.need_new_token)
+		if(responseAuthCmd.need_new_token)
 		{
 			return;
 		}
 		//认证成功
-		if (responseLoginCmd.auth_succ)
+		if (responseAuthCmd.auth_succ)
 		{
-			player.Auth = responseLoginCmd.auth;
+			player.Auth = responseAuthCmd.auth;
 			NetworkCommunication network = NetworkCommunicationMgr.INSTANCE.GetNetworkCommunication(SERVER.LoginServer);
 			network.CloseConnectAndThread();
-			player.imgserverIp = responseLoginCmd.imgserver_ip;
-            player.imgserverPort = responseLoginCmd.imgserver_port;
-            player.payserverIp = responseLoginCmd.payserver_ip;
-            player.payserverPort = responseLoginCmd.payserver_port;
+			player.imgserverIp = responseAuthCmd.imgserver_ip;
+            player.imgserverPort = responseAuthCmd.imgserver_port;
+            player.payserverIp = responseAuthCmd.payserver_ip;
+            player.payserverPort = responseAuthCmd.payserver_port;
 		}		
 	}
 	
@@ -381,7 +381,7 @@ public class LoginServer : MonoBehaviour {
 		
 		processor.threadProcess = delegate()
 		{
-			network.ConnectAndStartThread(responseLoginCmd.gameserver_ip, responseLoginCmd.gameserver_port);
+			network.ConnectAndStartThread(responseAuthCmd.gameserver_ip, responseAuthCmd.gameserver_port);
 		};
 		processor.succProcess = delegate()
 		{
@@ -393,7 +393,7 @@ public class LoginServer : MonoBehaviour {
 	
 	private void succProcess()
 	{
-		if(responseLoginCmd.auth_succ)
+		if(responseAuthCmd.auth_succ)
 		{
 			loginDialog.gameObject.SetActive(false);
 			tipLabel.gameObject.SetActive(false);
@@ -419,42 +419,42 @@ public class LoginServer : MonoBehaviour {
 		//第一次登录加载玩家信息
 		if (!player.Init)
 		{
-            PlayerProto.PlayerMsg _player = (PlayerProto.PlayerMsg)player.GetPlayerDao().Login(player);
-			player.Id = _player.player_id;					
-			player.Name = _player.name;
-			player.Exp = _player.exp;
-			player.AddLive(_player.live);
-			player.Level = _player.level;
-			player.CurCannonId = _player.cur_cannonId;
-			player.Diamond = _player.diamond;
-			player.Gold = _player.gold;
-			player.LiveUpdateTime = DateUtil.ConvertServerTimeToDateTime(_player.live_time);
-			player.MaxScore = _player.max_score;
-			player.DailyScore = _player.daily_score;
-			player.Score = _player.score;
-			player.CurCannonId = _player.cur_cannonId;
-			player.OpenLiveSend = _player.open_live_send;
-			player.DailyRewardId = _player.daily_reward_id;
-			player.GoldMedal = _player.gold_medal;
-			player.SilverMedal = _player.silver_medal;
-			player.CuMedal = _player.cu_medal;
+            PlayerProto.PlayerMsg playerMsg = (PlayerProto.PlayerMsg)player.GetPlayerDao().Login(player);
+			player.Id = playerMsg.player_id;					
+			player.Name = playerMsg.name;
+			player.Exp = playerMsg.exp;
+			player.AddLive(playerMsg.live);
+			player.Level = playerMsg.level;
+			player.CurCannonId = playerMsg.cur_cannonId;
+			player.Diamond = playerMsg.diamond;
+			player.Gold = playerMsg.gold;
+			player.LiveUpdateTime = DateUtil.ConvertServerTimeToDateTime(playerMsg.live_time);
+			player.MaxScore = playerMsg.max_score;
+			player.DailyScore = playerMsg.daily_score;
+			player.Score = playerMsg.score;
+			player.CurCannonId = playerMsg.cur_cannonId;
+			player.OpenLiveSend = playerMsg.open_live_send;
+			player.DailyRewardId = playerMsg.daily_reward_id;
+			player.GoldMedal = playerMsg.gold_medal;
+			player.SilverMedal = playerMsg.silver_medal;
+			player.CuMedal = playerMsg.cu_medal;
 			
-			player.DailyRewardTime = DateUtil.ConvertServerTimeToDateTime(_player.daily_reward_time);
-			player.WeekRankRewardTime = DateUtil.ConvertServerTimeToDateTime(_player.week_rank_reward_time);
+			player.DailyRewardTime = DateUtil.ConvertServerTimeToDateTime(playerMsg.daily_reward_time);
+			player.WeekRankRewardTime = DateUtil.ConvertServerTimeToDateTime(playerMsg.week_rank_reward_time);
 			
-			player.GuideDone = _player.guide_done;
+			player.GuideDone = playerMsg.guide_done;
 			
-			player.canGetDailyReward = _player.can_get_daily_reward;
-			player.RegisterTime = DateUtil.ConvertServerTimeToDateTime(_player.register_time);
+			player.canGetDailyReward = playerMsg.can_get_daily_reward;
+			player.RegisterTime = DateUtil.ConvertServerTimeToDateTime(playerMsg.register_time);
 			
 			//登录后，获取炮台
-			foreach (PlayerProto.PlayerCannonMsg _playerCannon in _player.playerCannonMsgs)
+			foreach (PlayerProto.PlayerCannonMsg playerCannonMsg in playerMsg.playerCannonMsgs)
 			{
 				PlayerCannon playerCannon = new PlayerCannon();
 	
-				playerCannon.Id = _playerCannon.cannon_id;
-				playerCannon.CannonId = _playerCannon.cannon_id;
-				playerCannon.Level = _playerCannon.level;
+				playerCannon.Id = playerCannonMsg.cannon_id;
+				playerCannon.CannonId = playerCannonMsg.cannon_id;
+				playerCannon.Level = playerCannonMsg.level;
 				player.PlayerCannonList.Add(playerCannon);		
 			}
 			player.updateMailCount = true;
@@ -462,49 +462,49 @@ public class LoginServer : MonoBehaviour {
 			player.needRefreshReward = true;
 		    player.ClearSkills();	    
 			player.ClearPlayerItems();
-			player.MaxChapterId = _player.max_chapter_id;
-			player.MaxStageId = _player.max_stage_id;
-			foreach (PlayerProto.PlayerItemMsg _playerItem in _player.playerItemMsgs)
+			player.MaxChapterId = playerMsg.max_chapter_id;
+			player.MaxStageId = playerMsg.max_stage_id;
+			foreach (PlayerProto.PlayerItemMsg playerItemMsg in playerMsg.playerItemMsgs)
 			{
-				player.SetPlayerItem(_playerItem.item_id, _playerItem.amount);
+				player.SetPlayerItem(playerItemMsg.item_id, playerItemMsg.amount);
 			}
 			
-			foreach (PlayerProto.PlayerTaskMsg _playerTask in _player.playerTaskMsgs)
+			foreach (PlayerProto.PlayerTaskMsg playerTaskMsg in playerMsg.playerTaskMsgs)
 			{
 				PlayerTask playerTask = new PlayerTask();
-				playerTask.TaskId = _playerTask.task_id;
-				playerTask.Time = DateUtil.ConvertServerTimeToDateTime(_playerTask.time);
-				playerTask.Progress = _playerTask.progress;
-				playerTask.IsComplete = _playerTask.is_complete;
+				playerTask.TaskId = playerTaskMsg.task_id;
+				playerTask.Time = DateUtil.ConvertServerTimeToDateTime(playerTaskMsg.time);
+				playerTask.Progress = playerTaskMsg.progress;
+				playerTask.IsComplete = playerTaskMsg.is_complete;
 				player.AddPlayerTask(playerTask);
 			}
 			
 			
-			foreach (PlayerProto.PlayerStageMsg _playerStage in _player.playerStageMsgs)
+			foreach (PlayerProto.PlayerStageMsg playerStageMsg in playerMsg.playerStageMsgs)
 			{
 				PlayerStage playerStage = new PlayerStage();
-				playerStage.StageId = _playerStage.stage_id;
-				playerStage.ChapterId = _playerStage.chapter_id;
-				playerStage.Star = _playerStage.star;			
+				playerStage.StageId = playerStageMsg.stage_id;
+				playerStage.ChapterId = playerStageMsg.chapter_id;
+				playerStage.Star = playerStageMsg.star;			
 				player.AddPlayerStage(playerStage.ChapterId, playerStage);
 			}
 			player.Init = true;
 			
 			//如果没有拉取好友信息，则拉取
-			if (!_player.is_loaded_friends)
+			if (!playerMsg.is_loaded_friends)
 			{
-				DataPackage dp2 = NetworkCommunicationMgr.INSTANCE.GetServerPushDataPackage("LOADFRIENDS", 10000);
+				DataPackage dp = NetworkCommunicationMgr.INSTANCE.GetServerPushDataPackage("LOADFRIENDS", 10000);
 	        
-		        if (dp2 != null)
+		        if (dp != null)
 		        {
-		            ResponseMsgProto.ResponseMsg _responseMsg2 = ProtobufUtility.DeserializeProtobuf<ResponseMsgProto.ResponseMsg>(dp2.bytes);
-	                if (_responseMsg2.ret != 0)
+		            ResponseMsgProto.ResponseMsg responseMsg = ProtobufUtility.DeserializeProtobuf<ResponseMsgProto.ResponseMsg>(dp.bytes);
+	                if (responseMsg.ret != 0)
 			        {
 			        	processor.dialogProcess = delegate()
 						{			
 							ConnectGameServerAndLogin();
 						};
-				        throw new ResponseException(_responseMsg2.ret, _responseMsg2.ret_msg);
+				        throw new ResponseException(responseMsg.ret, responseMsg.ret_msg);
 			        }
 		        }
 		        else
@@ -528,9 +528,9 @@ public class LoginServer : MonoBehaviour {
 		{
 			if (RankInfoMgr.playerFriendsInfo == null)
 			{
-				RankInfoMgr.playerFriendsInfo = player.GetPlayerDao().LoadPlayerFriends(player, 2, 1, 20, true);
+				RankInfoMgr.playerFriendsInfo = player.GetPlayerDao().LoadPlayerFriends(player, (int)FriendMode.SportFriend, 1, 20, true);
 			}
-			PlayerFriendsInfo pfi = player.GetPlayerDao().LoadPlayerFriends(player, 1, 1, 20, true);
+			PlayerFriendsInfo pfi = player.GetPlayerDao().LoadPlayerFriends(player, (int)FriendMode.PlayerFriend, 1, 20, true);
 			RankInfoMgr.playerFriendsInfo.PlayerFriendList = pfi.PlayerFriendList;
 			RankInfoMgr.playerFriendsInfo.PlayerFriendPageNum = pfi.PlayerFriendPageNum;
 			RankInfoMgr.playerFriendsInfo.PlayerFriendTotalPage = pfi.PlayerFriendTotalPage;
