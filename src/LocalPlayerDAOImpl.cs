@@ -129,7 +129,7 @@ public class LocalPlayerDAOImpl : PlayerDAO {
 			list.Add(playerFriend);
 		}
 		PlayerFriendsInfo info = new PlayerFriendsInfo();
-		if (type == 1) {
+		if (type == (int)FriendMode.PlayerFriend) {
 			info.PlayerFriendList = list;
 			info.PlayerFriendPageNum = res.page_num;
 			info.PlayerFriendTotalPage = res.total_page;
