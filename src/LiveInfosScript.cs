@@ -19,7 +19,7 @@ public class LiveInfosScript : MonoBehaviour
     private float offsetY;
 
     private int liveAmount;
-    private int fps;
+    private int frameCount;
 
     // Use this for initialization
     private void Start()
@@ -34,11 +34,11 @@ public class LiveInfosScript : MonoBehaviour
     private void Update()
     {
         int maxLiveAmount = Player.Instance.MaxLiveAmount;
-        if (liveAmount != Player.Instance.Live || ++fps == 10 && liveAmount < maxLiveAmount)
+        if (liveAmount != Player.Instance.Live || ++frameCount == 10 && liveAmount < maxLiveAmount)
         {
             Refresh();
             liveAmount = Player.Instance.Live;
-            fps = 0;
+            frameCount = 0;
         }
 
         if (liveParticle.isPaused || liveParticle.isStopped)
@@ -62,10 +62,10 @@ public class LiveInfosScript : MonoBehaviour
     {
         for (int i = 0, length = list.Count; i < length; i++)
         {
-            LiveInfosScript obj = list[i];
-            if (obj == this)
+            LiveInfosScript liveInfos = list[i];
+            if (liveInfos == this)
             {
-                obj.UpdateLives();
+                liveInfos.UpdateLives();
             }
         }
     }
@@ -79,12 +79,12 @@ public class LiveInfosScript : MonoBehaviour
         if (live < maxLiveAmount)
         {
             TimeSpan timeSpan = DateTime.Now - player.LiveUpdateTime;
-            int m = (int) timeSpan.TotalSeconds;
-            int tempNum = m/cdTime;
-            if (tempNum > 0)
+            int seconds = (int) timeSpan.TotalSeconds;
+            int regained = seconds/cdTime;
+            if (regained > 0)
             {
                 int count = live;
-                count += tempNum;
+                count += regained;
                 if (count >= player.MaxLiveAmount)
                 {
                     amountLabel.text = player.MaxLiveAmount + "";
@@ -93,21 +93,21 @@ public class LiveInfosScript : MonoBehaviour
                 }
                 else
                 {
-                    player.AddLive(tempNum);
+                    player.AddLive(regained);
                 }
                 live = player.Live;
-                player.LiveUpdateTime = live < player.MaxLiveAmount ? player.LiveUpdateTime.AddSeconds(tempNum * cdTime) : DateTime.Now;
+                player.LiveUpdateTime = live < player.MaxLiveAmount ? player.LiveUpdateTime.AddSeconds(regained * cdTime) : DateTime.Now;
                 player.GetPlayerDao().SaveData(player);
             }
             if (live < player.MaxLiveAmount)
             {
-                int m1 = m%cdTime;
-                int m2 = 59 - m1%60;
-                string str = (cdTime/60 - m1/60 - 1) + ":" + (m2 < 10 ? "0" + m2 : m2 + "");
-                if (!str.Equals(time))
+                int cdElapsed = seconds%cdTime;
+                int secondsLeft = 59 - cdElapsed%60;
+                string timeText = (cdTime/60 - cdElapsed/60 - 1) + ":" + (secondsLeft < 10 ? "0" + secondsLeft : secondsLeft + "");
+                if (!timeText.Equals(time))
                 {
-                    timeLabel.text = str;
-                    time = str;
+                    timeLabel.text = timeText;
+                    time = timeText;
                     timeLabel.enabled = false;
                     timeLabel.enabled = true;
                 }
