@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class Monster : MonoBehaviour {
-    float pathPercent;
+    float pathStep;
     int myKind;
     int myPathId;
     Vector3 disapearPos = new Vector3(10000, 0, 0);
@@ -40,9 +40,9 @@ public class Monster : MonoBehaviour {
     public void AddStep(float delta)
     {
 
-        lastStep = pathPercent;
-        pathPercent += delta;
-        transform.position = LevelMgr.Instance.GetPosByStep(pathPercent, myPathId);
+        lastStep = pathStep;
+        pathStep += delta;
+        transform.position = LevelMgr.Instance.GetPosByStep(pathStep, myPathId);
         ChangePosition();
     }
 
@@ -54,26 +54,26 @@ public class Monster : MonoBehaviour {
 
     public void SetStepDelay(float step)
     {
-        pathPercent = step;
-        tarPos = LevelMgr.Instance.GetPosByStep(pathPercent, myPathId);
+        pathStep = step;
+        tarPos = LevelMgr.Instance.GetPosByStep(pathStep, myPathId);
     }
 
     public void SetStep(float step)
     {
-        lastStep = pathPercent;
-        pathPercent = step;
-        transform.position = LevelMgr.Instance.GetPosByStep(pathPercent, myPathId);
+        lastStep = pathStep;
+        pathStep = step;
+        transform.position = LevelMgr.Instance.GetPosByStep(pathStep, myPathId);
         ChangePosition();
     }
 
 
     public float GetPercent()
     {
-        return pathPercent / LevelMgr.Instance.GetPathLength(myPathId);
+        return pathStep / LevelMgr.Instance.GetPathLength(myPathId);
     }
     public float GetStep()
     {
-        return pathPercent;
+        return pathStep;
     }
 
     public int GetKind()
@@ -269,7 +269,7 @@ public class Monster : MonoBehaviour {
 
     private void OnSpawned()
     {
-        pathPercent = 0.01f;
+        pathStep = 0.01f;
         despawned = false;
         IsSlowed = false;
         IsEnemy = false;
@@ -302,8 +302,8 @@ public class Monster : MonoBehaviour {
     private void ChangePosition()
     {
 
-        Vector3 pos2 = LevelMgr.Instance.GetPosByStep(pathPercent + 3, PathId);
-        Vector3 dir = pos2 - transform.position;
+        Vector3 aheadPos = LevelMgr.Instance.GetPosByStep(pathStep + 3, PathId);
+        Vector3 dir = aheadPos - transform.position;
         dir.z = 0;
 
         Vector3 ea = Quaternion.FromToRotation(Vector3.right, dir).eulerAngles;
@@ -411,9 +411,9 @@ public class Monster : MonoBehaviour {
             case MonsterState.PUSHING:
                 {
                     Vector3 curPos = transform.position;
-                    Vector3 flyDir = new Vector3(tarPos.x - curPos.x, tarPos.y - curPos.y, 0);
-                    flyDir.Normalize();
-                    transform.Translate(flyDir * 300 * UtilAlgorithm.GetDeltaTime());
+                    Vector3 pushDir = new Vector3(tarPos.x - curPos.x, tarPos.y - curPos.y, 0);
+                    pushDir.Normalize();
+                    transform.Translate(pushDir * 300 * UtilAlgorithm.GetDeltaTime());
                     if (Vector3.SqrMagnitude(transform.position - tarPos) < 100f)
                     {
                         myState = MonsterState.MOVING;
@@ -427,10 +427,10 @@ public class Monster : MonoBehaviour {
         }
 
 
-        if (pathPercent - lastStep >= -5 * Time.deltaTime)
+        if (pathStep - lastStep >= -5 * Time.deltaTime)
         {
             SetAnim("roll");
-            float speed = (pathPercent - lastStep) / Time.deltaTime * 0.2f;
+            float speed = (pathStep - lastStep) / Time.deltaTime * 0.2f;
             mySpr.Play(mySpr.CurrentClip, 0, speed < 1000f ? speed : 1000f);
             if (speed == 0)
                 mySpr.Pause();
@@ -440,14 +440,14 @@ public class Monster : MonoBehaviour {
         else
         {
             SetAnim("back");
-            float speed = (lastStep - pathPercent) / Time.deltaTime * 0.2f;
+            float speed = (lastStep - pathStep) / Time.deltaTime * 0.2f;
             mySpr.Play(mySpr.CurrentClip, 0, speed < 1000f ? speed : 1000f);
             if (speed == 0)
                 mySpr.Pause();
             else
                 mySpr.Resume();
         }
-        lastStep = pathPercent;
+        lastStep = pathStep;
     }
     #endregion   
 }
