@@ -53,18 +53,18 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
 
         List<Wave> waves = stage.GetWaveList();
 
-        List<TmpMonsterInfo>[] arr = new List<TmpMonsterInfo>[waves.Count]; 
+        List<TmpMonsterInfo>[] waveLists = new List<TmpMonsterInfo>[waves.Count]; 
 
         int n = 0;
         foreach (Wave wave in waves)
         {
-            arr[n++] = GenerateWaveElement(this.stage, wave.Id);
+            waveLists[n++] = GenerateWaveElement(this.stage, wave.Id);
         }
 
         if (randWaveRange)
         {
             List<int> idxs = new List<int>();
-            for (int i = 0; i < arr.Length; i++)
+            for (int i = 0; i < waveLists.Length; i++)
             {
                 idxs.Add(i);
             }
@@ -73,7 +73,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
             while (count > 0)
             {
                 int index = UnityEngine.Random.Range(0, count);
-                foreach (TmpMonsterInfo tmp in arr[idxs[index]])
+                foreach (TmpMonsterInfo tmp in waveLists[idxs[index]])
                 {
                     monsterInfoList.Add(tmp);
                 }
@@ -83,7 +83,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
         }
         else
         {
-            foreach (List<TmpMonsterInfo> list in arr)                
+            foreach (List<TmpMonsterInfo> list in waveLists)                
             {
                 foreach (TmpMonsterInfo tmp in list)
                 {
@@ -137,21 +137,21 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
             else
             {
                 string lastChar = strElements[strElements.Length - 1] + string.Empty;
-                string[] temp = new string[count - 1];
+                string[] otherElements = new string[count - 1];
                 int j = 0;
                 foreach (string element in listElements)
                 {
                     if (!element.Equals(lastChar))
                     {
-                        temp[j++] = element;
+                        otherElements[j++] = element;
                     }
                 }      
 
                 prob = sprob.Prob;
 				
-                string nulLChar = temp[UnityEngine.Random.Range(0, temp.Length)];
+                string nextElement = otherElements[UnityEngine.Random.Range(0, otherElements.Length)];
 				
-                strElements += nulLChar;
+                strElements += nextElement;
             }          
         }
 
@@ -296,8 +296,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
 
     public Monster GetSpecialWaveFireMonster()
     {
-        Monster m = NewMonster(GetSpecialWaveFireElement(), 0);
-        return m;
+        return NewMonster(GetSpecialWaveFireElement(), 0);
     }
 
     private void InitSpecialWaveIds()
@@ -361,7 +360,7 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
 
     private void GenerateTutorialWave(int _wave)
     {
-        int[][] tmp = new int[][]{
+        int[][] tutorialWaves = new int[][]{
                         new int[]{1,1,0},
                         new int[]{2,2,3,3,1,1,3,3,2,2,0},
                         new int[]{1,2,3,4,1,2,3,4,2,3,1,2,3,2,4,1,2,3,4,2,1,2,3,4,2,1,3,2,4,3,2,1,2,3,4,3,1,3,4,3,1,2,3,4,3,1,2,3,4,1,2,3,4,2,3,1,2,3,2,3,0},
@@ -372,9 +371,9 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
             _wave = 3;
         }
         monsterInfoList.Clear();
-        for (int i = 0; i < tmp[_wave].Length; i++)
+        for (int i = 0; i < tutorialWaves[_wave].Length; i++)
         {
-            TmpMonsterInfo info = new TmpMonsterInfo(tmp[_wave][i], 0);
+            TmpMonsterInfo info = new TmpMonsterInfo(tutorialWaves[_wave][i], 0);
             monsterInfoList.Add(info);
         }
     }
