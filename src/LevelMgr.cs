@@ -13,7 +13,7 @@ public class LevelMgr : Singleton<LevelMgr>
 	
 	public static LevelMgr Instance{
 		get{
-			return ( LevelMgr )LevelMgr.mInstance;
+			return LevelMgr.mInstance;
 		}
 		set{
 			LevelMgr.mInstance=value;
@@ -132,7 +132,7 @@ public class LevelMgr : Singleton<LevelMgr>
 	 //实时计算path途经的坐标，将这些坐标存到mPathArray数组中
 	public void CalcPathArray()
 	{
-		Vector3[] smallCirclePath =(Vector3[])iTweenPath.GetPath("path1");
+		Vector3[] smallCirclePath = iTweenPath.GetPath("path1");
 		
 		int distance=Mathf.CeilToInt(iTween.PathLength(smallCirclePath));
 		float point=1.0f/(distance*100f);
