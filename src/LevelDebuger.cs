@@ -51,11 +51,11 @@ public class LevelDebuger:MonoBehaviour
 			int.TryParse(GUI.TextField(new Rect(10,200,80,30),FireCount.ToString()), out FireCount);
 			GUI.Label(new Rect(90,200,80,30),"发射数量");
 
-			string[] str = new string[2]{"普通","泡泡"};
-			FireType = (FIRETYPE)GUI.Toolbar(new Rect(10,320,210,30),(int)FireType,str);
+			string[] fireTypeNames = new string[2]{"普通","泡泡"};
+			FireType = (FIRETYPE)GUI.Toolbar(new Rect(10,320,210,30),(int)FireType,fireTypeNames);
 
-			string[] str1 = new string[3]{"移动","固定","闪现"};
-			BossType = (BOSSTYPE)GUI.Toolbar(new Rect(10,360,210,30),(int)BossType,str1);
+			string[] bossTypeNames = new string[3]{"移动","固定","闪现"};
+			BossType = (BOSSTYPE)GUI.Toolbar(new Rect(10,360,210,30),(int)BossType,bossTypeNames);
 
 			float.TryParse(GUI.TextField(new Rect(10,400,80,30),Speed.ToString()), out Speed);
 			GUI.Label(new Rect(90,400,80,30),"移动速度");
