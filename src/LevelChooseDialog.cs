@@ -12,10 +12,10 @@ public class LevelChooseDialog : MonoBehaviour {
 	void Update () {
 	
 	}
-    public void Open(string str)
+    public void Open(string message)
     {
         gameObject.SetActive(true);
-        label.text = str;
+        label.text = message;
     }
 
     void OnDisable()

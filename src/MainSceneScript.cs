@@ -65,8 +65,8 @@ public class MainSceneScript : MonoBehaviour {
 		}
 	}
 
-	private void OnShowDialog(string str) {
-		dialog.Open(str, null);
+	private void OnShowDialog(string message) {
+		dialog.Open(message, null);
 	}
 
 	private void ShowQuitDailog() {
