@@ -17,14 +17,14 @@ public class LevelButton : MonoBehaviour
             myStar = gameObject.GetComponentInChildren<StarShower>();
     }
 
-    public void SetUp(string anim, int num = 0, int index = 0)
+    public void SetUp(string anim, int stars = 0, int index = 0)
     {
 		if (myAnim != null) {
 			myAnim.Play (anim);
 		}
         if (myStar != null)
         {
-            myAnim.Play(num.ToString());
+            myAnim.Play(stars.ToString());
             myStar.gameObject.SetActive(false);
 			textMesh.gameObject.SetActive(true);
         }
@@ -35,7 +35,7 @@ public class LevelButton : MonoBehaviour
         }
 
 
-        NumStars = num;
+        NumStars = stars;
 
     }
 

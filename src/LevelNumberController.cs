@@ -15,10 +15,10 @@ public class LevelNumberController : MonoBehaviour {
 			numberSprite1.spriteName = level.ToString();
 			numberSprite2.gameObject.SetActive(false);
 		} else if (level > 9) {
-			int n1 = level % 10;
+			int onesDigit = level % 10;
 			numberSprite2.gameObject.SetActive(true);
-			numberSprite2.spriteName = n1.ToString();
-			numberSprite1.spriteName = ((level - n1)/10).ToString();
+			numberSprite2.spriteName = onesDigit.ToString();
+			numberSprite1.spriteName = ((level - onesDigit)/10).ToString();
 		}
 	}
 	// Update is called once per frame

@@ -51,9 +51,9 @@ public class LoadImgs {
         try
         {
             Texture2D headTexture = new Texture2D(100, 100);
-            byte[] b;
-            b = File.ReadAllBytes(url);
-            headTexture.LoadImage(b);
+            byte[] bytes;
+            bytes = File.ReadAllBytes(url);
+            headTexture.LoadImage(bytes);
 
             headImgTexture.mainTexture = headTexture;
             dicTexture.Add(url, headTexture);
@@ -75,9 +75,9 @@ public class LoadImgs {
 		}
 		try {
 			Texture2D headTexture = new Texture2D(100, 100);
-			byte[] b;
-			b = File.ReadAllBytes(url);
-			headTexture.LoadImage(b);
+			byte[] bytes;
+			bytes = File.ReadAllBytes(url);
+			headTexture.LoadImage(bytes);
 			headImg.mainTexture = headTexture;
 		} catch (Exception e) {
 			Debug.Log(e);
@@ -134,8 +134,8 @@ public class LoadImgs {
 		int height = Screen.height;
 		Texture2D tex=new Texture2D(width,height, TextureFormat.RGB24, false);
 		tex.ReadPixels(new Rect(0,0,width,height),0,0, true);
-		byte[]ii=tex.EncodeToPNG();
-		File.WriteAllBytes(Application.persistentDataPath + "/screencapture.png" ,ii);
+		byte[]pngBytes=tex.EncodeToPNG();
+		File.WriteAllBytes(Application.persistentDataPath + "/screencapture.png" ,pngBytes);
 
         if (height < 960)
         {

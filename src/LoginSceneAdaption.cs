@@ -8,10 +8,10 @@ public class LoginSceneAdaption : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Debug.Log("LoginSceneAdaption start");
-		float bl = (float)Screen.height/960f;
-		if(bl > 1.0f){
-			background.height = (int)(background.height*bl);
-			background.width = (int)(background.width*bl);
+		float scale = (float)Screen.height/960f;
+		if(scale > 1.0f){
+			background.height = (int)(background.height*scale);
+			background.width = (int)(background.width*scale);
 			camera.orthographicSize = Screen.height/2;
 		}
 		Debug.Log("LoginSceneAdaption end");
