@@ -205,18 +205,18 @@ public class LostPanel : MonoBehaviour {
     /// as a percent.
     /// </summary>
     private void AddReward(int level) {
-        Level lastLevelData = ResourcesMgr.Instance.GetLevel(level);
-        if (lastLevelData.Reward.ContainsKey(2)) {                
-            numDimand += lastLevelData.Reward[2];
+        Level levelData = ResourcesMgr.Instance.GetLevel(level);
+        if (levelData.Reward.ContainsKey(2)) {                
+            numDimand += levelData.Reward[2];
         }
-        if (lastLevelData.Reward.ContainsKey(1)) {
-            numGold += lastLevelData.Reward[1];
+        if (levelData.Reward.ContainsKey(1)) {
+            numGold += levelData.Reward[1];
         }
-        if (lastLevelData.Reward.ContainsKey(3)) {
-            numHealth += lastLevelData.Reward[3];
+        if (levelData.Reward.ContainsKey(3)) {
+            numHealth += levelData.Reward[3];
         }
         
-        addScore = lastLevelData.ScoreAddition * 100;
+        addScore = levelData.ScoreAddition * 100;
     }
 
     public void OnLost(int level = 1) {

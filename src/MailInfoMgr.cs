@@ -36,18 +36,18 @@ public class MailInfoMgr : MonoBehaviour
 		Debug.Log ("MailInfoMgr");
 		List<PlayerMail> playerMailList = Player.Instance.playerMailList;
 		if (playerMailList != null) {
-			foreach (MailInfo mailInfo in mailInfoList) {
-				UnityEngine.Object.Destroy (mailInfo.gameObject);
+			foreach (MailInfo oldMailInfo in mailInfoList) {
+				UnityEngine.Object.Destroy (oldMailInfo.gameObject);
 			}
 			mailInfoList.Clear ();
 			foreach (PlayerMail playerMail in Player.Instance.playerMailList) {
 				if (playerMail.Type == type) {
-					GameObject obj = UnityEngine.Object.Instantiate (mailInfo.gameObject, mailInfo.transform.localPosition, mailInfo.transform.localRotation) as GameObject;
-					obj.transform.parent = grid.transform;
-					obj.transform.localPosition = mailInfo.transform.localPosition;
-					obj.transform.localScale = mailInfo.transform.localScale;
-					obj.SetActive (true);
-					MailInfo newMailInfo = obj.GetComponent<MailInfo> ();
+					GameObject mailObject = UnityEngine.Object.Instantiate (mailInfo.gameObject, mailInfo.transform.localPosition, mailInfo.transform.localRotation) as GameObject;
+					mailObject.transform.parent = grid.transform;
+					mailObject.transform.localPosition = mailInfo.transform.localPosition;
+					mailObject.transform.localScale = mailInfo.transform.localScale;
+					mailObject.SetActive (true);
+					MailInfo newMailInfo = mailObject.GetComponent<MailInfo> ();
 					newMailInfo.Refresh (playerMail);
 					mailInfoList.Add (newMailInfo);
 				}
