@@ -114,7 +114,7 @@ public class BadTower : Tower {
 	}
 	
 	private void FireTo(Monster m,int kind){
-		mMonster = ((Transform)PoolManager.Pools["MonsterPool"].Spawn(monsterPrefab.transform)).GetComponent<Monster>();
+		mMonster = PoolManager.Pools["MonsterPool"].Spawn(monsterPrefab.transform).GetComponent<Monster>();
 		mMonster.SetKind(kind);
 		mMonster.SetSpecial(SpecialState.NULL);
 		mMonster.myState = MonsterState.FLYING;

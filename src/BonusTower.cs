@@ -35,7 +35,7 @@ public class BonusTower : Tower {
 	}
 	private void CreateBonus(){
 
-		Bonus nbonus = ((Transform)PoolManager.Pools["BonusPool"].Spawn(bonusPrefab.transform)).GetComponent<Bonus>();
+		Bonus nbonus = PoolManager.Pools["BonusPool"].Spawn(bonusPrefab.transform).GetComponent<Bonus>();
 		nbonus.transform.position = this.transform.position + Vector3.up*50 + Vector3.back;
 		bonusList.Add(nbonus);
 		ExplosionMgr.Instance.ShowGoldCoinEffect(this.transform.position);

@@ -130,7 +130,7 @@ public class CannonModuleScript : BaseModuleScript {
 					break;
 				}
 			}
-			draggablePanel.SetDragAmount((index)/((float)(cannons.Count-1f)),1,false);
+			draggablePanel.SetDragAmount((index)/(cannons.Count-1f),1,false);
 			cannonInfoMgr.Recenter();
 			choiceCannon = cannons[index];
 			CloseAllRoleSound();
@@ -154,7 +154,7 @@ public class CannonModuleScript : BaseModuleScript {
 					break;
 				}
 			}
-			draggablePanel.SetDragAmount(index/((float)(cannons.Count-1f)),1,false);
+			draggablePanel.SetDragAmount(index/(cannons.Count-1f),1,false);
 			cannonInfoMgr.Recenter();
 			choiceCannon = cannons[index];
 			CloseAllRoleSound();
