@@ -42,20 +42,20 @@ public class CannonSkillInfo : MonoBehaviour {
 		CannonLevel maxCannonLevel = cannon.GetCannonLevels()[maxLevel];	
 		CannonLevel currentCannonLevel = cannon.GetCannonLevels()[currentLevel];
 		
-		value1Slider.value = currentCannonLevel.GetSkillValueDic()[16] / maxCannonLevel.GetSkillValueDic()[16];
-		value2Slider.value = currentCannonLevel.GetSkillValueDic()[13] / maxCannonLevel.GetSkillValueDic()[13];
-		value3Slider.value = currentCannonLevel.GetSkillValueDic()[11] / maxCannonLevel.GetSkillValueDic()[11];
+		value1Slider.value = currentCannonLevel.GetSkillValueDic()[(int)Skill.TIMESPEEDREDUCE] / maxCannonLevel.GetSkillValueDic()[(int)Skill.TIMESPEEDREDUCE];
+		value2Slider.value = currentCannonLevel.GetSkillValueDic()[(int)Skill.CONTINUETIME] / maxCannonLevel.GetSkillValueDic()[(int)Skill.CONTINUETIME];
+		value3Slider.value = currentCannonLevel.GetSkillValueDic()[(int)Skill.SCOREPOWER] / maxCannonLevel.GetSkillValueDic()[(int)Skill.SCOREPOWER];
 		
-		value1.text = currentCannonLevel.GetSkillValueDic()[16] * 100f + "%";
-		value2.text = currentCannonLevel.GetSkillValueDic()[13] * 100f + "%";
-		value3.text = currentCannonLevel.GetSkillValueDic()[11] * 100f + "%";
+		value1.text = currentCannonLevel.GetSkillValueDic()[(int)Skill.TIMESPEEDREDUCE] * 100f + "%";
+		value2.text = currentCannonLevel.GetSkillValueDic()[(int)Skill.CONTINUETIME] * 100f + "%";
+		value3.text = currentCannonLevel.GetSkillValueDic()[(int)Skill.SCOREPOWER] * 100f + "%";
 		
 		
 		CannonLevel nearCannonLevel = currentLevel + 1 <= maxLevel ? cannon.GetCannonLevels()[(currentLevel + 1)] : maxCannonLevel;
 		
-		nextValue1.text = nearCannonLevel.GetSkillValueDic()[16] * 100f + "%";
-		nextValue2.text = nearCannonLevel.GetSkillValueDic()[13] * 100f + "%";
-		nextValue3.text = nearCannonLevel.GetSkillValueDic()[11] * 100f + "%";
+		nextValue1.text = nearCannonLevel.GetSkillValueDic()[(int)Skill.TIMESPEEDREDUCE] * 100f + "%";
+		nextValue2.text = nearCannonLevel.GetSkillValueDic()[(int)Skill.CONTINUETIME] * 100f + "%";
+		nextValue3.text = nearCannonLevel.GetSkillValueDic()[(int)Skill.SCOREPOWER] * 100f + "%";
 		
 		string _currentLevel = currentLevel < maxLevel ? currentLevel + "" : "MAX"; 
 		

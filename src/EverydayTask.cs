@@ -60,7 +60,7 @@ public class EverydayTask : MonoBehaviour
         taskStateList.Clear();
         for (int i = 0; i < everydayTaskList.Count; i++)
         {
-            taskStateList.Add(0);
+            taskStateList.Add(PlayerDAO.TaskUncompleted);
         }
        
         foreach (KeyValuePair<Int32, PlayerTask> kvp in Player.Instance.playerTaskDict)
@@ -74,12 +74,12 @@ public class EverydayTask : MonoBehaviour
                 {
                     if (!pt.IsComplete)
                     {
-                        HasReceived(false, pt.TaskId , 1);
+                        HasReceived(false, pt.TaskId , PlayerDAO.TaskCompletedButNotReceived);
                         
                     }
                     else
                     {
-                        HasReceived(true, pt.TaskId,2);
+                        HasReceived(true, pt.TaskId,PlayerDAO.TaskCompletedAndReceived);
                     }
                 }
                 else if (everydayTaskList.Count > 0 )
