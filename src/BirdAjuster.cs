@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 public class BirdAjuster : MonoBehaviour {
     public bool IsAjusting;
-    int i = 0;
-    int j = 0;
+    int ballIndex = 0;
+    int kindIndex = 0;
     List<Monster> tmpList = new List<Monster>();
     Dictionary<int, int> kindCounter = new Dictionary<int, int>();
     List<int> kindList = new List<int>();
@@ -17,17 +17,17 @@ public class BirdAjuster : MonoBehaviour {
         tmpNowKind.Add(3);
         tmpNowKind.RemoveAt(UnityEngine.Random.Range(0, 3)); //clear one kind
 
-        float notSd =  100f;
-        float rand1 = 100f;
-        float rand2 = 100f;
+        float repeatChanceAfterChange =  100f;
+        float repeatChanceDrop = 100f;
+        float repeatChance = 100f;
         int lastKind = tmpNowKind[0];
         kindList.Add(lastKind);
         for (int i = 1; i < myList.Count; i++)
         {
-            if (UnityEngine.Random.Range(0, 100f) < rand2)
+            if (UnityEngine.Random.Range(0, 100f) < repeatChance)
             {
                 kindList.Add(lastKind);
-                rand2 -= rand1;
+                repeatChance -= repeatChanceDrop;
             }
             else
             {//不随机，循环
@@ -45,13 +45,13 @@ public class BirdAjuster : MonoBehaviour {
                         j++;
                     }
                 }
-                rand2 = notSd;
+                repeatChance = repeatChanceAfterChange;
             }
             lastKind = kindList[i];
         }
         tmpList = myList;
-        i = 0;
-        j = 0;
+        ballIndex = 0;
+        kindIndex = 0;
 
         IsAjusting = true;
         SetOne();
@@ -59,7 +59,7 @@ public class BirdAjuster : MonoBehaviour {
 
     private void SetOne() {
 
-        if (i >= tmpList.Count - 1)
+        if (ballIndex >= tmpList.Count - 1)
         {
             Debug.Log("SetComplete" + kindList[0]);
             IsAjusting = false;
@@ -69,18 +69,18 @@ public class BirdAjuster : MonoBehaviour {
             }
             return;
         }
-        else if (!UtilAlgorithm.IsNormalBird(tmpList[i].GetKind()))
+        else if (!UtilAlgorithm.IsNormalBird(tmpList[ballIndex].GetKind()))
         {
-            i++;
+            ballIndex++;
             Invoke("SetOne", 0.03f);
             return;
         }
 
-        tmpList[i].SetKind(kindList[j]);
-        ExplosionMgr.Instance.MakeColorChangeExp(tmpList[i].transform.position, kindList[j]);
-        i++;
-        j++;
-        if (i < tmpList.Count)
+        tmpList[ballIndex].SetKind(kindList[kindIndex]);
+        ExplosionMgr.Instance.MakeColorChangeExp(tmpList[ballIndex].transform.position, kindList[kindIndex]);
+        ballIndex++;
+        kindIndex++;
+        if (ballIndex < tmpList.Count)
         {
             Invoke("SetOne", 0.03f);
         }

@@ -25,7 +25,7 @@ public class CenterScaleAdaption : MonoBehaviour {
 	public float bottomScale;//底下缩放值
     public bool isStarted;
 	void Start(){
-		Method1();
+		AdaptToScreenHeight();
         isStarted = true;
 	}
     float GetDelta(){
@@ -33,7 +33,7 @@ public class CenterScaleAdaption : MonoBehaviour {
         return (GetAnchorPosition(topAnchor).y - GetAnchorPosition(bottomAnchor).y) / 715 - 1;
     }
     //高宽适配方案之关于中部上下无限挤压的场景
-    void Method1 () {
+    void AdaptToScreenHeight () {
         float ratio = (float)Screen.height/(float)Screen.width;
         float diff = ratio - 1.5f;
         float delta = 0;

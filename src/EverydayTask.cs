@@ -8,7 +8,7 @@ public class EverydayTask : MonoBehaviour
     public UISprite sliderSprite;
     public UISprite[] sprite;
 	public BoxCollider[] boxCollider;
-    private int _number;
+    private int totalActiveness;
     public FeedbackDialog feedbackDialog;
     public BonusDialog bonusDialog;
     public Dialog dialog;
@@ -32,10 +32,10 @@ public class EverydayTask : MonoBehaviour
 	
 	void TrueRefresh()
 	{
-        if (_number < 100)
+        if (totalActiveness < 100)
         {
-		    numberLabel.text = _number.ToString();
-            sliderSprite.fillAmount = _number / 100f;
+		    numberLabel.text = totalActiveness.ToString();
+            sliderSprite.fillAmount = totalActiveness / 100f;
         }
         else
         {
@@ -46,14 +46,14 @@ public class EverydayTask : MonoBehaviour
 
 	public void Refresh()
 	{
-        _number = 0;
+        totalActiveness = 0;
         foreach(KeyValuePair<Int32, PlayerTask> kvp in Player.Instance.playerTaskDict)
         {
             PlayerTask pt = kvp.Value;
             Task t = ResourcesMgr.Instance.GetTask(pt.TaskId);
             if (t != null && t.Type == 1 && ((int)(pt.Progress/t.Completion)) >= 1)
             {
-                _number += t.Activeness;
+                totalActiveness += t.Activeness;
             }
         }
 
@@ -70,7 +70,7 @@ public class EverydayTask : MonoBehaviour
 
             if (t != null && t.Type == 1 && t.Activeness == 0)
             {
-                if (_number >= t.Completion)
+                if (totalActiveness >= t.Completion)
                 {
                     if (!pt.IsComplete)
                     {
@@ -141,20 +141,20 @@ public class EverydayTask : MonoBehaviour
 
 
      
-     private void HasReceived(bool flag, Int32 index, Int32 state)
+     private void HasReceived(bool isReceived, Int32 taskId, Int32 state)
      {
-         if (flag)
+         if (isReceived)
          {
             if (everydayTaskList.Count > 0 )
             {
-                if (sprite.Length > (index - everydayTaskList[0].Id))
+                if (sprite.Length > (taskId - everydayTaskList[0].Id))
                 {
-                    sprite[(index - everydayTaskList[0].Id)].spriteName = "GiftEnd";
+                    sprite[(taskId - everydayTaskList[0].Id)].spriteName = "GiftEnd";
                 }
 
-                if (taskStateList.Count > (index - everydayTaskList[0].Id))
+                if (taskStateList.Count > (taskId - everydayTaskList[0].Id))
                 {
-                    taskStateList[(index - everydayTaskList[0].Id)] = state;
+                    taskStateList[(taskId - everydayTaskList[0].Id)] = state;
                 }
             }
             
@@ -164,14 +164,14 @@ public class EverydayTask : MonoBehaviour
             if(everydayTaskList.Count > 0 )
             {
 
-                if (sprite.Length > (index - everydayTaskList[0].Id))
+                if (sprite.Length > (taskId - everydayTaskList[0].Id))
                 {
-                    sprite[(index - everydayTaskList[0].Id)].spriteName = "GiftON";
+                    sprite[(taskId - everydayTaskList[0].Id)].spriteName = "GiftON";
                 }
 
-                if (taskStateList.Count > (index - everydayTaskList[0].Id))
+                if (taskStateList.Count > (taskId - everydayTaskList[0].Id))
                 {
-                    taskStateList[(index-everydayTaskList[0].Id)] = state;
+                    taskStateList[(taskId-everydayTaskList[0].Id)] = state;
                 }
             }  
          }

@@ -5,7 +5,7 @@ public class GiftAnimScript : MonoBehaviour
 {
     private bool isInited;
 
-    private bool flag = true;
+    private bool isLooping = true;
 
     // Use this for initialization
     private void Start()
@@ -34,7 +34,7 @@ public class GiftAnimScript : MonoBehaviour
 
     private void Change3()
     {
-        if (!flag)
+        if (!isLooping)
             return;
         var hash = new Hashtable();
         hash.Add("scale", new Vector3(0.95f, 1.05f, 0f));
@@ -46,7 +46,7 @@ public class GiftAnimScript : MonoBehaviour
 
     private void Stop()
     {
-        flag = false;
+        isLooping = false;
     }
 
     // Update is called once per frame
@@ -62,7 +62,7 @@ public class GiftAnimScript : MonoBehaviour
             }
             else
             {
-                flag = true;
+                isLooping = true;
                 Change1();
             }
             isInited = true;

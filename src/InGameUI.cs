@@ -62,7 +62,7 @@ public class InGameUI : Singleton<InGameUI>
     private int numBomb = 2;
     private bool isRestart = false;
 
-    private ResponseMsgProto.ResponseEndGameCmd regc;
+    private ResponseMsgProto.ResponseEndGameCmd endGameResponse;
 
     public static new InGameUI Instance
     {
@@ -597,10 +597,9 @@ public class InGameUI : Singleton<InGameUI>
 
     public void CheckIfOverFriend()
     {
-        if (regc != null && regc.player_friend_score_msgs.Count > 0)
+        if (endGameResponse != null && endGameResponse.player_friend_score_msgs.Count > 0)
         {
-            var fsp = regc.player_friend_score_msgs[0];
-            OnOverFriends(fsp);
+            OnOverFriends(endGameResponse.player_friend_score_msgs[0]);
             ShootPoint.Instance.OnButtonPressed();
             return;
         }
@@ -613,24 +612,24 @@ public class InGameUI : Singleton<InGameUI>
 
     public int GetAddedExp()
     {
-        if (regc != null)
+        if (endGameResponse != null)
         {
-            return regc.add_exp;
+            return endGameResponse.add_exp;
         }
         return 0;
     }
 
     public bool CheckIsHistoryHighest()
     {
-        if (regc != null)
-        { return regc.is_historymaxscore; }
+        if (endGameResponse != null)
+        { return endGameResponse.is_historymaxscore; }
         return false;
     }
 
     public bool CheckIsWeekHighest()
     {
-        if (regc != null)
-        { return regc.is_weekmaxscore; }
+        if (endGameResponse != null)
+        { return endGameResponse.is_weekmaxscore; }
         return false;
     }
 
@@ -778,9 +777,9 @@ public class InGameUI : Singleton<InGameUI>
             lostPanel.gameObject.SetActive(true);
             lostPanel.transform.localPosition = Vector3.zero;
             int showGold = gold;
-            if (regc != null)
+            if (endGameResponse != null)
             {
-                showGold = regc.gold;
+                showGold = endGameResponse.gold;
             }
             lostPanel.Init(lastExp, lastLevel, score, showGold, .4f, isWin, 1);
         };
@@ -788,7 +787,7 @@ public class InGameUI : Singleton<InGameUI>
 
         processor.threadProcess = () =>
         {
-            regc = (ResponseMsgProto.ResponseEndGameCmd)Player.Instance.GetPlayerDao().EndGame(Player.Instance, Player.Instance.GameId,
+            endGameResponse = (ResponseMsgProto.ResponseEndGameCmd)Player.Instance.GetPlayerDao().EndGame(Player.Instance, Player.Instance.GameId,
                 chapter, stage, star, score, gold, waveIndex, new Dictionary<Skill, int>(), _taskDic);
             PlayerTool.UseAllSkillItem();
         };
