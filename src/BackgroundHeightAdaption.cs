@@ -11,11 +11,11 @@ public class BackgroundHeightAdaption : MonoBehaviour {
 
         //背景的放大
         float scale = 1;
-        float a = (float)Screen.width / (float)Screen.height;
+        float aspect = (float)Screen.width / (float)Screen.height;
 
 
         camera.orthographicSize = 568;
-        scale = 1.775f * a;
+        scale = 1.775f * aspect;
 
         CameraHeight = camera.orthographicSize;
         backgroundGameObject.transform.localScale = new Vector3(scale, scale, 1);

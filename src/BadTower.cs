@@ -87,27 +87,27 @@ public class BadTower : Tower {
 		MonsterListMgr.Instance.OnGameWin();
 	}
 	private void SearchAndFire(){
-		System.Collections.Generic.List<Monster> list = MonsterListMgr.Instance.GetMyList();
+		System.Collections.Generic.List<Monster> chain = MonsterListMgr.Instance.GetMyList();
 		
-		if(list.Count < 2){
+		if(chain.Count < 2){
 			return;
 		}
 		
-		int start = Random.Range(1,list.Count-1);
+		int start = Random.Range(1,chain.Count-1);
 		
-		for(int i = start; i < list.Count-1 ; i++){
+		for(int i = start; i < chain.Count-1 ; i++){
 			
-			int ikind = list[i].GetKind();
+			int shotKind = chain[i].GetKind();
 			if(isRunMonster){
-				ikind = 9;
+				shotKind = 9;
 			}else{
-				ikind = Random.Range(1,4);
+				shotKind = Random.Range(1,4);
 			}
-			int i1 = list[i].GetKind();
-			int i2 = list[i+1].GetKind();
-			if(ikind != i1 && ikind != i2 && i1 != 0 && i2 != 0){
+			int ballKind = chain[i].GetKind();
+			int nextBallKind = chain[i+1].GetKind();
+			if(shotKind != ballKind && shotKind != nextBallKind && ballKind != 0 && nextBallKind != 0){
 				PreFire();
-				FireTo(list[i],ikind);		
+				FireTo(chain[i],shotKind);		
 				break;
 			}
 		}

@@ -89,15 +89,15 @@ public class BossMgr : SingletonDestroyable<BossMgr> {
 
     public bool CheckCollision(Vector3 pos) {
         Vector3 tmpPos;
-        bool flag = false;
+        bool hit = false;
         foreach (InGameBoss ib in myBosses) {
             tmpPos = ib.transform.position;
             tmpPos.z = pos.z;
             if (Vector3.SqrMagnitude(pos - tmpPos) < 6400) {
-                flag = true;
+                hit = true;
                 ib.OnCollision();
             }
         }
-        return flag;
+        return hit;
     }
 }

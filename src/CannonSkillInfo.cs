@@ -57,9 +57,9 @@ public class CannonSkillInfo : MonoBehaviour {
 		nextValue2.text = nearCannonLevel.GetSkillValueDic()[(int)Skill.CONTINUETIME] * 100f + "%";
 		nextValue3.text = nearCannonLevel.GetSkillValueDic()[(int)Skill.SCOREPOWER] * 100f + "%";
 		
-		string _currentLevel = currentLevel < maxLevel ? currentLevel + "" : "MAX"; 
+		string levelText = currentLevel < maxLevel ? currentLevel + "" : "MAX"; 
 		
-		levelLabel.text = "LV." + _currentLevel;
+		levelLabel.text = "LV." + levelText;
 	}
 
 	public Cannon Cannon {

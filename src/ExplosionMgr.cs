@@ -215,8 +215,8 @@ public class ExplosionMgr: SingletonDestroyable<ExplosionMgr>
 	}
 
 	// 金币target
-	public void MakeCoins(Vector3 pos,int num,int kind = 0){
-		for (int i = 0; i < num; ++i) {
+	public void MakeCoins(Vector3 pos,int count,int kind = 0){
+		for (int i = 0; i < count; ++i) {
 			FlyMonster fly = PoolManager.Pools ["BombExp"].Spawn (flyPrefab.transform,pos,Quaternion.identity).GetComponent<FlyMonster>();
 			Debug.Log("kind>>"+kind);
 			fly.Init(kind);

@@ -21,16 +21,16 @@ public class FeedbackDialog : MonoBehaviour {
 		time = DateTime.Now;
 		Invoke("Close", 1.5f);
 	}
-	public void Open(int itemId, int amount, int flag) {
+	public void Open(int itemId, int amount, int messageType) {
 		Dictionary<int, int> dic = new Dictionary<int, int>();
 		dic.Add(itemId, amount);
-		Open(dic, flag);
+		Open(dic, messageType);
 	}
-	public void Open(Dictionary<int, int> itemDic, int flag) {
+	public void Open(Dictionary<int, int> itemDic, int messageType) {
 		string str = string.Empty;
-		foreach(KeyValuePair<int, int> q in itemDic) {
-			int itemId = q.Key;
-			int amount = q.Value;
+		foreach(KeyValuePair<int, int> entry in itemDic) {
+			int itemId = entry.Key;
+			int amount = entry.Value;
 			if (itemId > 0) {
 				str += ResourcesMgr.Instance.GetItem(itemId).Name + "x" + amount + "，";
 			} else if (itemId == -1) {
@@ -41,7 +41,7 @@ public class FeedbackDialog : MonoBehaviour {
 			str = str.Substring(0, str.Length - 1);
 		}
 
-		switch (flag) {
+		switch (messageType) {
 		case 1:
 			Open("你购买了[FFFF00]" + str);
 			break;

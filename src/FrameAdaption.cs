@@ -17,8 +17,8 @@ public class FrameAdaption : MonoBehaviour {
 	void Update () {
 
         transform.localScale = PanelAdaptionScript.GetLocalScale();
-        float tempS = (float)Screen.height / Screen.width;
-        if( tempS- 1.5f >= 0.01f)
+        float ratio = (float)Screen.height / Screen.width;
+        if( ratio- 1.5f >= 0.01f)
         { 
             Vector3 tempScale = background.transform.localScale;
             Vector3 tempScale2 = bottom.transform.localScale;
@@ -54,18 +54,18 @@ public class FrameAdaption : MonoBehaviour {
         rect.width = clipRange.z;
         rect.height = clipRange.w;
 
-        float left = (rect.xMin + rect.xMax) * 0.5f;
-        float middle = (rect.yMin + rect.yMax) * 0.5f;
+        float centerX = (rect.xMin + rect.xMax) * 0.5f;
+        float centerY = (rect.yMin + rect.yMax) * 0.5f;
 
-        Vector3 pos = new Vector3(left, middle, 0f);
+        Vector3 pos = new Vector3(centerX, centerY, 0f);
         if (anchor.side == UIAnchor.Side.Top)
         {
-            pos.x = left;
+            pos.x = centerX;
             pos.y = rect.yMax;
         }
         else if (anchor.side == UIAnchor.Side.Bottom)
         {
-            pos.x = left;
+            pos.x = centerX;
             pos.y = rect.yMin;
         }
 

@@ -190,10 +190,10 @@ public class GameStateController : SingletonDestroyable<GameStateController> {
 			if (NeedTiming && LevelMgr.Instance.IsNormalLevel()) {
 				int min = (int)leftTime / 60;
 				int sec = (int)leftTime % 60;
-				string minNum = min.ToString("D2");
-				minNum += ":";
-				minNum += sec.ToString("D2");
-				InGameUI.Instance.RefreshTimeText(minNum);
+				string timeText = min.ToString("D2");
+				timeText += ":";
+				timeText += sec.ToString("D2");
+				InGameUI.Instance.RefreshTimeText(timeText);
 
 			}
 		}

@@ -26,8 +26,8 @@ public class HeartBeatThread {
             while (!isStop) {
                 try {
 					//保持心跳
-					TimeSpan timeSpan1 = DateTime.Now - startTime;
-					if (timeSpan1.TotalSeconds >= 120) {
+					TimeSpan sinceLastBeat = DateTime.Now - startTime;
+					if (sinceLastBeat.TotalSeconds >= 120) {
 						startTime = DateTime.Now;
 						
 						ThreadStart start = delegate() {
