@@ -28,7 +28,7 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
 
     public static ShootPoint Instance
     {
-        get { return (ShootPoint)mInstance; }
+        get { return mInstance; }
         set { mInstance = value; }
     }
 

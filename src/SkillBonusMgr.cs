@@ -7,7 +7,7 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr> {
     private int lastKind = 1;
 
     public static SkillBonusMgr Instance {
-        get { return (SkillBonusMgr)mInstance; }
+        get { return mInstance; }
         set { mInstance = value; }
     }    
     // Use this for initialization

@@ -15,7 +15,7 @@ public class SoundMgr : Singleton<SoundMgr>
 
     public static SoundMgr Instance
     {
-        get { return (SoundMgr)mInstance; }
+        get { return mInstance; }
         set { mInstance = value; }
     }
 

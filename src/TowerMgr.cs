@@ -3,7 +3,7 @@ using UnityEngine;
 public class TowerMgr : SingletonDestroyable<TowerMgr> {
 
 	public static TowerMgr Instance{
-		get { return (TowerMgr)mInstance; }
+		get { return mInstance; }
 		set { mInstance = value; }
 	}
 	private System.Collections.Generic.List<Tower> towerList = new System.Collections.Generic.List<Tower>();

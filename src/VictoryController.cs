@@ -13,7 +13,7 @@ public class VictoryController : SingletonDestroyable<VictoryController> {
 	{
 		get
 		{
-			return (VictoryController)mInstance;
+			return mInstance;
 		}
 		set
 		{

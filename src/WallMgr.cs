@@ -8,7 +8,7 @@ public class WallMgr : SingletonDestroyable<WallMgr> {
 	{
 		get
 		{
-			return (WallMgr)mInstance;
+			return mInstance;
 		}
 		set
 		{
