@@ -73,7 +73,7 @@ public class Role : MonoBehaviour {
 					int skillId = 0;
 					float per = 0;
 					foreach (var pair in level.GetSkillValueDic()) {
-						if (pair.Key != 11) {
+						if (pair.Key != (int)Skill.SCOREPOWER) {
 							skillId = pair.Key;
 						} else {
 							per = pair.Value;
@@ -98,7 +98,7 @@ public class Role : MonoBehaviour {
 					int skillId = 0;
 					float per = 0;
 					foreach (var pair in level.GetSkillValueDic()) {
-						if (pair.Key != 11) {
+						if (pair.Key != (int)Skill.SCOREPOWER) {
 							skillId = pair.Key;
 						} else {
 							per = pair.Value;

@@ -393,27 +393,27 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
 
         ringShoot = 0;
 
-        if (Player.Instance.GetCurCannonLevelInfo().GetSkillValueDic().ContainsKey(4))
+        if (Player.Instance.GetCurCannonLevelInfo().GetSkillValueDic().ContainsKey((int)Skill.FIRE))
         {
             mySkill = Skill.FIRE;
         }
-        else if (Player.Instance.GetCurCannonLevelInfo().GetSkillValueDic().ContainsKey(14))
+        else if (Player.Instance.GetCurCannonLevelInfo().GetSkillValueDic().ContainsKey((int)Skill.ERASE2))
         {
             mySkill = Skill.ERASE2;   //普通消除    
         }
-        else if (Player.Instance.GetCurCannonLevelInfo().GetSkillValueDic().ContainsKey(1))
+        else if (Player.Instance.GetCurCannonLevelInfo().GetSkillValueDic().ContainsKey((int)Skill.FROZEN))
         {
             mySkill = Skill.FROZEN;
         }
-        else if (Player.Instance.GetCurCannonLevelInfo().GetSkillValueDic().ContainsKey(8))
+        else if (Player.Instance.GetCurCannonLevelInfo().GetSkillValueDic().ContainsKey((int)Skill.COLORERASE))
         {
             mySkill = Skill.COLORERASE;
         }
-        else if (Player.Instance.GetCurCannonLevelInfo().GetSkillValueDic().ContainsKey(6))
+        else if (Player.Instance.GetCurCannonLevelInfo().GetSkillValueDic().ContainsKey((int)Skill.COLORCHANGE))
         {
             mySkill = Skill.COLORCHANGE;
         }
-        else if (Player.Instance.GetCurCannonLevelInfo().GetSkillValueDic().ContainsKey(20))
+        else if (Player.Instance.GetCurCannonLevelInfo().GetSkillValueDic().ContainsKey((int)Skill.REPLACEBALL))
         {
             mySkill = Skill.REPLACEBALL;
         }
