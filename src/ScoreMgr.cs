@@ -309,14 +309,14 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
         moveCount = 0;
         // Random.Range(0, 0) returns 0, and the empty check below returns before that index is
         // used.
-        int _index = Random.Range(0, skillList.Count);
+        int skillIndex = Random.Range(0, skillList.Count);
 
         if (skillList.Count < 1)
         {
             return;
         }
 
-        SkillBonusMgr.Instance.CreateBonusAt(pos, (Skill)skillList[_index]);
+        SkillBonusMgr.Instance.CreateBonusAt(pos, (Skill)skillList[skillIndex]);
     }
 
     /// <summary>
@@ -394,18 +394,18 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
         }
         else
         {
-            int temp = numCombo > 5 ? 5 :  numCombo;
-            SoundMgr.Instance.PlaySound("clear" + temp);
+            int soundIndex = numCombo > 5 ? 5 :  numCombo;
+            SoundMgr.Instance.PlaySound("clear" + soundIndex);
         }
         // The level's ScoreAddition, the SCOREPOWER skill and its buff each multiply the score;
         // the int cast truncates toward zero.
         int score = (int)(num * k * (1 + myLevel.ScoreAddition) * (Player.Instance.GetSkillAdd(Skill.SCOREPOWER) + 1f) * (1 + PlayerTool.GetBuffDelta(Skill.SCOREPOWER)));
         AddScore(score);
-        int _index = MonsterCreator.Instance.GetWaveIndex();
-        _index = Mathf.Clamp(_index, 0, 17);
+        int waveIndex = MonsterCreator.Instance.GetWaveIndex();
+        waveIndex = Mathf.Clamp(waveIndex, 0, 17);
 
         // Time added per clear: with no skill, 10 balls in wave 7 give 10 × 0.05 × 1.4 = 0.7.
-        ExplosionMgr.Instance.MakeTimeAddPar(pos, num * 0.05f * bonusTime[_index] * (Player.Instance.GetSkillAdd(Skill.CONTINUETIME) + 1f));
+        ExplosionMgr.Instance.MakeTimeAddPar(pos, num * 0.05f * bonusTime[waveIndex] * (Player.Instance.GetSkillAdd(Skill.CONTINUETIME) + 1f));
         if (GameStateController.Instance.GetGameState() == GameState.RINGRUN)
         {
             ExplosionMgr.Instance.MakeCoins(pos, 1, 0);
@@ -443,12 +443,12 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
         }
     }
 
-    public void ShowScoreAt(Vector3 pos, int num)
+    public void ShowScoreAt(Vector3 pos, int score)
     {
         ScoreShower scoreShower = 
             PoolManager.Pools["ScorePool"].Spawn(scorePrefab).GetComponent<ScoreShower>();
 
-        scoreShower.SetUp(pos, num.ToString());
+        scoreShower.SetUp(pos, score.ToString());
     }
 
 
@@ -505,9 +505,9 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
             {
                 // startStep moves up to curStep, so each award needs another 50 steps.
                 startStep = curStep;
-                int num = numMult * 300;
-                AddScore(num);
-                ShowScoreAt(LevelMgr.Instance.GetPosByStep(curStep, 0), num);
+                int points = numMult * 300;
+                AddScore(points);
+                ShowScoreAt(LevelMgr.Instance.GetPosByStep(curStep, 0), points);
             }
         }
     }

@@ -53,9 +53,9 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
     
 
     public bool CanSkill() { return curSkillProg >= maxSkillProg && !SpecialTutorial.IsSpecialTutorial && UtilAlgorithm.IsNormalBird(nowMonster.GetKind()); }
-    public void AddSkillProg(float num)
+    public void AddSkillProg(float prog)
     {
-        curSkillProg += num;
+        curSkillProg += prog;
         if (curSkillProg > maxSkillProg * 3)
             curSkillProg = maxSkillProg * 3;
         InGameUI.Instance.UpdateSkillProg(curSkillProg/maxSkillProg);
@@ -109,9 +109,9 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
     private void OnChangeMonster()
     {
         SoundMgr.Instance.PlaySound("changeBall");
-        Monster a = nowMonster;
+        Monster current = nowMonster;
         nowMonster = nextMonster;
-        nextMonster = a;
+        nextMonster = current;
         SetMonsterPosition();
     }
 
@@ -207,8 +207,8 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
         Vector3 curPos = transform.position;// 相对原点的坐标
         Vector2 pos2d = tarPos - new Vector2(Screen.width / 2f, Screen.height / 2f);
 
-        float num = BackgroundHeightAdaption.CameraHeight * 2 / Screen.height;
-        pos2d *= num;
+        float worldPerPixel = BackgroundHeightAdaption.CameraHeight * 2 / Screen.height;
+        pos2d *= worldPerPixel;
 
         Vector3 dir = new Vector3(pos2d.x - curPos.x, pos2d.y - curPos.y, 0);
         dir.Normalize();
@@ -288,10 +288,10 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
         SoundMgr.Instance.PlaySound("bomb");
         for (int i = 0; i < 12; i++)
         {
-            Transform temp = PoolManager.Pools["BulletPool"].Spawn(bulletPerfab.transform, transform.position, Quaternion.identity);
+            Transform bullet = PoolManager.Pools["BulletPool"].Spawn(bulletPerfab.transform, transform.position, Quaternion.identity);
             Vector3 dir = new Vector3(Mathf.Sin(i * 15 / 180f * Mathf.PI), Mathf.Cos(i * 15 / 180f * Mathf.PI),0);
             dir.Normalize();
-            temp.GetComponent<FireBullet>().SetUp(1000, dir);
+            bullet.GetComponent<FireBullet>().SetUp(1000, dir);
         }
     }
 
@@ -321,12 +321,12 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
 
     private bool CanShoot()
     {
-        bool a = true;
+        bool canShoot = true;
         if (MonsterListMgr.Instance.IsAjusting() || MonsterListMgr.Instance.Pause || isFrozenByBoss)
         {
-            a = false;
+            canShoot = false;
         }
-        return a;
+        return canShoot;
     }
 
     private void SetMonsterPosition()

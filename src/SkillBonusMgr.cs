@@ -14,27 +14,27 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr> {
 	void Start () {
         }
 
-    public void CreateBonusAt(Vector3 pos,Skill magic) {
+    public void CreateBonusAt(Vector3 pos,Skill skill) {
         
         Vector3 offsetPos = pos + new Vector3(Screen.width/ 2f, Screen.height / 2f);
         offsetPos.x = Mathf.Clamp(offsetPos.x, 5f, Screen.width - 5);
         offsetPos.y = Mathf.Clamp(offsetPos.y, 5f, Screen.height - 5);
         SkillBonus sb = PoolManager.Pools["BombExp"].Spawn(skillBonusPrefab.transform).GetComponent<SkillBonus>();
         sb.transform.position = offsetPos - new Vector3(Screen.width / 2f, Screen.height / 2f) + Vector3.back * 5;
-        sb.SetUp(magic);
+        sb.SetUp(skill);
         myBonusList.Add(sb);
     }
 
     public bool IfBonusCollision(Monster m) {
-        bool flag = false;
+        bool hit = false;
         if (myBonusList.Count < 1) {
-            return flag;
+            return hit;
         }
         Vector3 monsterPos = m.transform.position;
         for (int i = 0; i < myBonusList.Count; i++) {
             Vector3 bonusPos = myBonusList[i].transform.position;
             if (Vector3.SqrMagnitude(monsterPos - bonusPos) < 10000) {
-                flag = true;
+                hit = true;
                 lastKind = m.GetKind();
 
                 myBonusList[i].OnCollected();
@@ -42,7 +42,7 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr> {
                 break;
             }
         }
-        return flag;
+        return hit;
     }
 
     public void ClearAllBonus() {
