@@ -18,16 +18,16 @@ public class XmlUtil
         if (File.Exists(Application.persistentDataPath + "/" + fileName+".xml"))
         {
             FileInfo file = new FileInfo(Application.persistentDataPath + "/" + fileName + ".xml");
-            StreamReader sr2 = file.OpenText();
+            StreamReader reader = file.OpenText();
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
             try
             {
-                doc.Load(sr2);
+                doc.Load(reader);
             }
             finally
             {
-                sr2.Close();
+                reader.Close();
             }
             return doc;
         }
@@ -152,21 +152,21 @@ public class XmlUtil
         XmlElement root = doc.SelectSingleNode("cannons") as XmlElement;
         foreach (XmlElement el in root)
         {
-            Cannon stage = new Cannon();
-            stage.Id = int.Parse(el.GetAttribute("id"));
-            stage.Name = el.GetAttribute("name");
-            stage.Description = el.GetAttribute("description");
-            stage.Gold = int.Parse(el.GetAttribute("gold"));
-            stage.Diamond = int.Parse(el.GetAttribute("diamond"));
-            stage.MaxLevel = int.Parse(el.GetAttribute("max-level"));
-            stage.Img = el.GetAttribute("img");
-            stage.Order = int.Parse(el.GetAttribute("order"));
+            Cannon cannon = new Cannon();
+            cannon.Id = int.Parse(el.GetAttribute("id"));
+            cannon.Name = el.GetAttribute("name");
+            cannon.Description = el.GetAttribute("description");
+            cannon.Gold = int.Parse(el.GetAttribute("gold"));
+            cannon.Diamond = int.Parse(el.GetAttribute("diamond"));
+            cannon.MaxLevel = int.Parse(el.GetAttribute("max-level"));
+            cannon.Img = el.GetAttribute("img");
+            cannon.Order = int.Parse(el.GetAttribute("order"));
             if (el.SelectSingleNode("cannon-levels") != null)
             {
                 foreach (XmlElement el2 in el.SelectSingleNode("cannon-levels"))
                 {
                     CannonLevel cl = new CannonLevel();
-                    cl.CannonId = stage.Id;
+                    cl.CannonId = cannon.Id;
                     cl.Level = int.Parse(el2.GetAttribute("level"));
                     cl.Gold = int.Parse(el2.GetAttribute("gold"));
                     cl.Factor = int.Parse(el2.GetAttribute("factor"));
@@ -176,10 +176,10 @@ public class XmlUtil
                         float value = float.Parse(el3.GetAttribute("value"), CultureInfo.InvariantCulture);
                         cl.GetSkillValueDic().Add(id, value);
                     }
-                    stage.GetCannonLevels().Add(cl.Level, cl);
+                    cannon.GetCannonLevels().Add(cl.Level, cl);
                 }
             }
-            cannonList.Add(stage);
+            cannonList.Add(cannon);
         }
         return cannonList;
 
@@ -330,10 +330,8 @@ public class XmlUtil
                 VictoryCondition condition = new VictoryCondition();
                 condition.Id = Int32.Parse(vc.GetAttribute("id"));
                 condition.VictoryConditionId = Int32.Parse(vc.GetAttribute("victory-condition-id"));
-		        int value1=Int32.Parse(vc.GetAttribute("value1"));
-			    int value2= Int32.Parse(vc.GetAttribute("value2"));
-			    condition.Value1=value1;
-			    condition.Value2=value2;
+			    condition.Value1=Int32.Parse(vc.GetAttribute("value1"));
+			    condition.Value2=Int32.Parse(vc.GetAttribute("value2"));
 			    condition.Description=vc.GetAttribute("description");
 		        vcList.Add(condition);
             }
@@ -532,11 +530,11 @@ public class XmlUtil
                level.Id = Int32.Parse(el.GetAttribute("id"));
                level.Exp = Int32.Parse(el.GetAttribute("exp")); ;
                level.Reward = new Dictionary<int, int>();
-               string[] split1 = el.GetAttribute("reward").ToString().Split('|');
-               for (int i = 0; i < split1.Length; i++)
+               string[] rewards = el.GetAttribute("reward").ToString().Split('|');
+               for (int i = 0; i < rewards.Length; i++)
                {
-                   string[] split2 = split1[i].ToString().Split('_');
-                   level.Reward.Add(Int32.Parse(split2[0]), Int32.Parse(split2[1]));
+                   string[] idAmount = rewards[i].ToString().Split('_');
+                   level.Reward.Add(Int32.Parse(idAmount[0]), Int32.Parse(idAmount[1]));
 
                }
                level.ScoreAddition = float.Parse(el.GetAttribute("score-addition"), CultureInfo.InvariantCulture);
@@ -606,9 +604,9 @@ public class XmlUtil
                ItemGift item = new ItemGift();
                item.Id = int.Parse(el.GetAttribute("id"));
                item.ItemId = int.Parse(el.GetAttribute("item-id"));
-               string adom = el.GetAttribute("item-list");
-               String[] adomlist = adom.Split('|');
-               foreach (String s in adomlist)
+               string itemList = el.GetAttribute("item-list");
+               String[] itemEntries = itemList.Split('|');
+               foreach (String s in itemEntries)
                {
                    String[] attr = s.Split('_');
                    item.ItemIdDic.Add(int.Parse(attr[0]), int.Parse(attr[1]));
