@@ -20,8 +20,8 @@ public class RewardTypeAmountScript : MonoBehaviour
     public void Refresh()
     {
         Player player = Player.Instance;
-        int number = 0;
-        int number1 = 0;
+        int readyCount = 0;
+        int activeness = 0;
         foreach (KeyValuePair<Int32, PlayerTask> kvp in player.playerTaskDict)
         {
             PlayerTask pt = kvp.Value;
@@ -30,11 +30,11 @@ public class RewardTypeAmountScript : MonoBehaviour
             {
                 if (pt.Progress >= t.Completion && t.Type != 1)
                 {
-                    number++;
+                    readyCount++;
                 }
                 if (pt.Progress >= t.Completion && t.Type == 1)
                 {
-                    number1 += t.Activeness;
+                    activeness += t.Activeness;
                 }
             }
         }
@@ -44,19 +44,19 @@ public class RewardTypeAmountScript : MonoBehaviour
             PlayerTask pt = kvp.Value;
             Task t = ResourcesMgr.Instance.GetTask(pt.TaskId);
 
-            if (!pt.IsComplete && t != null && number1 >= t.Completion && t.Activeness == 0 && t.Type == 1)
+            if (!pt.IsComplete && t != null && activeness >= t.Completion && t.Activeness == 0 && t.Type == 1)
             {
-                number++;
+                readyCount++;
             }
         }
 
-        if (number == 0)
+        if (readyCount == 0)
         {
             gameObject.SetActive(false);
         }
         else
         {
-            amountLabel.text = number + "";
+            amountLabel.text = readyCount + "";
             gameObject.SetActive(true);
         }
     }

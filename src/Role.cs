@@ -27,8 +27,8 @@ public class Role : MonoBehaviour {
 				return;
 			}
 			else if (name.StartsWith("Role")) {
-				int RoleId = Int32.Parse(name.Substring(4));
-				ChooseRole(RoleId);
+				int cannonId = Int32.Parse(name.Substring(4));
+				ChooseRole(cannonId);
 			}
 		}
 	}
@@ -141,9 +141,9 @@ public class Role : MonoBehaviour {
 		}
 	}
 
-	public void ChooseRole(int index){
-		if(Player.Instance.GetPlayerCannon(index)!=null){
-			Cannon cannon = ResourcesMgr.Instance.GetCannon(index);
+	public void ChooseRole(int cannonId){
+		if(Player.Instance.GetPlayerCannon(cannonId)!=null){
+			Cannon cannon = ResourcesMgr.Instance.GetCannon(cannonId);
 			if(cannon.Order < 4){
 				CloseAllBgSprite();
 				bgSprite[cannon.Order-1].gameObject.SetActive(true);
@@ -151,7 +151,7 @@ public class Role : MonoBehaviour {
 				CloseAllBgSprite();
 				bgSprite[cannon.Order-4].gameObject.SetActive(true);
 			}
-			Player.Instance.CurCannonId = index;
+			Player.Instance.CurCannonId = cannonId;
 		}
 	}
 

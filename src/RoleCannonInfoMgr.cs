@@ -84,22 +84,22 @@ public class RoleCannonInfoMgr : MonoBehaviour
             gameObj.SetActive(true);
 
             Cannon c = ResourcesMgr.Instance.GetCannon(pc.CannonId);
-            CannonSprite vs = gameObj.GetComponent<CannonSprite>();
+            CannonSprite cannonSprite = gameObj.GetComponent<CannonSprite>();
 
-            vs.Cannon = c;
+            cannonSprite.Cannon = c;
             
-            cannonSpriteList.Add(vs);
+            cannonSpriteList.Add(cannonSprite);
         }
         grid.Reposition();
     }
 
     public void Clear ()
     {
-        foreach (CannonSprite vs in cannonSpriteList)
+        foreach (CannonSprite cannonSprite in cannonSpriteList)
         {
-            if (vs.gameObject != null)
+            if (cannonSprite.gameObject != null)
             {
-                UnityEngine.Object.Destroy(vs.gameObject);
+                UnityEngine.Object.Destroy(cannonSprite.gameObject);
             }
         }
         cannonSpriteList.Clear();

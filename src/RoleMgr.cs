@@ -13,7 +13,7 @@ public class RoleMgr : MonoBehaviour {
 	List<Cannon> firstCannonList = new List<Cannon>();
 	List<Cannon> lastCannonList = new List<Cannon>();
 	Dictionary<int,List<Cannon>> cannonDic = new Dictionary<int, List<Cannon>>();
-	List<List<Cannon>> RoleList = new List<List<Cannon>>();
+	List<List<Cannon>> cannonPages = new List<List<Cannon>>();
 	List<Role> roleList = new List<Role>();
 	List<Cannon> cannonList = new List<Cannon>();
 	// Use this for initialization
@@ -41,15 +41,15 @@ public class RoleMgr : MonoBehaviour {
 				lastCannonList.Add(cannon);
 			}
 		}
-		RoleList.Add(firstCannonList);
-		RoleList.Add(lastCannonList);
-		foreach(List<Cannon> l in RoleList){
+		cannonPages.Add(firstCannonList);
+		cannonPages.Add(lastCannonList);
+		foreach(List<Cannon> page in cannonPages){
 			GameObject roleGameObject = Instantiate(rolePre.gameObject) as GameObject;
 			roleGameObject.transform.parent = grid.gameObject.transform;
 			roleGameObject.transform.localScale = rolePre.gameObject.transform.localScale;
 			roleGameObject.SetActive(true);
 			Role role = roleGameObject.GetComponent<Role>();
-			role.RoleList = l;
+			role.RoleList = page;
 			role.i = i++;
 			roleList.Add(role);
 		}

@@ -16,27 +16,27 @@ public class SendLiveScript : MonoBehaviour {
 
 	public void Refresh(int status) {
 		this.status = status;
-		string str = "livesend-send";
+		string spriteName = "livesend-send";
 		switch (status) {
 		case 1:
-			str = "livesend-send";
+			spriteName = "livesend-send";
 			break;
 		case 2:
-			str = "livesend-ok";
+			spriteName = "livesend-ok";
 			break;
 		case 3:
-			str = "livesend-forbit";
+			spriteName = "livesend-forbit";
 			break;
 		case 4:
-			str = "livesend-on";
+			spriteName = "livesend-on";
 			break;
 		case 5:
-			str = "livesend-off";
+			spriteName = "livesend-off";
 			break;
 		default:
 			break;
 		}
-		sendSprite.spriteName = str;
+		sendSprite.spriteName = spriteName;
 	}
 
 	public void RefreshSendBoxCllider(int status) {

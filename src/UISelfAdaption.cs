@@ -11,9 +11,9 @@ public class UISelfAdaption : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		screenRatio = (float)Screen.height / (float)Screen.width;
-		Camera cameraObj = cameraObject.GetComponent<Camera>();  
-		cameraObj.orthographicSize = Screen.height/2f;
-		float ibl = (float)height/(float)width;
+		Camera camera = cameraObject.GetComponent<Camera>();  
+		camera.orthographicSize = Screen.height/2f;
+		float designRatio = (float)height/(float)width;
 		float scale = 1f;
 		if(screenRatio > 1.5f){
 			scale = (float)Screen.width/(float)width;
