@@ -38,15 +38,15 @@ public class SpecialReminder : MonoBehaviour
         Messenger.RemoveListener("SpecialReminderDone", Done);
     }
 
-    void SetUp(string p)
+    void SetUp(string message)
     {
         // The argument "d" keeps the previous text. Any other string replaces it, indented by four
         // spaces.
-        if (p != "d")
+        if (message != "d")
         {
             try
             {
-                text.GetComponent<UILabel>().text = "    " + p;
+                text.GetComponent<UILabel>().text = "    " + message;
             }
             catch
             {

@@ -20,13 +20,13 @@ public class TencentAndroidReceiver : MonoBehaviour {
 	}
 	
 	//登录成功后返回结果
-	void LoginMessage(string str)
+	void LoginMessage(string message)
 	{
         try
         {
-            returnStr = str;
+            returnStr = message;
             Debug.Log("starzuma: login message received");
-			Dictionary<string, object> dict = Json.Deserialize(str) as Dictionary<string, object>;
+			Dictionary<string, object> dict = Json.Deserialize(message) as Dictionary<string, object>;
 			foreach( KeyValuePair<string, object> kvp in dict )
 			{
 				returnStr += kvp.Key + ": " + kvp.Value.ToString() + "\n";
@@ -59,7 +59,7 @@ public class TencentAndroidReceiver : MonoBehaviour {
 
 	}
 	//取消或失败时返回
-	void CancelMessage(string str)
+	void CancelMessage(string message)
 	{
 		//恢复按钮
 		loginServer.QQButton.gameObject.SetActive(true);

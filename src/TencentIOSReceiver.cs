@@ -9,12 +9,12 @@ public class TencentIOSReceiver :  MonoBehaviour
 	{
 	}
 	
-	void DidLogin(string pa)
+	void DidLogin(string message)
 	{
-		string[] strs = pa.Split(',');
+		string[] parts = message.Split(',');
 		Player player = Player.Instance;			
-		player.PlatformId = strs[1];
-		player.AccessToken = strs[0];
+		player.PlatformId = parts[1];
+		player.AccessToken = parts[0];
 		player.IsCache = false;		
 		
 		//保存全局变量
@@ -27,15 +27,15 @@ public class TencentIOSReceiver :  MonoBehaviour
 		loginServer.IOSAutoAuth();
 	
 	}
-	void LoginCancel(string pa)
+	void LoginCancel(string message)
 	{
 		Debug.Log("LoginCancel");
 	}
-	void LoginFail(string pa)
+	void LoginFail(string message)
 	{
 		
 	}
-	void NotNetWork(string pa)
+	void NotNetWork(string message)
 	{
 		
 	}
@@ -48,7 +48,7 @@ public class TencentIOSReceiver :  MonoBehaviour
 		}
 		
 	}
-	void UserInfoResponseFail(string pa)
+	void UserInfoResponseFail(string message)
 	{
 		
 	}
