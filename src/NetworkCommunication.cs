@@ -137,10 +137,10 @@ public class NetworkCommunication {
 			short len = (short) data.Length;
 			byte[] lenBytes = BitConverter.GetBytes(len);
 			Array.Reverse(lenBytes);
-			byte[] bt = new byte[lenBytes.Length + data.Length];
-			Array.Copy(lenBytes, 0, bt, 0, lenBytes.Length);
-			Array.Copy(data, 0, bt, lenBytes.Length, data.Length);
-			socket.Send(bt);
+			byte[] packet = new byte[lenBytes.Length + data.Length];
+			Array.Copy(lenBytes, 0, packet, 0, lenBytes.Length);
+			Array.Copy(data, 0, packet, lenBytes.Length, data.Length);
+			socket.Send(packet);
 		} catch (Exception e) {
             Debug.Log(this.server + " send has exception: " + e.Message + ", " + e.StackTrace);
 			throw new ResponseException(-2, ip + ":" + port + ", 网络不给力，发送数据失败。");
@@ -184,25 +184,25 @@ public class NetworkCommunication {
 			}
 			int bufferLen = dataWrap.Socket.EndReceive(result);
 			if (bufferLen > 0) {
-				byte[] bt2 = new byte[rest.Length + bufferLen];
-				Array.Copy(rest, bt2, rest.Length);
-				Array.Copy(dataWrap.Data, 0, bt2, rest.Length, bufferLen);
-				bufferLen = bt2.Length;
+				byte[] buffer = new byte[rest.Length + bufferLen];
+				Array.Copy(rest, buffer, rest.Length);
+				Array.Copy(dataWrap.Data, 0, buffer, rest.Length, bufferLen);
+				bufferLen = buffer.Length;
 
 				int offset = 0;
 				List<byte[]> packageStreams = new List<byte[]>(); 
 				while (true) {
-					byte[] bt2Len = new byte[2];
+					byte[] lenBytes = new byte[2];
 					int end = offset + 2;
 					if (end > bufferLen) {
 						break;
 					}
-					Array.Copy(bt2, offset, bt2Len, 0, 2);
-					Array.Reverse(bt2Len);
-					short len = BitConverter.ToInt16(bt2Len, 0);
+					Array.Copy(buffer, offset, lenBytes, 0, 2);
+					Array.Reverse(lenBytes);
+					short len = BitConverter.ToInt16(lenBytes, 0);
 					if (len > 0 && len <= bufferLen - end) {
 						byte[] packageStream = new byte[len];  
-						Array.Copy(bt2, end, packageStream, 0, len);
+						Array.Copy(buffer, end, packageStream, 0, len);
 						packageStreams.Add(packageStream);
 						offset = end + len;
 					} else {
@@ -213,7 +213,7 @@ public class NetworkCommunication {
 					}
 				}
 				rest = new byte[bufferLen - offset];
-				Array.Copy(bt2, offset, rest, 0, rest.Length);
+				Array.Copy(buffer, offset, rest, 0, rest.Length);
 				
 				foreach(byte[] packageStream in packageStreams){
 					ResponseMsg responseMsg = ProtobufUtility.DeserializeProtobuf<ResponseMsg>(packageStream);
