@@ -119,23 +119,23 @@ public class NormalBoss : InGameBoss {
 
     protected void SearchAndFireMagic() {
         List<Monster> tmpList = MonsterListMgr.Instance.GetMyList();
-        List<Monster> tmpList2 = new List<Monster>();
+        List<Monster> targets = new List<Monster>();
         foreach (Monster m in tmpList) {
             if (m.Special != SpecialState.EAT && m.GetKind() != 0)
             {
-                tmpList2.Add(m);
+                targets.Add(m);
             }
         }
-        if (tmpList2.Count < 2)
+        if (targets.Count < 2)
         {//情况太糟...没球了
             return;
         }
-        int start = Random.Range(1, tmpList2.Count - 1);
+        int start = Random.Range(1, targets.Count - 1);
         for (int j = 0; j < fireCount; j++)
         {
             PreFire();
-            FireMagic(tmpList2[start]);
-            start = Random.Range(1, tmpList2.Count - 1);
+            FireMagic(targets[start]);
+            start = Random.Range(1, targets.Count - 1);
         }
     }
 
@@ -150,14 +150,14 @@ public class NormalBoss : InGameBoss {
         {
             for (int i = start; i < tmpList.Count - 1; i++)
             {
-                int tId;
-                tId = UtilAlgorithm.GetRandomKind();
+                int fireKind;
+                fireKind = UtilAlgorithm.GetRandomKind();
                 int kind1 = tmpList[i].GetKind();
                 int kind2 = tmpList[i + 1].GetKind();
-                if (tId != kind1 && tId != kind2 && kind1 != 0 && kind2 != 0)
+                if (fireKind != kind1 && fireKind != kind2 && kind1 != 0 && kind2 != 0)
                 {
                     PreFire();
-                    FireTo(tmpList[i], tId);
+                    FireTo(tmpList[i], fireKind);
                     break;
                 }
             }
@@ -169,10 +169,10 @@ public class NormalBoss : InGameBoss {
         mMonster.SetKind(kind);
         mMonster.SetSpecial(SpecialState.NULL);
         mMonster.myState = MonsterState.FLYING;
-        Vector3 ss = transform.position;
+        Vector3 fromPos = transform.position;
         Vector3 toPos = LevelMgr.Instance.GetPosByStep(m.GetStep() - 5f);
-        mMonster.transform.position = ss;
-        Vector3 srcDir = new Vector3(toPos.x - ss.x, toPos.y - ss.y, 0);
+        mMonster.transform.position = fromPos;
+        Vector3 srcDir = new Vector3(toPos.x - fromPos.x, toPos.y - fromPos.y, 0);
         srcDir.Normalize();
         mMonster.OnShoot(srcDir * 1000);
         mMonster.IsEnemy = true;
