@@ -20,8 +20,8 @@ public class PathChanger : MonoBehaviour
     /// </summary>
     int lastWave = 0;
     bool isRing = false;
-    List<Monster> tmpList = new List<Monster>();
-    List<Monster> tmpMyList = new List<Monster>();
+    List<Monster> specialList = new List<Monster>();
+    List<Monster> savedMyList = new List<Monster>();
 
     /// <summary>
     /// Indices (0 to 2) of the last two normal tracks, which Change uses to avoid repeating a track
@@ -58,11 +58,11 @@ public class PathChanger : MonoBehaviour
     {
         if (SpecialTutorial.IsSpecialTutorial)
         {
-            tmpList = MonsterCreator.Instance.GetSpecialList(2);
+            specialList = MonsterCreator.Instance.GetSpecialList(2);
         }
         else
         {
-            tmpList = MonsterCreator.Instance.GetSpecialList(-1);
+            specialList = MonsterCreator.Instance.GetSpecialList(-1);
         }
     }
 
@@ -120,11 +120,11 @@ public class PathChanger : MonoBehaviour
             // The special list replaces the player's list, after bonuses are cleared and
             // ShootPoint is refreshed.
             ReadSpecialList();
-            tmpMyList.Clear();
-            tmpMyList.AddRange(MonsterListMgr.Instance.GetMyList());
+            savedMyList.Clear();
+            savedMyList.AddRange(MonsterListMgr.Instance.GetMyList());
             ShootPoint.Instance.RefreshMonster();
             SkillBonusMgr.Instance.ClearAllBonus();
-            MonsterListMgr.Instance.ChangeMyList(tmpList);
+            MonsterListMgr.Instance.ChangeMyList(specialList);
             pathAnim.Play("-2");
 
             // No reminder is shown during the special tutorial or while a talk panel is showing.
@@ -160,11 +160,11 @@ public class PathChanger : MonoBehaviour
                 pathChoose3 = true;
             }
 
-            // Special monsters are despawned before tmpList is cleared and the list is swapped
+            // Special monsters are despawned before specialList is cleared and the list is swapped
             // back.
-            for (int i = 0; i < tmpList.Count; i++)
+            for (int i = 0; i < specialList.Count; i++)
             {
-                tmpList[i].SelfDespawn();
+                specialList[i].SelfDespawn();
             }
             
             // Random.Range with ints excludes 4, so this is a 1 in 4 chance. The list stays frozen
@@ -176,9 +176,9 @@ public class PathChanger : MonoBehaviour
                 Invoke("CreateBoss", 3.0f);
             }
 
-            tmpList.Clear();
-            MonsterListMgr.Instance.ChangeMyList(tmpMyList);
-            tmpMyList.Clear();
+            specialList.Clear();
+            MonsterListMgr.Instance.ChangeMyList(savedMyList);
+            savedMyList.Clear();
         }
     }
 
