@@ -457,10 +457,10 @@ public class Player  {
     /// <summary>
     /// Returns 0 for a skill that has no entry rather than throwing.
     /// </summary>
-    public int GetSkillNum(Skill m)
+    public int GetSkillNum(Skill skill)
     {
-        if (skillDic.ContainsKey(m))
-            return skillDic[m];
+        if (skillDic.ContainsKey(skill))
+            return skillDic[skill];
         else return 0;
     }
 
@@ -468,12 +468,12 @@ public class Player  {
     /// Adds to the existing count or creates the entry; a negative num lowers the count and may
     /// leave it below zero.
     /// </summary>
-    public void AddSkill(Skill m, int num)
+    public void AddSkill(Skill skill, int num)
     {
-        if (skillDic.ContainsKey(m))
-            skillDic[m] += num;
+        if (skillDic.ContainsKey(skill))
+            skillDic[skill] += num;
         else
-            skillDic.Add(m, num);
+            skillDic.Add(skill, num);
     }
 
     public void SetSkill(Skill skill, int n)
@@ -487,18 +487,18 @@ public class Player  {
     /// <summary>
     /// Reads the in-game item dictionary through PlayerTool, not skillDic or gameSkillDic.
     /// </summary>
-    public int GetGameSkillNum(Skill m)
+    public int GetGameSkillNum(Skill skill)
     {
-        return PlayerTool.GetSkillNum(m);
+        return PlayerTool.GetSkillNum(skill);
     }
 
     /// <summary>
     /// Does nothing unless an in-game item for this skill already exists, because PlayerTool only
     /// adjusts an item it finds.
     /// </summary>
-    public void AddGameSkill(Skill m, int num)
+    public void AddGameSkill(Skill skill, int num)
     {
-        PlayerTool.AddSkillNum(m, num);
+        PlayerTool.AddSkillNum(skill, num);
     }
 
     /// <summary>
@@ -853,25 +853,25 @@ public class Player  {
         Item item = ResourcesMgr.Instance.GetItem(itemId);
         switch (item.ItemType)
         {
-            case 1:
+            case (int)ItemType.Gold:
                 AddGold(amount);
                 break;
-            case 2:
+            case (int)ItemType.Diamond:
                 AddDiamond(amount);
                 break;
-            case 3:
+            case (int)ItemType.Live:
                 this.AddLive(amount);
                 break;
-            case 4:
+            case (int)ItemType.Skill:
                 this.AddPlayerItem(itemId, amount);
                 break;
-            case 5:
+            case (int)ItemType.ItemGift:
                 // The gift is looked up from the item id and expanded amount times through
                 // AddItemGift.
                 ItemGift itemGift = ResourcesMgr.Instance.GetItemGiftByItemId(itemId);
                 this.AddItemGift(itemGift.Id, amount);
                 break;
-            case 6:
+            case (int)ItemType.Cannon:
                 Cannon cannon = ResourcesMgr.Instance.GetCannon(item.CannonId);
                 // The amount is not used here: one cannon at level 1 is appended per call.
                 this.AddCannon(cannon);
