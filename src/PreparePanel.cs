@@ -124,8 +124,7 @@ public class PreparePanel : MonoBehaviour
         if (lastSprite != null)
         {
             live.SetActive(true);
-			Vector3 orgPos=lastSprite.transform.position;
-			live.transform.position=orgPos;
+			live.transform.position=lastSprite.transform.position;
 
             iTween.MoveTo(live, iTween.Hash("position", playButtonTransform.position,
                                            "time", 1f,

@@ -73,8 +73,7 @@ public class PreparedModuleScript : BaseModuleScript {
 			UISprite lastRedLive = liveInfos.GetLastRedLive();
 			if (lastRedLive != null) {
 				live.SetActive(true);
-				Vector3 position = lastRedLive.transform.position;
-				live.transform.position = position;
+				live.transform.position = lastRedLive.transform.position;
 				Vector3 toPosition = playerButton.transform.position;
 				iTween.MoveTo(live, iTween.Hash("position",  toPosition, "time", 1f, "easetype", iTween.EaseType.linear,
 				                                "oncomplete", "LiveMoveOnComplete", "oncompletetarget", gameObject));
