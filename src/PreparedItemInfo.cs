@@ -68,9 +68,9 @@ public class PreparedItemInfo : MonoBehaviour {
 		SoundMgr.Instance.LoadSound ("buyButton");
 	}
 
-	private void SetAmountActive(bool b) {
-		amountLabel.gameObject.SetActive (b);
-		amountSprite.gameObject.SetActive (b);
+	private void SetAmountActive(bool active) {
+		amountLabel.gameObject.SetActive (active);
+		amountSprite.gameObject.SetActive (active);
 	}
 	
 	// Update is called once per frame
