@@ -229,19 +229,19 @@ public class RankInfo : MonoBehaviour
 			LoadHeadImg ();
         }
     }
-    public void SetViewStatus(bool flag)
+    public void SetViewStatus(bool visible)
     {
-        nameLabel.gameObject.SetActive(flag);
-        scoreLabel.gameObject.SetActive(flag);
-        cannonTexture.gameObject.SetActive(flag);
-        cannonLevelLabel.gameObject.SetActive(flag);
-        medalSprite.gameObject.SetActive(flag);
-        rankLabel.gameObject.SetActive(flag);
-        bottomSprite.gameObject.SetActive(flag);
-        background.gameObject.SetActive(flag);
-        sendSprite.gameObject.SetActive(flag);
-        noscoreLabel.gameObject.SetActive(flag);
-        boxCollider.enabled = flag;
+        nameLabel.gameObject.SetActive(visible);
+        scoreLabel.gameObject.SetActive(visible);
+        cannonTexture.gameObject.SetActive(visible);
+        cannonLevelLabel.gameObject.SetActive(visible);
+        medalSprite.gameObject.SetActive(visible);
+        rankLabel.gameObject.SetActive(visible);
+        bottomSprite.gameObject.SetActive(visible);
+        background.gameObject.SetActive(visible);
+        sendSprite.gameObject.SetActive(visible);
+        noscoreLabel.gameObject.SetActive(visible);
+        boxCollider.enabled = visible;
     }
 
     private void LoadHeadImg()
@@ -268,13 +268,13 @@ public class RankInfo : MonoBehaviour
     }
 
 	 
-    private void LoadLocalHeadImg(string url)
+    private void LoadLocalHeadImg(string path)
     {
         try
         {
             byte[] bytes;
             Texture2D t2d = new Texture2D(60, 60);
-            bytes = File.ReadAllBytes(url);
+            bytes = File.ReadAllBytes(path);
             t2d.LoadImage(bytes);
             headImgTexture.mainTexture = t2d;
         }
