@@ -59,7 +59,7 @@ public class RankInfoMgr : MonoBehaviour
         }
         else
         {
-            if (type == 1)
+            if (type == (int) FriendMode.PlayerFriend)
             {
                 playerFriendsInfo.PlayerFriendList = resPlayerFriendsInfo.PlayerFriendList;
                 playerFriendsInfo.PlayerFriendPageNum = resPlayerFriendsInfo.PlayerFriendPageNum;
@@ -100,7 +100,7 @@ public class RankInfoMgr : MonoBehaviour
             }
             else
             {
-                if (type == 1)
+                if (type == (int) FriendMode.PlayerFriend)
                 {
                     playerFriendsInfo.PlayerFriendList = resPlayerFriendsInfo.PlayerFriendList;
                     playerFriendsInfo.PlayerFriendPageNum = resPlayerFriendsInfo.PlayerFriendPageNum;
@@ -139,11 +139,11 @@ public class RankInfoMgr : MonoBehaviour
             {
                 if (player.NeedLoadPlayerFriend)
                 {
-                    LoadSyncPlayerFriends(1, 1, pageSize, true);
+                    LoadSyncPlayerFriends((int) FriendMode.PlayerFriend, 1, pageSize, true);
                 }
                 if (player.NeedLoadSportFriend)
                 {
-                    LoadSyncPlayerFriends(2, 1, pageSize, true);
+                    LoadSyncPlayerFriends((int) FriendMode.SportFriend, 1, pageSize, true);
                 }
             }
         }
