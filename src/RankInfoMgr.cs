@@ -194,7 +194,7 @@ public class RankInfoMgr : MonoBehaviour
                 return;
             }
             int idx = 0;
-            bool flag = false;
+            bool upShown = false;
             up.SetActive(false);
             down.SetActive(false);
 
@@ -234,7 +234,7 @@ public class RankInfoMgr : MonoBehaviour
             else if (pageNum > 1)
             {
                 up.SetActive(true);
-                flag = true;
+                upShown = true;
                 elementAmount++;
             }
 
@@ -260,21 +260,21 @@ public class RankInfoMgr : MonoBehaviour
             }
             if (needMyPosition)
             {
-                int idx1 = 0;
+                int myIndex = 0;
                 for (int i = 0; i < currentPlayerFriendList.Count; i++)
                 {
                     if (currentPlayerFriendList[i].PlayerId.Equals(Player.Instance.Id))
                     {
-                        idx1 = i;
+                        myIndex = i;
                         break;
                     }
                 }
-                int number = (int) panel.baseClipRegion.w/(int) grid.cellHeight;
-                if (currentPlayerFriendList.Count > number)
+                int visibleRows = (int) panel.baseClipRegion.w/(int) grid.cellHeight;
+                if (currentPlayerFriendList.Count > visibleRows)
                 {
                     for (int i = 0; i < currentPlayerFriendList.Count; i++)
                     {
-                        if (idx1 - i < number)
+                        if (myIndex - i < visibleRows)
                         {
                             break;
                         }
