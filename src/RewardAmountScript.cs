@@ -21,7 +21,7 @@ public class RewardAmountScript : MonoBehaviour {
 	public void Refresh() {
 		int count = 0;
 		int sum = 0;
-		int count_2 = 0;
+		int chestCount = 0;
 		foreach (int taskId in Player.Instance.playerTaskDict.Keys) {
 			PlayerTask t = Player.Instance.playerTaskDict [taskId];
 			Task task = ResourcesMgr.Instance.GetTask (t.TaskId);
@@ -36,16 +36,16 @@ public class RewardAmountScript : MonoBehaviour {
 			PlayerTask t = Player.Instance.playerTaskDict [taskId];
 			Task task = ResourcesMgr.Instance.GetTask (t.TaskId);
 			if (task != null && sum >= task.Completion && task.Activeness==0 && task.Type==1 && !t.IsComplete) {
-				count_2++;
+				chestCount++;
 			}
 		}
-		Player.Instance.taskCount = count + count_2;
-		if (count + count_2 == 0) {
+		Player.Instance.taskCount = count + chestCount;
+		if (count + chestCount == 0) {
 			Close();
 			return;
 		}
-		Debug.Log ("" + count + "  " + count_2);
-		label.text = "" + (count + count_2) + "";
+		Debug.Log ("" + count + "  " + chestCount);
+		label.text = "" + (count + chestCount) + "";
 	}
 
 	public void Open() {
