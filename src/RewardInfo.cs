@@ -112,7 +112,7 @@ public class RewardInfo : MonoBehaviour
             SoundMgr.Instance.PlaySound("getItem");
             bonusDialog.Open(itemDict);
             rewardInfoMgr.RefreshGoldAndDiamond();
-            bool flag = false;
+            bool hasNextTask = false;
             playerTask.IsComplete = true;
             foreach (Task t in ResourcesMgr.Instance.TaskList)
             {
@@ -131,13 +131,13 @@ public class RewardInfo : MonoBehaviour
                     }
                     this.task = t;
                     this.playerTask = pt;
-                    flag = true;
+                    hasNextTask = true;
                     Refresh();
                     break;
                 }
             }
             player.updateTaskCount = true;
-            if (!flag)
+            if (!hasNextTask)
             {
                 Remove();
             }
