@@ -89,14 +89,14 @@ public class RewardInfoMgr : MonoBehaviour
                         scrollView.panel.clipRange = new Vector4(0, 0, 545, 500);
                     }
                         
-                    bool flag = false;
+                    bool skip = false;
                     foreach (RewardInfo rewardInfo in rewardInfoList)
                     {
                         if (rewardInfo.task.DetailType == task.DetailType)
                         {
                             if (task.PreTask == rewardInfo.task.Id)
                             {
-                                flag = true;
+                                skip = true;
                                 break;
                             }
                             Task t = task;
@@ -105,33 +105,33 @@ public class RewardInfoMgr : MonoBehaviour
                                 t = ResourcesMgr.Instance.GetTask(t.PreTask);
                                 if (t.Id == rewardInfo.task.Id)
                                 {
-                                    flag = true;
+                                    skip = true;
                                     break;
                                 }
                             }
                         }
                         
                     }
-                    if (flag)
+                    if (skip)
                     {
                         continue;
                     }
                     
                     if (playerTask == null)
                     {
-                        flag = false;
+                        skip = false;
                         foreach (Task t in taskList)
                         {
                             if (t.DetailType == task.DetailType)
                             {
                                 if (player.playerTaskDict.ContainsKey(t.Id))
                                 {
-                                    flag = true;
+                                    skip = true;
                                     break;
                                 }
                             }
                         }
-                        if (flag)
+                        if (skip)
                         {
                             continue;
                         }
