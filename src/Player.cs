@@ -1558,11 +1558,11 @@ public class PlayerInfo {
     {
         get
         {
-            return cuMedal;
+            return silverMedal;
         }
         set
         {
-            cuMedal = value;
+            silverMedal = value;
         }
     }
 
@@ -1570,11 +1570,11 @@ public class PlayerInfo {
     {
         get
         {
-            return silverMedal;
+            return cuMedal;
         }
         set
         {
-            silverMedal = value;
+            cuMedal = value;
         }
     }
 
