@@ -165,13 +165,13 @@ public class ReLifePanel : MonoBehaviour
             return;
         }
         // 计时，倒数
-        float DeltaTime = Time.realtimeSinceStartup - startTime;
+        float elapsed = Time.realtimeSinceStartup - startTime;
 
         // Example: 2 seconds in, fillAmount is 1 - 2/5 = 0.6. startTime does not move during a
         // purchase wait, so time spent waiting still counts once the countdown resumes.
-        if (DeltaTime < RelifeTime)
+        if (elapsed < RelifeTime)
         {
-            timerBar.fillAmount = 1 - DeltaTime / RelifeTime;
+            timerBar.fillAmount = 1 - elapsed / RelifeTime;
         }
         else
         {
