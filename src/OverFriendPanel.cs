@@ -76,7 +76,7 @@ public class OverFriendPanel : MonoBehaviour
                     opPos.y = 300;
                     ownPlayer.transform.localPosition = opPos;
                     opPos = otherPlayer.transform.localPosition;
-                    opPos.y = -0;
+                    opPos.y = 0;
                     otherPlayer.transform.localPosition = opPos; 
                     step++; 
                 }
