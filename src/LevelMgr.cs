@@ -53,14 +53,14 @@ public class LevelMgr : Singleton<LevelMgr>
      public void CreateFile(string path, string name, string info)
      {
          StreamWriter sw;
-         FileInfo t = new FileInfo(path+"//"+ name);
-         if (!t.Exists)
+         FileInfo file = new FileInfo(path+"//"+ name);
+         if (!file.Exists)
          {
-             sw = t.CreateText();
+             sw = file.CreateText();
          }
          else
          {
-             sw = t.AppendText();
+             sw = file.AppendText();
          }
          //以行的形式写入信息
          sw.WriteLine(info);
@@ -73,10 +73,10 @@ public class LevelMgr : Singleton<LevelMgr>
 	 {		
        TextAsset bindata= Resources.Load(fileDirectory+name, typeof(TextAsset)) as TextAsset;
 
-	   Stream sr = new MemoryStream(bindata.bytes);
+	   Stream stream = new MemoryStream(bindata.bytes);
 		StreamReader reader = null;
 		try {
-			reader = new StreamReader(sr);
+			reader = new StreamReader(stream);
 		} catch (Exception e) {
 			Debug.Log(e.ToString());
 		}
@@ -84,8 +84,8 @@ public class LevelMgr : Singleton<LevelMgr>
 		string sLine = "";
 		List<Vector3> path = new List<Vector3>();
 		while ((sLine = reader.ReadLine())!=null) {
-			string[] strP = sLine.Split(',');
-			path.Add(new Vector3(float.Parse(strP[0]), float.Parse(strP[1]), float.Parse(strP[2])));
+			string[] coords = sLine.Split(',');
+			path.Add(new Vector3(float.Parse(coords[0]), float.Parse(coords[1]), float.Parse(coords[2])));
 		}
 		mPathArray = new Vector3[path.Count];
 		for (int i = 0; i < path.Count; i++) {
@@ -94,8 +94,8 @@ public class LevelMgr : Singleton<LevelMgr>
 		 mPathArrayList.Add(mPathArray);
 		reader.Close();
 		reader.Dispose();
-		sr.Close();
-		sr.Dispose();
+		stream.Close();
+		stream.Dispose();
 	}
 	
 	//存储螺旋形的path
@@ -103,10 +103,10 @@ public class LevelMgr : Singleton<LevelMgr>
 	 {		
        TextAsset bindata= Resources.Load(fileDirectory+name, typeof(TextAsset)) as TextAsset;
 
-	   Stream sr = new MemoryStream(bindata.bytes);
+	   Stream stream = new MemoryStream(bindata.bytes);
 		StreamReader reader = null;
 		try {
-			reader = new StreamReader(sr);
+			reader = new StreamReader(stream);
 		} catch (Exception e) {
 			Debug.Log(e.ToString());
 		}
@@ -114,8 +114,8 @@ public class LevelMgr : Singleton<LevelMgr>
 		string sLine = "";
 		List<Vector3> path = new List<Vector3>();
 		while ((sLine = reader.ReadLine())!=null) {
-			string[] strP = sLine.Split(',');
-			path.Add(new Vector3(float.Parse(strP[0]), float.Parse(strP[1]), float.Parse(strP[2])));
+			string[] coords = sLine.Split(',');
+			path.Add(new Vector3(float.Parse(coords[0]), float.Parse(coords[1]), float.Parse(coords[2])));
 		}
 		mPathArrayRing = new Vector3[path.Count];
 		for (int i = 0; i < path.Count; i++) {
@@ -124,8 +124,8 @@ public class LevelMgr : Singleton<LevelMgr>
 
 		reader.Close();
 		reader.Dispose();
-		sr.Close();
-		sr.Dispose();
+		stream.Close();
+		stream.Dispose();
 	}
 
 
@@ -135,7 +135,7 @@ public class LevelMgr : Singleton<LevelMgr>
 		Vector3[] smallCirclePath = iTweenPath.GetPath("path1");
 		
 		int distance=Mathf.CeilToInt(iTween.PathLength(smallCirclePath));
-		float point=1.0f/(distance*100f);
+		float ratioStep=1.0f/(distance*100f);
 		
 		int j=0;
 		float ratio=0.0f;
@@ -145,12 +145,12 @@ public class LevelMgr : Singleton<LevelMgr>
 
 		while(ratio<=1)
 		{
-			ratio+=point;
-			Vector3 theP=iTween.PointOnPath(smallCirclePath,ratio);
-			float dis=Vector3.SqrMagnitude(listPath[j]-theP);
+			ratio+=ratioStep;
+			Vector3 pathPoint=iTween.PointOnPath(smallCirclePath,ratio);
+			float dis=Vector3.SqrMagnitude(listPath[j]-pathPoint);
 			if(dis>=0.9801f && dis<=1.0201f)//lets say it should be 1
 			{
-				listPath.Add(theP);
+				listPath.Add(pathPoint);
 				j++;
 			}
 		}
