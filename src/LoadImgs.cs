@@ -40,11 +40,11 @@ public class LoadImgs {
         VALIDFILE = 9999999
     } 
 
-    public static void LoadLocalHeadImg(string url, UITexture headImgTexture)
+    public static void LoadLocalHeadImg(string filePath, UITexture headImgTexture)
     {
-        if (dicTexture.ContainsKey(url))
+        if (dicTexture.ContainsKey(filePath))
         {
-            headImgTexture.mainTexture = dicTexture[url];
+            headImgTexture.mainTexture = dicTexture[filePath];
             return;
         }
 
@@ -52,11 +52,11 @@ public class LoadImgs {
         {
             Texture2D headTexture = new Texture2D(100, 100);
             byte[] bytes;
-            bytes = File.ReadAllBytes(url);
+            bytes = File.ReadAllBytes(filePath);
             headTexture.LoadImage(bytes);
 
             headImgTexture.mainTexture = headTexture;
-            dicTexture.Add(url, headTexture);
+            dicTexture.Add(filePath, headTexture);
         }
         catch (Exception e)
         {
@@ -68,15 +68,15 @@ public class LoadImgs {
 	/// 加载邮件头像
 	/// </summary>
 	/// <param name="headImg"></param>
-	public static void LoadMailHeadImg(string url,UITexture headImg){
-		if (!File.Exists (url)) {
+	public static void LoadMailHeadImg(string filePath,UITexture headImg){
+		if (!File.Exists (filePath)) {
 			headImg.mainTexture = Resources.Load("DefaultImgs/head") as Texture2D;
 			return;
 		}
 		try {
 			Texture2D headTexture = new Texture2D(100, 100);
 			byte[] bytes;
-			bytes = File.ReadAllBytes(url);
+			bytes = File.ReadAllBytes(filePath);
 			headTexture.LoadImage(bytes);
 			headImg.mainTexture = headTexture;
 		} catch (Exception e) {
