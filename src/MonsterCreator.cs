@@ -99,11 +99,11 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
         Wave wave = null;
 
         List<Wave> waves = stage.GetWaveList();
-        foreach (Wave wave1 in stage.GetWaveList())
+        foreach (Wave candidate in stage.GetWaveList())
         {
-            if (waveId == wave1.Id)
+            if (waveId == candidate.Id)
             {
-                wave = wave1;
+                wave = candidate;
             }
         }
         if (wave == null)
@@ -124,12 +124,12 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
                 count = listElements.Count;
             }
 
-            float v = UnityEngine.Random.Range(0.0f, 100.0f);
+            float roll = UnityEngine.Random.Range(0.0f, 100.0f);
             if (strElements.Length == 0) //first
             {
                 strElements = listElements[UnityEngine.Random.Range(0, count)];
             }
-            else if (v < prob)
+            else if (roll < prob)
             {
                 strElements += strElements[strElements.Length - 1];
                 prob -= sprob.ProbReduce;
@@ -200,9 +200,9 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
             InitSpecialWaveIds();
         }
 
-        int v = UnityEngine.Random.Range(0, specialWaveIds.Count);
-        int specialWaveId = specialWaveIds[v];
-        specialWaveIds.RemoveAt(v);
+        int index = UnityEngine.Random.Range(0, specialWaveIds.Count);
+        int specialWaveId = specialWaveIds[index];
+        specialWaveIds.RemoveAt(index);
 
         return GenerateSpecailElementList(specialWaveId);
     }
@@ -211,11 +211,11 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
     public List<TmpMonsterInfo> GenerateSpecailElementList(int specialWaveId)
     {
         List<SpecialWave> waves =  ResourcesMgr.Instance.SpecialWaveList;
-        foreach (SpecialWave wave1 in waves)
+        foreach (SpecialWave candidate in waves)
         {
-            if (wave1.Id == specialWaveId)
+            if (candidate.Id == specialWaveId)
             {
-                specialWave = wave1;
+                specialWave = candidate;
                 break;
             }
         }
