@@ -129,7 +129,7 @@ public class NetThreadProcessor {
 	}
 	
 	public void StartTread () {
-		Thread t = new Thread(delegate() {
+		Thread thread = new Thread(delegate() {
 			try {
 				this.startTime = DateTime.Now;
 				threadProcess();
@@ -144,8 +144,8 @@ public class NetThreadProcessor {
 				closeLoad = true;
 			}
 		});
-		t.IsBackground = true;
-		t.Start();
+		thread.IsBackground = true;
+		thread.Start();
 	}
 
 	public void OpenLoad(int second) {
