@@ -5,7 +5,7 @@ public class NoticeController : MonoBehaviour {
     public GameObject noticeObj;
     public UIScrollBar scrollBar;
     public MainSceneScript mainSceneScript;
-    private int index;
+    private int lastNoticeId;
 
 	void Start () {	    
 		CheckNotice();
@@ -38,9 +38,9 @@ public class NoticeController : MonoBehaviour {
         System.Collections.Generic.List<Notice> massNoticeList = ResourcesMgr.Instance.NoticeList;
         for (int i = 0; i < ResourcesMgr.Instance.NoticeList.Count; i++)
         {
-            if (massNoticeList[i].Id > index)
+            if (massNoticeList[i].Id > lastNoticeId)
             {
-                index = massNoticeList[i].Id;
+                lastNoticeId = massNoticeList[i].Id;
                 testList.Add("[00FF7F]" + massNoticeList[i].Title);
                 testList.Add(" ");
                 testList.Add("[00FFFF]时间： [FFFF00]" + string.Format("{0:M月d日H点}", massNoticeList[i].StartTime) +"~"+ string.Format("{0:M月d日H点}", massNoticeList[i].EndTime));

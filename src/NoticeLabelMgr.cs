@@ -7,7 +7,7 @@ public class NoticeLabelMgr : MonoBehaviour {
     public MainSceneScript mainSceneScript;
     public GameObject grid;
 
-    private int index;
+    private int lastNoticeId;
     private List<Notice> noticeList = new List<Notice>();
     private List<NoticeLabel> noticeLabelList = new List<NoticeLabel>();
     private List<Notice> typeNoticeList = new List<Notice>();
@@ -37,9 +37,9 @@ public class NoticeLabelMgr : MonoBehaviour {
         typeNoticeList.Clear();
         for (int i = 0; i < noticeList.Count; i++)
         {
-            if (noticeList[i].Id > index)
+            if (noticeList[i].Id > lastNoticeId)
             {
-                index = noticeList[i].Id;
+                lastNoticeId = noticeList[i].Id;
                 typeNoticeList.Add(noticeList[i]);
                 if ((i + 1) < noticeList.Count && noticeList[i].Type == noticeList[i + 1].Type)
                 {
