@@ -17,7 +17,7 @@ public class ProgStarShower : MonoBehaviour
 	{
         try
         {
-            float maxExp = scores[2];
+            float maxScore = scores[2];
             for (int i = 0; i < 3; i++)
             {
                 stars[i].spriteName = "starOff";
@@ -25,7 +25,7 @@ public class ProgStarShower : MonoBehaviour
                 // Example: thresholds 100, 200 and 400 shift the stars 62.5, 125 and 250 units
                 // right. The offset is added to the current position, so every SetUp call shifts
                 // the stars again.
-                stars[i].transform.localPosition += Vector3.right * (scores[i] / maxExp) * 250;
+                stars[i].transform.localPosition += Vector3.right * (scores[i] / maxScore) * 250;
             }
         }
         catch
