@@ -37,7 +37,7 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
     int moveCount = 0;
 
     NetThreadProcessor processor = new NetThreadProcessor();
-    ResponseMsgProto.ResponseQueryOverScoreCmd rqos;
+    ResponseMsgProto.ResponseQueryOverScoreCmd overScorePage;
     bool fetching;
 
     int _pingJiaIndex = 0;
@@ -60,16 +60,16 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
     /// Accumulates counts per task name: a new name starts at the given amount, and later calls add
     /// to it.
     /// </summary>
-    public void RecordTask(TaskEnum eTask, int _num)
+    public void RecordTask(TaskEnum eTask, int amount)
     {
         string taskName = eTask.ToString();
         if (taskDic.ContainsKey(taskName))
         {
-            taskDic[taskName] += _num;
+            taskDic[taskName] += amount;
         }
         else
         {
-            taskDic.Add(taskName, _num);
+            taskDic.Add(taskName, amount);
         }
     }
 
@@ -142,7 +142,7 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
         // One query at a time, and no page until it arrives: score changes meanwhile wait for it.
         if (fetching) return;
         fetching = true;
-        rqos = null;
+        overScorePage = null;
         processor.dialog = null;
         processor.load = null;
         processor.succProcess = 
@@ -152,7 +152,7 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
         {
             // Runs in the processor's thread callback and fetches 20 entries of page curPage; the
             // success callback then calls GetAndDisplayFriend.
-            try { rqos = (ResponseMsgProto.ResponseQueryOverScoreCmd)(Player.Instance.GetPlayerDao().QueryOverScore(Player.Instance, curPage, 20)); }
+            try { overScorePage = (ResponseMsgProto.ResponseQueryOverScoreCmd)(Player.Instance.GetPlayerDao().QueryOverScore(Player.Instance, curPage, 20)); }
             finally { fetching = false; }
         };
         
@@ -169,24 +169,24 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
     {
         PlayerFriendScoreMsg friend = null;
         //第一次进来 得到的服务器的玩家排名数据为空
-        if (rqos == null)
+        if (overScorePage == null)
         {
             GetOverScorePage();
             return;
         }
 
-        for (int index = 0; index < rqos.over_scores.Count; ++index )
+        for (int index = 0; index < overScorePage.over_scores.Count; ++index )
         {
-            if (rqos.over_scores[index].score > GetScore())
+            if (overScorePage.over_scores[index].score > GetScore())
             {
-                friend = rqos.over_scores[index];
+                friend = overScorePage.over_scores[index];
                 break;
             }
         }
         if (friend == null)
         {
             ++curPage;
-            if (rqos.total_page < curPage)
+            if (overScorePage.total_page < curPage)
             {
                 isMySelfFirst = true;
                 if (GetScore() < Player.Instance.Score)
@@ -326,11 +326,11 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
     float[] bonusTime = new float[18] { 1f, 1f, 1f, 1.2f, 1.2f, 1.2f, 1.4f, 1.4f, 1.4f, 1.6f, 1.6f, 1.6f, 1.8f, 1.8f, 1.8f, 2f, 2f, 2f };
 
     /// <summary>
-    /// Handles one clear of num balls at pos. clearList must hold at least one monster, because the
-    /// score pops up at its first entry. isElc clears skip combo counting, the clear sound and
-    /// bonus drops, and score five times as much.
+    /// Handles one clear of ballCount balls at pos. clearList must hold at least one monster,
+    /// because the score pops up at its first entry. isElc clears skip combo counting, the clear
+    /// sound and bonus drops, and score five times as much.
     /// </summary>
-    public void OnRemoved(int num, Vector3 pos, List<Monster> clearList, bool isElc = false)
+    public void OnRemoved(int ballCount, Vector3 pos, List<Monster> clearList, bool isElc = false)
     {
         bool isAppendEffective = false;
         moveCount++;
@@ -399,13 +399,13 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
         }
         // The level's ScoreAddition, the SCOREPOWER skill and its buff each multiply the score;
         // the int cast truncates toward zero.
-        int score = (int)(num * k * (1 + myLevel.ScoreAddition) * (Player.Instance.GetSkillAdd(Skill.SCOREPOWER) + 1f) * (1 + PlayerTool.GetBuffDelta(Skill.SCOREPOWER)));
+        int score = (int)(ballCount * k * (1 + myLevel.ScoreAddition) * (Player.Instance.GetSkillAdd(Skill.SCOREPOWER) + 1f) * (1 + PlayerTool.GetBuffDelta(Skill.SCOREPOWER)));
         AddScore(score);
         int waveIndex = MonsterCreator.Instance.GetWaveIndex();
         waveIndex = Mathf.Clamp(waveIndex, 0, 17);
 
         // Time added per clear: with no skill, 10 balls in wave 7 give 10 × 0.05 × 1.4 = 0.7.
-        ExplosionMgr.Instance.MakeTimeAddPar(pos, num * 0.05f * bonusTime[waveIndex] * (Player.Instance.GetSkillAdd(Skill.CONTINUETIME) + 1f));
+        ExplosionMgr.Instance.MakeTimeAddPar(pos, ballCount * 0.05f * bonusTime[waveIndex] * (Player.Instance.GetSkillAdd(Skill.CONTINUETIME) + 1f));
         if (GameStateController.Instance.GetGameState() == GameState.RINGRUN)
         {
             ExplosionMgr.Instance.MakeCoins(pos, 1, 0);
@@ -413,8 +413,8 @@ public class ScoreMgr : SingletonDestroyable<ScoreMgr>
 
 
         // numCombo / 5f is float division, so 5 balls at numCombo 5 add 5 × 0.2 × 2 / 3 ≈ 0.67.
-        skillProp += (num * 0.2f * (1 + numCombo / 5f)) / 3f;
-        ShootPoint.Instance.AddSkillProg(num * numCombo);
+        skillProp += (ballCount * 0.2f * (1 + numCombo / 5f)) / 3f;
+        ShootPoint.Instance.AddSkillProg(ballCount * numCombo);
         ShowScoreAt(clearList[0].transform.position, score);
         
         VictoryController.Instance.OnScoreChanged(GetScore());
