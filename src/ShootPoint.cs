@@ -135,8 +135,8 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
         {
             if (SpecialTutorial.Step > 6) return;
 
-            Vector3 nowDir = e.Position - new Vector2(Screen.width / 2f, Screen.height / 2f);
-            nowDir *= BackgroundHeightAdaption.CameraHeight * 2 / Screen.height;
+            Vector3 touchPos = e.Position - new Vector2(Screen.width / 2f, Screen.height / 2f);
+            touchPos *= BackgroundHeightAdaption.CameraHeight * 2 / Screen.height;
             Vector3 tarPos;
             if (SpecialTutorial.Step != 4)
             {
@@ -148,7 +148,7 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
             }
             tarPos.z = 0;
 
-            Vector3 tarDir = nowDir - Instance.transform.position;
+            Vector3 tarDir = touchPos - Instance.transform.position;
             Vector3 shouldDir = tarPos - Instance.transform.position;
             tarDir.Normalize();
             shouldDir.Normalize();
