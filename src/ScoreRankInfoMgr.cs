@@ -150,11 +150,11 @@ public class ScoreRankInfoMgr : MonoBehaviour
 			go.transform.localPosition = this.scoreRankInfo.transform.localPosition;
 			go.transform.localScale = this.scoreRankInfo.transform.localScale;
 			go.SetActive (true);
-			ScoreRankInfo scoreRankInfo = go.GetComponent<ScoreRankInfo>();
-			scoreRankList.Add (scoreRankInfo);
-			scoreRankInfo.playerFriend = playerFriend;
+			ScoreRankInfo rankRow = go.GetComponent<ScoreRankInfo>();
+			scoreRankList.Add (rankRow);
+			rankRow.playerFriend = playerFriend;
 			Debug.Log (playerFriend.PlayerId + " " + playerFriend.Name);
-			scoreRankInfo.Refresh (type);
+			rankRow.Refresh (type);
 		}
 
 		grid.repositionNow = true;
