@@ -66,13 +66,13 @@ public class SoundMgr : Singleton<SoundMgr>
     {
         if (!myMusicDic.ContainsKey(name))
         {
-            GameObject tempObj = new GameObject("Audio:" + name);
-            tempObj.transform.parent = transform;
+            GameObject audioObject = new GameObject("Audio:" + name);
+            audioObject.transform.parent = transform;
 
-            AudioSource temp = tempObj.AddComponent<AudioSource>();
-            temp.clip = Resources.Load("newSound/" + name) as AudioClip;
-            if (temp.clip != null)
-                myMusicDic.Add(name, temp);
+            AudioSource source = audioObject.AddComponent<AudioSource>();
+            source.clip = Resources.Load("newSound/" + name) as AudioClip;
+            if (source.clip != null)
+                myMusicDic.Add(name, source);
 
         }
     }
@@ -81,13 +81,13 @@ public class SoundMgr : Singleton<SoundMgr>
     {
         if (!myAudioDic.ContainsKey(name))
         {
-            GameObject tempObj = new GameObject("Audio:" + name);
-            tempObj.transform.parent = transform;
+            GameObject audioObject = new GameObject("Audio:" + name);
+            audioObject.transform.parent = transform;
 
-            AudioSource temp = tempObj.AddComponent<AudioSource>();
-            temp.clip = Resources.Load("newSound/" + name) as AudioClip;
-            if (temp.clip != null)
-                myAudioDic.Add(name, temp);
+            AudioSource source = audioObject.AddComponent<AudioSource>();
+            source.clip = Resources.Load("newSound/" + name) as AudioClip;
+            if (source.clip != null)
+                myAudioDic.Add(name, source);
 
         }
     }
