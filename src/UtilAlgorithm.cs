@@ -39,10 +39,8 @@ public class UtilAlgorithm
 	}
 	
 	public static int GetRandomKind(){
-		int ret = 1;
 		List<int> list = MonsterListMgr.Instance.GetShootableMonster();
-		ret = list[UnityEngine.Random.Range(0,list.Count)];
-		return ret;
+		return list[UnityEngine.Random.Range(0,list.Count)];
 	}
 	
 	public static Stage GetCurStage(  ){
