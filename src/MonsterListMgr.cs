@@ -443,12 +443,12 @@ public partial class MonsterListMgr : Singleton<MonsterListMgr>
             if (!IsPushingBall() && myList.Count > 0)
             {
                 float slowRate = frozen ? 0 : 1;
-                Monster mm = myList[0];
+                Monster front = myList[0];
                 if (LevelMgr.Instance.IsTutorialLevel())
                 {
                     if (TutorialMgr.Step < 6)
                     {
-                        if (GameStateController.Instance.GetGameState() == GameState.RUN && myList.Count < 30 && mm.GetStep() < 800)
+                        if (GameStateController.Instance.GetGameState() == GameState.RUN && myList.Count < 30 && front.GetStep() < 800)
                         {
                             if (myList.Count < 10 && !IsSpeedUp)
                             {
@@ -471,7 +471,7 @@ public partial class MonsterListMgr : Singleton<MonsterListMgr>
                     }
                     else if(TutorialMgr.Step == 10)
                     {
-                        if (GameStateController.Instance.GetGameState() == GameState.RUN && myList.Count < 30 && mm.GetStep() < 1500 && myList[myList.Count-1].GetKind() != 0
+                        if (GameStateController.Instance.GetGameState() == GameState.RUN && myList.Count < 30 && front.GetStep() < 1500 && myList[myList.Count-1].GetKind() != 0
                             && attractingList.Count < 1&& backingList.Count < 1)
                         {
                             if (myList.Count < 10 && !IsSpeedUp)
@@ -491,7 +491,7 @@ public partial class MonsterListMgr : Singleton<MonsterListMgr>
                     }
                     else
                     {
-                        if (GameStateController.Instance.GetGameState() == GameState.RUN && mm.GetStep() < LevelMgr.Instance.GetPathLength(0)-200 )
+                        if (GameStateController.Instance.GetGameState() == GameState.RUN && front.GetStep() < LevelMgr.Instance.GetPathLength(0)-200 )
                         {
                             if (myList.Count < 10 && !IsSpeedUp && TutorialMgr.Step == 7)
                             {
@@ -513,7 +513,7 @@ public partial class MonsterListMgr : Singleton<MonsterListMgr>
                 }
                 else
                 {
-                    if (GameStateController.Instance.GetGameState() == GameState.RUN && myList.Count < 30 && mm.GetStep() < 1500 && myList[myList.Count - 1].GetKind() != 0
+                    if (GameStateController.Instance.GetGameState() == GameState.RUN && myList.Count < 30 && front.GetStep() < 1500 && myList[myList.Count - 1].GetKind() != 0
                        && attractingList.Count < 1 && backingList.Count < 1 && !LevelConfig.DoublePath)
                     {
                         if (myList.Count < 10 && !IsSpeedUp)
@@ -541,8 +541,8 @@ public partial class MonsterListMgr : Singleton<MonsterListMgr>
                 }
                 else
                 {
-                    mm = GetFirstMovingMonster();
-                    if (mm != null && mm.GetStep() > LevelMgr.Instance.GetPathLength(mm.PathId) - 500)
+                    front = GetFirstMovingMonster();
+                    if (front != null && front.GetStep() > LevelMgr.Instance.GetPathLength(front.PathId) - 500)
                     {
                         IsSpeedDown = true;
                         GameStateController.Instance.SetTicking(true);
@@ -593,14 +593,14 @@ public partial class MonsterListMgr : Singleton<MonsterListMgr>
                 if (myList[i].myState == MonsterState.PUSHING || myList[i] == endMonster) continue;
                 if (myList[i + 1].myState == MonsterState.PUSHING)
                 {
-                    Vector3 vec = myList[i + 1].transform.position;
-                    if (GetDistSqr(myList[i].transform.position, vec) < disSqr)
+                    Vector3 nextPos = myList[i + 1].transform.position;
+                    if (GetDistSqr(myList[i].transform.position, nextPos) < disSqr)
                     {
-                        int _in = 0;
-                        while (GetDistSqr(myList[i].transform.position, vec) < disSqr )
+                        int stepsAdded = 0;
+                        while (GetDistSqr(myList[i].transform.position, nextPos) < disSqr )
                         {
-                            _in++;
-                            if (_in > disStep ) break;
+                            stepsAdded++;
+                            if (stepsAdded > disStep ) break;
                             myList[i].AddStep(1f);
                         }
                     }
