@@ -774,7 +774,7 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
         if (IsSpeedUp) return;
         attractingList.Clear();
 		numAttrackt = 0;
-        bool flag = true;
+        bool nothingAttracted = true;
         for (int i = 0; i < myList.Count - 1; i++)
         {
             Monster m0 = myList[i];
@@ -784,12 +784,12 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
 				if (m0.GetKind() == m1.GetKind() || m1.GetKind() == 0)
 				{
 					CheckAttract(i, false);
-                    flag = false;
+                    nothingAttracted = false;
                     break;
 				}
             }
         }
-        if (flag) ScoreMgr.Instance.ResetCombo();
+        if (nothingAttracted) ScoreMgr.Instance.ResetCombo();
     }
     
     private void CheckAttract(int index,bool addition = false)
