@@ -411,31 +411,31 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
         elcListL.Add(myList[_changeIndexE]);
         if (myList.Count > 1)
         {
-			int _index2 = 1;
-			for (;;_index2++)
+			int offsetL = 1;
+			for (;;offsetL++)
 			{
-                if (_changeIndexE + _index2 < myList.Count)
+                if (_changeIndexE + offsetL < myList.Count)
                 {
-					if (_index2 < 5 || lastLeftE == myList[_changeIndexE + _index2].GetKind())
+					if (offsetL < 5 || lastLeftE == myList[_changeIndexE + offsetL].GetKind())
 					{
-						if (myList[_changeIndexE + _index2].GetKind() == 0) continue;
-						lastLeftE = myList[_changeIndexE + _index2].GetKind();
-						elcListL.Add(myList[_changeIndexE + _index2]);
+						if (myList[_changeIndexE + offsetL].GetKind() == 0) continue;
+						lastLeftE = myList[_changeIndexE + offsetL].GetKind();
+						elcListL.Add(myList[_changeIndexE + offsetL]);
 					}
 					else break;
                 }
 				else break;
 			}
-			int _index3 = 1;
-			for (;;_index3++)
+			int offsetR = 1;
+			for (;;offsetR++)
 			{
-                if (_changeIndexE - _index3 >= 0)
+                if (_changeIndexE - offsetR >= 0)
                 {
-					if (_index3 < 5 || lastRightE == myList[_changeIndexE - _index3].GetKind())
+					if (offsetR < 5 || lastRightE == myList[_changeIndexE - offsetR].GetKind())
 					{
-						if (myList[_changeIndexE - _index3].GetKind() == 0) continue;
-						lastRightE = myList[_changeIndexE - _index3].GetKind();
-						elcListR.Add(myList[_changeIndexE - _index3]);
+						if (myList[_changeIndexE - offsetR].GetKind() == 0) continue;
+						lastRightE = myList[_changeIndexE - offsetR].GetKind();
+						elcListR.Add(myList[_changeIndexE - offsetR]);
 					}
 					else break;
                 }
