@@ -187,20 +187,20 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
 
     private float CalcNearPercent(int index,bool isForward = true)
     {
-        float percent = 0.01f;
+        float step = 0.01f;
         if(index >=0 && index < myList.Count)
         {
             if (isForward)
             {
-                percent = myList[index].GetStep() + disStep;
-                Debug.Log("percent>>" + percent);
+                step = myList[index].GetStep() + disStep;
+                Debug.Log("percent>>" + step);
             }
             else
             {
-                percent = myList[index].GetStep() - disStep;
+                step = myList[index].GetStep() - disStep;
             }
         }
-        return percent;
+        return step;
     }
 
     public void ClearColor(int kind)
@@ -546,7 +546,7 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
                 }
                 else
                 {
-                    float _percent = 0;
+                    float _step = 0;
                     if (_insertIndex != myList.IndexOf(_m))
                     {
                         if (_m.GetKind() == 0)
@@ -555,7 +555,7 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
                             break;
                         }
                         Debug.Log("insertIndex>>" + _insertIndex);
-                        _percent = _m.GetStep();
+                        _step = _m.GetStep();
                         if (attractingList.Contains(_m))
                         {
                             attractingList.Insert(attractingList.IndexOf(_m), m);
@@ -568,7 +568,7 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
                     else
                     {
                         Debug.Log("CalcNearPercent");
-                        _percent = CalcNearPercent(_insertIndex);
+                        _step = CalcNearPercent(_insertIndex);
                         if (attractingList.Contains(_m))
                         {
                             attractingList.Insert(attractingList.IndexOf(_m) + 1, m);
@@ -580,7 +580,7 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
                     }
                     
                     myList.Insert(_insertIndex, m);
-                    m.SetStepDelay(_percent);
+                    m.SetStepDelay(_step);
                 }
                 break;
             }
@@ -812,13 +812,13 @@ public partial class MonsterListMgr:Singleton<MonsterListMgr> {
         }
     }
 
-	private int GetInsertIndex(int baseIndex,float oriPercent,Vector3 myPos,int pathId = 0)
+	private int GetInsertIndex(int baseIndex,float oriStep,Vector3 myPos,int pathId = 0)
 	{
-        float _percent0 = oriPercent - 20;
-        if (_percent0 < 50) return baseIndex;
-        float _percent1 = oriPercent + 20;
-        Vector3 _v0 = LevelMgr.Instance.GetPosByStep(_percent0,pathId);
-        Vector3 _v1 = LevelMgr.Instance.GetPosByStep(_percent1, pathId);
+        float _step0 = oriStep - 20;
+        if (_step0 < 50) return baseIndex;
+        float _step1 = oriStep + 20;
+        Vector3 _v0 = LevelMgr.Instance.GetPosByStep(_step0,pathId);
+        Vector3 _v1 = LevelMgr.Instance.GetPosByStep(_step1, pathId);
 		if (GetDistSqr(myPos,_v0) < GetDistSqr(myPos,_v1))
 		{
 			return baseIndex + 1;
