@@ -21,7 +21,7 @@ public class BonusMgr : Singleton<BonusMgr> {
 
 	public static BonusMgr Instance {
 		get {
-			return mInstance as BonusMgr;
+			return mInstance;
 		}
 		set {
 			mInstance = value;

@@ -12,7 +12,7 @@ public class BossMgr : SingletonDestroyable<BossMgr> {
     public static bool HasBoss;
 
     public static BossMgr Instance {
-        get { return (BossMgr)mInstance; }
+        get { return mInstance; }
         set { mInstance = value; }
     }    
 	// Use this for initialization

@@ -8,7 +8,7 @@ public class DebugInstance : Singleton<DebugInstance>
     {
         get
         {
-            return (DebugInstance)mInstance;
+            return mInstance;
         }
         set { mInstance = value; }
     }

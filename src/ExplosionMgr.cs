@@ -30,7 +30,7 @@ public class ExplosionMgr: SingletonDestroyable<ExplosionMgr>
 
 	public new static ExplosionMgr Instance { 
 		get { 
-			return mInstance as ExplosionMgr; 
+			return mInstance; 
 		} 
 		set { 
 			mInstance = value;

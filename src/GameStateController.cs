@@ -4,7 +4,7 @@ public class GameStateController : SingletonDestroyable<GameStateController> {
 
 	public new static GameStateController Instance { 
 		get { 
-			return mInstance as GameStateController; 
+			return mInstance; 
 		} 
 		set { 
 			mInstance = value;

@@ -68,7 +68,7 @@ public class InGameUI : Singleton<InGameUI>
     {
         get
         {
-            return mInstance as InGameUI;
+            return mInstance;
         }
         set
         {
