@@ -51,7 +51,7 @@ public class EverydayTask : MonoBehaviour
         {
             PlayerTask pt = kvp.Value;
             Task t = ResourcesMgr.Instance.GetTask(pt.TaskId);
-            if (t != null && t.Type == 1 && ((int)(pt.Progress/t.Completion)) >= 1)
+            if (t != null && t.Type == 1 && (pt.Progress/t.Completion) >= 1)
             {
                 totalActiveness += t.Activeness;
             }
