@@ -48,8 +48,8 @@ public class BonusTower : Tower {
 		bonusList.Clear();
 	}
 
-	public static void RemoveBonus(Bonus b){
-		bonusList.Remove(b);
+	public static void RemoveBonus(Bonus bonus){
+		bonusList.Remove(bonus);
 	}
 	
 	public static bool CheckBonusCollsion(Monster m){
@@ -57,15 +57,15 @@ public class BonusTower : Tower {
 		if(bonusList.Count < 1){
 			return ret;
 		}
-		Vector3 v1 = m.transform.position;
+		Vector3 monsterPos = m.transform.position;
 		for (int i = 0; i < bonusList.Count; i++) 
 		{
-			Vector3 v2= bonusList[i].transform.position;
-			if(Vector3.SqrMagnitude(v1-v2) <3600) {
+			Vector3 bonusPos= bonusList[i].transform.position;
+			if(Vector3.SqrMagnitude(monsterPos-bonusPos) <3600) {
 				ret = true;
 				ScoreMgr.Instance.AddScore(1000);
 				
-				ScoreMgr.Instance.ShowScoreAt(v2,1000);
+				ScoreMgr.Instance.ShowScoreAt(bonusPos,1000);
 				bonusList[i].SelfDespawn();
 			
 				break;
