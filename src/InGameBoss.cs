@@ -13,7 +13,7 @@ public class InGameBoss : MonoBehaviour {
     protected float cdTime = 5f;
     protected float speed = 300f;
     protected float scale = 1f;
-    protected float position = 1f;
+    protected float driftStep = 1f;
     protected bool isDead;
     protected bool canHurt;
     protected BOSSTYPE myBossType;
@@ -31,7 +31,7 @@ public class InGameBoss : MonoBehaviour {
         yunObj.SetActive(false);
         mySpr.Play("bidle");
         scale = _scale;
-        position = 1f;
+        driftStep = 1f;
         maxHealth = _maxHealth;
         health = maxHealth;
         SetHealthPos();
@@ -138,8 +138,8 @@ public class InGameBoss : MonoBehaviour {
         if (isDead && scale > 0)
         {
             scale -= 0.012f;
-            position += 0.15f;
-            transform.position = new Vector3(transform.position.x - position,transform.position.y + position* 2,0);
+            driftStep += 0.15f;
+            transform.position = new Vector3(transform.position.x - driftStep,transform.position.y + driftStep* 2,0);
             transform.localScale = new Vector3(scale, scale, scale);
             transform.Rotate(new Vector3(0, 0, 10f));
         }
