@@ -7,7 +7,7 @@ public partial class MonsterListMgr : Singleton<MonsterListMgr>
 
     public static MonsterListMgr Instance
     {
-        get { return MonsterListMgr.mInstance as MonsterListMgr; }  //mInstance就是在Singleton而来
+        get { return MonsterListMgr.mInstance; }  //mInstance就是在Singleton而来
         set { MonsterListMgr.mInstance = value; }                   //mInstance是一个指向Singleton的static field
     }
 
